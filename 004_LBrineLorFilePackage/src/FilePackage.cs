@@ -50,11 +50,11 @@ namespace L.BrineLor.FilePackage
         void OnPackageProgress(string readFileName, int writeBytesLength, long totleLength, int filesCount)
         {
             // 线程安全的
-            if (PackageProgress != null && PackageProgress.Target is ISynchronizeInvoke)
+            if (PackageProgress != null)
             {
-                ISynchronizeInvoke target = (ISynchronizeInvoke)PackageProgress.Target;
+                ISynchronizeInvoke target = PackageProgress.Target as ISynchronizeInvoke;
 
-                if (target.InvokeRequired)
+                if (target != null && target.InvokeRequired)
                 {
                     object[] paramss = new object[] { readFileName, writeBytesLength, totleLength, filesCount };
                     target.BeginInvoke(this.PackageProgress, paramss);
@@ -71,11 +71,11 @@ namespace L.BrineLor.FilePackage
         void OnPackageComplete(int filesCount, long totleLength)
         {
             // 线程安全的
-            if (PackageComplete != null && PackageComplete.Target is ISynchronizeInvoke)
+            if (PackageComplete != null)
             {
-                ISynchronizeInvoke target = (ISynchronizeInvoke)PackageComplete.Target;
+                ISynchronizeInvoke target = PackageComplete.Target as ISynchronizeInvoke;
 
-                if (target.InvokeRequired)
+                if (target != null && target.InvokeRequired)
                 {
                     target.BeginInvoke(this.PackageComplete, new object[] { filesCount, totleLength });
                 }
@@ -91,11 +91,11 @@ namespace L.BrineLor.FilePackage
         void OnPackageError(string error)
         {
             // 线程安全的
-            if (PackageError != null && PackageError.Target is ISynchronizeInvoke)
+            if (PackageError != null)
             {
-                ISynchronizeInvoke target = (ISynchronizeInvoke)PackageError.Target;
+                ISynchronizeInvoke target = PackageError.Target as ISynchronizeInvoke;
 
-                if (target.InvokeRequired)
+                if (target != null && target.InvokeRequired)
                 {
                     target.BeginInvoke(this.PackageError, new object[] { error });
                 }
@@ -112,11 +112,11 @@ namespace L.BrineLor.FilePackage
         {
             Dispose();
             // 线程安全的
-            if (PackageStop != null && PackageStop.Target is ISynchronizeInvoke)
+            if (PackageStop != null)
             {
-                ISynchronizeInvoke target = (ISynchronizeInvoke)PackageStop.Target;
+                ISynchronizeInvoke target = PackageStop.Target as ISynchronizeInvoke;
 
-                if (target.InvokeRequired)
+                if (target != null && target.InvokeRequired)
                 {
                     target.BeginInvoke(this.PackageStop, null);
                 }

@@ -248,6 +248,10 @@ namespace L.BrineLor.FilePackage
                     {
                         http.Response.OutputStream.Write(resBuffer, 0, resBuffer.Length);
                     }
+                    else
+                    {
+                        http.Response.StatusCode = 404;
+                    }
                 }
                 // 接收到关闭主轴消息
                 catch (ThreadAbortException ex)

@@ -1,4 +1,5 @@
 using L.BrineLor.Controls;
+using L.BrineLor.Controls.Common;
 using L.BrineLor.KLSF.Classes;
 using System;
 using System.Collections.Generic;

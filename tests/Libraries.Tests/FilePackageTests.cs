@@ -1,0 +1,65 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Threading;
+using L.BrineLor.FilePackage;
+using Xunit;
+
+namespace L.BrineLor.Tests
+{
+    public class FilePackageTests
+    {
+        [Fact]
+        public void PackedFilesAreReadBackAndServed()
+        {
+            string root = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            string html = Path.Combine(root, "Html"), images = Path.Combine(root, "Images");
+            Directory.CreateDirectory(Path.Combine(html, "Sub"));
+            Directory.CreateDirectory(images);
+            byte[] page = Encoding.UTF8.GetBytes("<html><body>开奖</body></html>");
+            byte[] gif = { 0x47, 0x49, 0x46, 0x38, 0x39, 0x61, 1, 0, 1, 0 };
+            File.WriteAllBytes(Path.Combine(html, "Sub", "frmMain.html"), page);
+            File.WriteAllBytes(Path.Combine(images, "Blank.gif"), gif);
+            string package = Path.Combine(root, "L.BrineLor.Resources.dll");
+
+            FilePackage.FilePackage packer = new FilePackage.FilePackage { FilesPathList = new[] { html, images }, SaveFilePath = package };
+            ManualResetEvent done = new ManualResetEvent(false);
+            packer.PackageComplete += (count, length) => done.Set();
+            packer.StartList();
+            Assert.True(done.WaitOne(10000));
+
+            byte[] stored = File.ReadAllBytes(package);
+            Assert.Equal(-1, Encoding.UTF8.GetString(stored).IndexOf("开奖"));
+            Assert.Equal(page, ReadFile.Read("Html/Sub/frmMain.html", package));
+            Assert.Equal(gif, ReadFile.Read("images\\blank.gif", package));
+            Assert.Null(ReadFile.Read("Html/none.html", package));
+
+            WebServer server = new WebServer(package);
+            Assert.True(server.Start());
+            try
+            {
+                using (WebClient client = new WebClient())
+                {
+                    string url = "http://127.0.0.1:" + server.Port + "/";
+                    Assert.Equal(page, client.DownloadData(url + "Html/Sub/frmMain.html"));
+                    Assert.Equal("image/gif", (client.DownloadData(url + "Images/Blank.gif") != null ? client.ResponseHeaders["Content-Type"] : null));
+                    WebException missing = Assert.Throws<WebException>(() => client.DownloadData(url + "Html/none.html"));
+                    Assert.Equal(HttpStatusCode.NotFound, ((HttpWebResponse)missing.Response).StatusCode);
+                }
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
+        [Fact]
+        public void DescStringRoundTrips()
+        {
+            string secret = DESC.Encrypt("密码123");
+            Assert.Matches("^[0-9A-F]+$", secret);
+            Assert.Equal("密码123", DESC.Decrypt(secret));
+        }
+    }
+}

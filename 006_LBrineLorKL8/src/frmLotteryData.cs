@@ -9,7 +9,6 @@ using System.Net;
 using L.BrineLor.Controls;
 using L.BrineLor.KL8.Classes;
 using L.BrineLor.KL8.Config;
-using L.BrineLor.KL8.Utility;
 using L.BrineLor.KL8.Interface;
 namespace L.BrineLor.KL8
 {

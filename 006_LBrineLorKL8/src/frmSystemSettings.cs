@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using L.BrineLor.Controls;
 using System.Runtime.InteropServices;
-using L.BrineLor.KL8.Commands.System;
 using L.BrineLor.KL8.Config;
 using L.BrineLor.Runtime;
 using L.BrineLor.KL8.Service;

@@ -1,0 +1,114 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using L.BrineLor.KL8;
+using L.BrineLor.KL8.Classes;
+using L.BrineLor.KL8.Config;
+using L.BrineLor.XML;
+using Xunit;
+
+namespace L.BrineLor.Tests
+{
+    /// <summary>
+    /// KL8's session against a stand-in server on a free port, as frmLogin and frmMain join it.
+    /// </summary>
+    public class KL8Tests : IDisposable
+    {
+        readonly string dir = Path.Combine(Path.GetTempPath(), "kl8-" + Guid.NewGuid().ToString("N"));
+        readonly string loginName = "kl8-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        readonly Process server;
+        readonly int port;
+
+        public KL8Tests()
+        {
+            // The package is looked for beside the entry exe, which here is the SDK's test host
+            typeof(SystemConfig).GetField("ResourcesPath").SetValue(null, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "L.BrineLor.Resources.dll"));
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "users.txt"), loginName + " 123456 演示用户\n");
+            XMLHelper.Serialize(Path.Combine(dir, "BJKL8.xml"), Draws("20240101001", "20240101002", "20240101003"));
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            server = Process.Start(new ProcessStartInfo("mono", string.Format("VendorServer.exe --port {0} --users \"{1}/users.txt\" --data \"BJKL8={1}/BJKL8.xml\"", port, dir))
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory
+            });
+            server.StandardOutput.ReadLine(); // printed once it listens
+        }
+
+        /// <summary>
+        /// frmLogin's sign-in over Session's client, connected to the stand-in (Session is first
+        /// touched here, after ResourcesPath is set, as mono initializes it when a method using it is compiled)
+        /// </summary>
+        string SignIn(string pwd)
+        {
+            if (!Session.MessageProcess.Client.IsConnected) Assert.True(Session.MessageProcess.Client.Connect("127.0.0.1", port));
+            return frmLogin.SignIn(loginName, pwd, SystemConfig.TicketKeys[0]);
+        }
+
+        public void Dispose()
+        {
+            Session.MessageProcess.Client.Disconnect();
+            if (!server.HasExited) server.Kill();
+            Directory.Delete(dir, true);
+            if (Session.UserConfig != null && Directory.Exists(Session.UserConfig.UserPath)) Directory.Delete(Session.UserConfig.UserPath, true);
+        }
+
+        static List<LotteryData> Draws(params string[] expects)
+        {
+            return expects.Select(e => new LotteryData { Expect = e, OpenCode = "01,02,03,04,05,06,07,08,09,10,11,12,13,14,15,16,17,18,19,20", OpenTime = "2024-01-01 09:05:00" }).ToList();
+        }
+
+        [Fact]
+        public void LoginAcceptedAndWrongPasswordRefused()
+        {
+            Assert.Equal("用户名或密码错误", SignIn("wrong"));
+            Assert.Null(SignIn("123456"));
+            Assert.Equal("演示用户", Session.User.NickName);
+            Assert.Equal(loginName, Session.UserConfig.UserPath.TrimEnd('\\', '/').Split('\\', '/').Last());
+        }
+
+        [Fact]
+        public void SignedInUserIsNotAuthorized()
+        {
+            Assert.Null(SignIn("123456"));
+            Assert.True(Session.ServerTime > DateTime.MinValue);
+            Assert.False(Session.IsAuthorize);
+        }
+
+        [Fact]
+        public void GetLotteryDataAddsNewerDrawsAndSavesThem()
+        {
+            Assert.Null(SignIn("123456"));
+            Session.UserConfig.LotteryDataList = Draws("20240101001");
+            Session.GetNewLotteryData.GetLotteryData();
+            string[] expects = { "20240101001", "20240101002", "20240101003" };
+            Assert.Equal(expects, Session.UserConfig.LotteryDataList.Select(d => d.Expect));
+            Assert.Equal(expects, XMLHelper.Deserialize<List<LotteryData>>(Session.UserConfig.LotteryDataPath).Select(d => d.Expect));
+        }
+
+        [Fact]
+        public void PagesServedFromBuiltPackage()
+        {
+            Session.WebServer.Start();
+            using (WebClient web = new WebClient() { Encoding = System.Text.Encoding.UTF8 })
+            {
+                string root = "http://127.0.0.1:" + Session.WebServer.Port + "/";
+                foreach (string page in new[] { "Html/frmLogin.html", "Html/frmMain.html", "Html/frmMessageBox.html" })
+                {
+                    Assert.Contains("window.external.HTMLInitCompleted()", web.DownloadString(root + page));
+                }
+                Assert.Contains("jQuery", web.DownloadString(root + "Scripts/jquery.js"));
+                Assert.Contains("function ExJs(js)", web.DownloadString(root + "Scripts/WebForm.js"));
+                Assert.Equal("GIF", System.Text.Encoding.ASCII.GetString(web.DownloadData(root + "Html/Images/MessageBox/OK.gif"), 0, 3));
+            }
+        }
+    }
+}

@@ -38,11 +38,11 @@ namespace L.BrineLor.QUANOLOR.Classes
         {
             // numberCount position groups are built, one per position index, each with count
             // numbers. The groups are joined with " - ", and the trailing separator is trimmed
-            // off.
+            // off. Two groups are the back zone, whose positions are hIndex 5 and 6.
             StringBuilder strB = new StringBuilder();
             for (int i = 0; i < numberCount; i++)
             {
-                strB.Append(GetNumbers(count, i) + " - ");
+                strB.Append(GetNumbers(count, numberCount == 2 ? i + 5 : i) + " - ");
             }
             // The last group leaves a trailing " - ". Trim then TrimEnd('-') then Trim removes it
             // without touching the inner separators.
@@ -56,12 +56,13 @@ namespace L.BrineLor.QUANOLOR.Classes
         public static string GetHaveArrayNumbers(int count, params int[] number)
         {
             StringBuilder strB = new StringBuilder();
-            // A null array gives an empty string. Position i uses number[i] as its included value.
+            // A null array gives an empty string. Position i uses number[i] as its included value;
+            // two numbers are the back zone, whose positions are hIndex 5 and 6.
             if (number != null)
             {
                 for (int i = 0; i < number.Length; i++)
                 {
-                    strB.Append(GetHaveNumbers(count, i, number[i]) + " - ");
+                    strB.Append(GetHaveNumbers(count, number.Length == 2 ? i + 5 : i, number[i]) + " - ");
                 }
             }
             return strB.ToString().Trim().TrimEnd('-').Trim();
@@ -78,7 +79,7 @@ namespace L.BrineLor.QUANOLOR.Classes
             {
                 for (int i = 0; i < number.Length; i++)
                 {
-                    strB.Append(GetNotNumbers(count, i, number[i]) + " - ");
+                    strB.Append(GetNotNumbers(count, number.Length == 2 ? i + 5 : i, number[i]) + " - ");
                 }
             }
             return strB.ToString().Trim().TrimEnd('-').Trim();

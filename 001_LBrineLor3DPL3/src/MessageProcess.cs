@@ -63,13 +63,17 @@ namespace L.BrineLor._3DPL3
             }
             else
             {
-                if (MessageList.ContainsKey(message.Key))
+                // 接收线程写入、等待回复的线程读取，须加锁
+                lock (MessageList)
                 {
-                    MessageList[message.Key] = message;
-                }
-                else
-                {
-                    MessageList.Add(message.Key, message);
+                    if (MessageList.ContainsKey(message.Key))
+                    {
+                        MessageList[message.Key] = message;
+                    }
+                    else
+                    {
+                        MessageList.Add(message.Key, message);
+                    }
                 }
             }
         }
@@ -83,19 +87,22 @@ namespace L.BrineLor._3DPL3
         {
             Socket.Message msg = null;
             DateTime startTime = DateTime.Now;
-            while (MessageList.ContainsKey(key) == false)
+            while (true)
             {
+                lock (MessageList)
+                {
+                    if (MessageList.TryGetValue(key, out msg))
+                    {
+                        MessageList.Remove(key);
+                        return msg;
+                    }
+                }
                 if ((DateTime.Now - startTime).TotalSeconds >= 60)
                 {
                     return null;
                 }
                 System.Threading.Thread.Sleep(0);
             }
-
-            msg = MessageList[key];
-            MessageList.Remove(key);
-
-            return msg;
         }
 
         /// <summary>

@@ -1,0 +1,133 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using L.BrineLor._3DPL3;
+using L.BrineLor._3DPL3.Classes;
+using L.BrineLor._3DPL3.Config;
+using L.BrineLor.XML;
+using Xunit;
+
+namespace L.BrineLor.Tests
+{
+    /// <summary>
+    /// 3DPL3's session against a stand-in server on a free port, as frmLogin and frmMain join it.
+    /// </summary>
+    public class _3DPL3Tests : IDisposable
+    {
+        readonly string dir = Path.Combine(Path.GetTempPath(), "3dpl3-" + Guid.NewGuid().ToString("N"));
+        readonly string loginName = "3d-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        readonly Process server;
+        readonly int port;
+
+        public _3DPL3Tests()
+        {
+            // The package is looked for beside the entry exe, which here is the SDK's test host
+            typeof(SystemConfig).GetField("ResourcesPath").SetValue(null, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "L.BrineLor.Resources.dll"));
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "users.txt"), loginName + " 123456 演示用户\n");
+            XMLHelper.Serialize(Path.Combine(dir, "FC3D.xml"), Draws("2024001", "2024002", "2024003"));
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            server = Process.Start(new ProcessStartInfo("mono", string.Format("VendorServer.exe --port {0} --users \"{1}/users.txt\" --data \"FC3D={1}/FC3D.xml\"", port, dir))
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory
+            });
+            server.StandardOutput.ReadLine(); // printed once it listens
+            Connect();
+        }
+
+        // Mono starts Session (and its package reader) when it compiles a method that names it,
+        // so Session is named only after ResourcesPath is set
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        void Connect()
+        {
+            Session.MessageProcess.Client.Disconnect();
+            Assert.True(Session.MessageProcess.Client.Connect("127.0.0.1", port));
+        }
+
+        public void Dispose()
+        {
+            Session.MessageProcess.Client.Disconnect();
+            if (!server.HasExited) server.Kill();
+            Directory.Delete(dir, true);
+            if (Session.UserConfig != null && Directory.Exists(Session.UserConfig.UserPath)) Directory.Delete(Session.UserConfig.UserPath, true);
+        }
+
+        static List<LotteryData> Draws(params string[] expects)
+        {
+            return expects.Select(e => new LotteryData { Expect = e, OpenCode = "1,5,8", OpenTime = "2024-01-01 21:15:00" }).ToList();
+        }
+
+        [Fact]
+        public void LoginAcceptedWithoutLicenceAndWrongPasswordRefused()
+        {
+            Assert.Equal("用户名或密码错误", frmLogin.SignIn(loginName, "wrong", SystemConfig.TicketKeys[0]));
+            Assert.Null(frmLogin.SignIn(loginName, "123456", SystemConfig.TicketKeys[0]));
+            Assert.Equal("演示用户", Session.User.NickName);
+            Assert.Equal("FC3D", SystemConfig.Product.ProductKey);
+            Assert.False(Session.IsAuthorize);
+        }
+
+        [Fact]
+        public void GetLotteryDataAddsNewerDrawsOnlyWhenThereAreAny()
+        {
+            Assert.Null(frmLogin.SignIn(loginName, "123456", SystemConfig.TicketKeys[0]));
+            int raised = 0;
+            Session.GetNewLotteryData.NewLotteryData += s => raised++;
+            Session.UserConfig.LotteryDataList = Draws("2024001");
+            Session.GetNewLotteryData.GetLotteryData();
+            string[] expects = { "2024001", "2024002", "2024003" };
+            Assert.Equal(expects, Session.UserConfig.LotteryDataList.Select(d => d.Expect));
+            Assert.Equal(expects, XMLHelper.Deserialize<List<LotteryData>>(Session.UserConfig.LotteryDataPath).Select(d => d.Expect));
+            Session.GetNewLotteryData.GetLotteryData();
+            Assert.Equal(expects, Session.UserConfig.LotteryDataList.Select(d => d.Expect));
+            Assert.Equal(1, raised);
+        }
+
+        [Fact]
+        public void LoginOfflineRaisedWhenTheSameNameSignsInElsewhere()
+        {
+            Assert.Null(frmLogin.SignIn(loginName, "123456", SystemConfig.TicketKeys[0]));
+            string text = null;
+            ManualResetEvent offline = new ManualResetEvent(false);
+            MessageProcessHander handler = (mp, message) => { text = message; offline.Set(); };
+            Session.MessageProcess.LoginOffline += handler;
+            try
+            {
+                MessageProcess elsewhere = new MessageProcess();
+                Assert.True(elsewhere.Client.Connect("127.0.0.1", port));
+                Assert.Equal(Socket.CommandType.OK, elsewhere.UserLogin(loginName, "123456", "FC3D").Command);
+                Assert.True(offline.WaitOne(10000));
+                Assert.Contains("别处登录", text);
+                elsewhere.Client.Disconnect();
+            }
+            finally
+            {
+                Session.MessageProcess.LoginOffline -= handler;
+            }
+        }
+
+        [Fact]
+        public void PagesServedFromBuiltPackage()
+        {
+            Session.WebServer.Start();
+            using (WebClient web = new WebClient() { Encoding = System.Text.Encoding.UTF8 })
+            {
+                string root = "http://127.0.0.1:" + Session.WebServer.Port + "/Html/";
+                foreach (string page in new[] { "frmLogin.html", "frmMain.html", "frmSystemSettings.html", "frmRefresh.html", "frmAbout.html", "frmMessageBox.html" })
+                {
+                    Assert.Contains("base.HTMLInitCompleted()", web.DownloadString(root + page).Replace("window.external.", "base."));
+                }
+            }
+        }
+    }
+}

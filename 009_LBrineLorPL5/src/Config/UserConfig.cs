@@ -8,7 +8,6 @@ using System.Threading;
 using L.BrineLor.XML;
 using L.BrineLor.TXT;
 using L.BrineLor.Runtime;
-using L.BrineLor.PL5.Business;
 using L.BrineLor.FilePackage;
 
 namespace L.BrineLor.PL5.Config

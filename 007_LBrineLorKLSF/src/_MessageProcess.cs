@@ -1,8 +1,3 @@
-using L.BrineLor.Socket.Client;
-using L.BrineLor.KLSF.Service;
-using L.BrineLor.KLSF.Entity;
-using Newtonsoft.Json;
-
 namespace L.BrineLor.KLSF
 {
     /// <summary>

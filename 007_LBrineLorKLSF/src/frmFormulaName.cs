@@ -1,0 +1,51 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using System.Runtime.InteropServices;
+
+namespace L.BrineLor.KLSF {
+    [ComVisible(true)]
+    public class frmFormulaName : ProjectWebForm {
+        /// <summary>
+        /// The given name is shown pre-selected when the page finishes loading, so the user can
+        /// keep it or type over it.
+        /// </summary>
+        public frmFormulaName(string name) {
+            FormulaName = "";
+            FormulaName = name;
+            Text = "请输入公式的主体名称";
+            Size = new Size(300, 153);
+            MinimizeBox = false;
+            MaximizeBox = false;
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            StartPosition = FormStartPosition.CenterScreen;
+            LoadUrl = @"Html\frmFormulaName.html";
+        }
+
+        /// <summary>
+        /// 公式的主体名称
+        /// </summary>
+        public string FormulaName;
+
+        public void HTMLInitCompleted() {
+            ExJs("$('#txtName').val('" + FormulaName.Replace("'", "\\'") + "').select();");
+        }
+
+        public void Sure() {
+            // Esc-to-close is only turned on once Sure has been called, not when the page loads.
+            SetEscClose();
+
+            FormulaName = ExJsGet("$('#txtName').val();").ToString().Trim();
+
+            if (FormulaName == "") {
+                Warning("名称不能为空！");
+                ExJs("$('#txtName').focus();");
+                return;
+            }
+
+            // Returns OK with the trimmed name; unlike group plan names, uniqueness is not checked
+            // here.
+            DialogResult = DialogResult.OK;
+        }
+    }
+}

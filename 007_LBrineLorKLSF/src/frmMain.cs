@@ -1,0 +1,172 @@
+/*
+ * 主窗口：页面载入后显示昵称、授权状态和最新一期开奖，开始自动获取开奖数据；被迫下线时提示并重新启动。
+ * 页面上各玩法打开公式搜索，并加载玩法保存的公式。
+ */
+using L.BrineLor.KLSF.Classes;
+using L.BrineLor.KLSF.Config;
+using L.BrineLor.KLSF.Interface;
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Net;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using Newtonsoft.Json;
+
+namespace L.BrineLor.KLSF
+{
+    /// <summary>
+    /// 主窗体
+    /// </summary>
+    [ComVisible(true)]
+    public class frmMain : ProjectWebForm, IRefreshLotteryData
+    {
+        public frmMain()
+        {
+            this.Size = new Size(1000, 700);
+            this.MinimumSize = this.Size;
+            this.StartPosition = FormStartPosition.CenterScreen;
+            this.LoadUrl = "Html\\frmMain.html";
+            Session.MessageProcess.LoginOffline += MessageProcess_LoginOffline;
+
+            this.FormBorderStyle = FormBorderStyle.FixedSingle;
+            this.MaximizeBox = false;
+            // 页面载入(HTMLInitCompleted)后才显示
+            this.Opacity = 0;
+        }
+
+        /// <summary>
+        /// HTML初始化完成
+        /// </summary>
+        public void HTMLInitCompleted()
+        {
+            try
+            {
+                this.ExJs("$('#imgSSC').attr('src', 'Images/" + SystemConfig.Product.ProductKey + ".gif');");
+                this.ExJs("$('#divNickName').html('" + Session.User.NickName.Replace("'", "\\'") + "');");
+                if (Session.User.UType > 0 || Session.User.IsEndless)
+                {
+                    this.ExJs("$('#aToDate').html('终身授权');");
+                }
+                else if (Session.User.ETime > Session.ServerTime)
+                {
+                    this.ExJs("$('#aToDate').html('" + Session.User.ETime.ToString("yyyy-MM-dd") + "');");
+                }
+                else
+                {
+                    this.ExJs("$('#aToDate').css('color','red').html('未授权');");
+                }
+                this.RefreshLotteryData();
+                Session.GetNewLotteryData.Start();
+            }
+            catch (Exception ex)
+            {
+            }
+            finally
+            {
+                this.Opacity = 1;
+                this.Activate();
+            }
+        }
+
+        /// <summary>
+        /// 刷新开奖数据
+        /// </summary>
+        public void RefreshLotteryData()
+        {
+            try
+            {
+                if (Session.UserConfig.LotteryDataList.Count > 0)
+                {
+                    var data = Session.UserConfig.LotteryDataList.Last();
+                    ExJs("$('#div_numbers').html(" + JsonConvert.SerializeObject(string.Concat(data.OpenCode.Split(',').Select(n => "<span>" + WebUtility.HtmlEncode(n) + "</span>"))) + ");");
+                    var numCount = SystemConfig.Product.NumCount;
+                    if (data.Expect.Length >= numCount)
+                    {
+                        ExJs("$('#spanExcept').html(" + JsonConvert.SerializeObject(WebUtility.HtmlEncode(data.Expect.Substring(0, data.Expect.Length - numCount)) + "-<span>" + WebUtility.HtmlEncode(data.Expect.Substring(data.Expect.Length - numCount)) + "</span>") + ");");
+                    }
+                    else
+                    {
+                        ExJs("$('#spanExcept').html(" + JsonConvert.SerializeObject(WebUtility.HtmlEncode(data.Expect)) + ");");
+                    }
+                    ExJs("$('#spanOpenTime').html(" + JsonConvert.SerializeObject(WebUtility.HtmlEncode(Convert.ToString(data.OpenTime))) + ");");
+                }
+            }
+            catch (Exception ex)
+            {
+                Error("刷新开奖数据出错：" + ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// 被迫下线：停止获取数据，提示后重新启动到登录窗口
+        /// </summary>
+        void MessageProcess_LoginOffline(MessageProcess mp, string message)
+        {
+            Session.GetNewLotteryData.Stop();
+            mp.Client.Disconnect();
+            this.Warning(message);
+            Application.Restart();
+        }
+
+        #region 公式搜索
+        /// <summary>
+        /// 公式搜索（统计期数、码数、方案周期取自页面）
+        /// </summary>
+        public void SearchFormula(string group, string key, string name)
+        {
+            int lotteryDataCount = Convert.ToInt32(this.ExJsGet("$('#txtLotteryDataCount').val();"));
+            int fixedCode = Convert.ToInt32(this.ExJsGet("$('#txtFixedCode" + key + "').val();"));
+            int planCycel = Convert.ToInt32(this.ExJsGet("$('#txtPlanCycel" + key + "').val();"));
+            frmSearchFormula frm = new frmSearchFormula(group, key, name, lotteryDataCount, fixedCode, planCycel);
+            frm.ShowDialog(this);
+            // 添加了公式时，重新加载公式列表并选中第一个添加的
+            if (!string.IsNullOrEmpty(frm.AddFirst))
+            {
+                LoadFormula(key, frm.AddFirst);
+            }
+        }
+
+        /// <summary>
+        /// 加载公式（lfkey为空时选玩法保存的公式，没有则为默认），返回选中的公式
+        /// </summary>
+        public string LoadFormula(string key, string lfkey)
+        {
+            var list = new List<ComboxItem>();
+            PlayInfo pi;
+            if (Session.UserConfig.PlayInfoList.TryGetValue(key, out pi) && pi != null && pi.FormulaList != null && pi.FormulaList.Count > 0)
+            {
+                // 搜索窗口新建的玩法信息没有FormulaKey
+                if (string.IsNullOrEmpty(lfkey))
+                {
+                    lfkey = pi.FormulaKey;
+                }
+                if (!pi.FormulaList.ContainsKey(lfkey ?? ""))
+                {
+                    lfkey = SystemConfig.DefaultLFKey;
+                }
+                pi.FormulaKey = lfkey;
+                foreach (var item in pi.FormulaList)
+                {
+                    list.Add(new ComboxItem { text = item.Key, value = item.Key });
+                }
+            }
+            else
+            {
+                lfkey = SystemConfig.DefaultLFKey;
+                list.Add(new ComboxItem { text = lfkey, value = lfkey });
+            }
+            this.ExJs("$('#selectLF" + key + "').combobox('clear').combobox('loadData', " + JsonConvert.SerializeObject(list) + ").combobox('select', " + JsonConvert.SerializeObject(lfkey) + ");");
+            return lfkey;
+        }
+        #endregion
+
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            base.OnFormClosed(e);
+            // 主窗口关闭即结束程序的消息循环(登录窗口只是隐藏)
+            Application.ExitThread();
+        }
+    }
+}

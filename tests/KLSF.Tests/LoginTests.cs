@@ -1,0 +1,67 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using L.BrineLor.KLSF;
+using L.BrineLor.KLSF.Config;
+using Xunit;
+
+namespace L.BrineLor.KLSF.Tests
+{
+    /// <summary>
+    /// KLSF's sign-in and draw fetch against the stand-in server (with the repo's GDKLSF draws) on a free port.
+    /// </summary>
+    public class LoginTests : IDisposable
+    {
+        readonly string dir = Path.Combine(Path.GetTempPath(), "klsf-" + Guid.NewGuid().ToString("N"));
+        readonly string loginName = "klsf-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        readonly Process server;
+        readonly int port;
+
+        public LoginTests()
+        {
+            // The package is looked for beside the entry exe, which here is the SDK's test host
+            typeof(SystemConfig).GetField("ResourcesPath").SetValue(null, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "L.BrineLor.Resources.dll"));
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "users.txt"), loginName + " 123456 演示用户\n");
+            TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            server = Process.Start(new ProcessStartInfo("mono", string.Format("VendorServer.exe --port {0} --users \"{1}/users.txt\" --data GDKLSF=GDKLSF.xml", port, dir))
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+                WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory
+            });
+            server.StandardOutput.ReadLine(); // printed once it listens
+        }
+
+        public void Dispose()
+        {
+            Session.MessageProcess.Client.Disconnect();
+            if (!server.HasExited) server.Kill();
+            Directory.Delete(dir, true);
+            if (Session.UserConfig != null && Directory.Exists(Session.UserConfig.UserPath)) Directory.Delete(Session.UserConfig.UserPath, true);
+        }
+
+        [Fact]
+        public void LoginThenDrawsFetched()
+        {
+            // Session is first touched here, after ResourcesPath is set (mono initializes it when a method using it is compiled)
+            Assert.True(Session.MessageProcess.Client.Connect("127.0.0.1", port));
+            Assert.Equal("用户名或密码错误", frmLogin.SignIn(loginName, "wrong", SystemConfig.TicketKeys[0]));
+            Assert.Null(frmLogin.SignIn(loginName, "123456", SystemConfig.TicketKeys[0]));
+            Assert.Equal("演示用户", Session.User.NickName);
+            Assert.Equal("GDKLSF", SystemConfig.Product.ProductKey);
+            Assert.False(Session.IsAuthorize);
+
+            Session.GetNewLotteryData.GetLotteryData();
+            Assert.Equal(20, Session.UserConfig.LotteryDataList.Count);
+            Assert.Equal("2024010120", Session.UserConfig.LotteryDataList.Last().Expect);
+            Assert.True(File.Exists(Session.UserConfig.LotteryDataPath));
+        }
+    }
+}

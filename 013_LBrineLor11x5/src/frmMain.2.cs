@@ -17,7 +17,6 @@ using System.Text;
 using System.Windows.Forms;
 using L.BrineLor.Controls;
 using System.Runtime.InteropServices;
-using L.BrineLor._11x5.Socket;
 using L.BrineLor._11x5.Config;
 using L.BrineLor._11x5.Classes;
 using L.BrineLor.Runtime;
@@ -30,8 +29,7 @@ namespace L.BrineLor._11x5
     /// <summary>
     /// 主窗口
     /// </summary>
-    [ComVisibleAttribute(true)]
-    public class frmMain : ProjectWebForm, IRefreshLotteryData, IRefreshConfig
+    public partial class frmMain : ProjectWebForm, IRefreshLotteryData, IRefreshConfig
     {
         #region 获取计划信息
         /// <summary>
@@ -1483,6 +1481,29 @@ namespace L.BrineLor._11x5
             // Page mode ends here after rendering, and every caught exception ends here too, so an
             // empty result does not tell success from failure.
             return "";
+        }
+
+        /// <summary>
+        /// 获取计划信息(页面模式)
+        /// </summary>
+        public string GetInfo(string group, string key, string name, bool isFirst, string qqContent)
+        {
+            return GetInfo(group, key, name, isFirst, qqContent, 0, false, null);
+        }
+
+        /// <summary>
+        /// 生成计划表格的一行
+        /// </summary>
+        /// <param name="sb">表格内容</param>
+        /// <param name="id">序号</param>
+        /// <param name="period">期数范围</param>
+        /// <param name="detail">开奖详情</param>
+        /// <param name="result">结果</param>
+        /// <param name="numbers">预测号码</param>
+        private void GetTableRow(StringBuilder sb, int id, string period, string detail, string result, string numbers)
+        {
+            sb.Append("<tr class=\"datagrid-row\"><td class=\"datagrid-td-rownumber\">" + id + "</td><td>" + period + "</td><td>" + detail +
+                      "</td><td>" + result + "</td><td>" + numbers + "</td></tr>");
         }
         #endregion
     }

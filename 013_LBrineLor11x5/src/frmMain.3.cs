@@ -8,19 +8,15 @@
  * to Numbers helpers. The kept picks and their count are written into the page in one script call,
  * and the waiting tip is closed on every path.
  */
-using L.BrineLor.Common;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using L.BrineLor._11x5.DataSource;
 using L.BrineLor.Controls;
-using L.BrineLor.DBUtility;
 using L.BrineLor._11x5.Classes;
 using L.BrineLor.XML;
 using Newtonsoft.Json;
-using L.BrineLor.Model.JsonModel;
 using Interface = L.BrineLor._11x5.Interface;
 
 namespace L.BrineLor._11x5

@@ -47,7 +47,7 @@ namespace L.BrineLor._11x5
             // plain save uses the combobox text, so an edited text is stored as a new plan.
             if (isOther)
             {
-                var frm = new Controls.frmGroupNumberName();
+                var frm = new frmGroupNumberName();
 
                 if (frm.ShowDialog(this) != DialogResult.OK)
                     return;
@@ -155,7 +155,7 @@ namespace L.BrineLor._11x5
 
             // Clear, loadData and select are chained, so the old items and selection are replaced
             // in one script call.
-            ExJs("$('#SelectZHFA').combobox('clear').combobox('loadData', " + JavaScriptConvert.SerializeObject(data) + ").combobox('select', '" + Session.UserConfig.GroupNumberPlan.SelectKey + "');");
+            ExJs("$('#SelectZHFA').combobox('clear').combobox('loadData', " + JsonConvert.SerializeObject(data) + ").combobox('select', '" + Session.UserConfig.GroupNumberPlan.SelectKey + "');");
         }
         #endregion
 
@@ -282,7 +282,7 @@ namespace L.BrineLor._11x5
                     // the script as a quoted string literal.
                     var array = data.OpenCode.Split(',');
 
-                    ExJs("$('#div_numbers').html(" + JavaScriptConvert.SerializeObject("<span>" + WebUtility.HtmlEncode(array[0]) + "</span><span>" + WebUtility.HtmlEncode(array[1]) + "</span><span>" + WebUtility.HtmlEncode(array[2]) + "</span><span>" + WebUtility.HtmlEncode(array[3]) + "</span><span>" + WebUtility.HtmlEncode(array[4]) + "</span>") + ");");
+                    ExJs("$('#div_numbers').html(" + JsonConvert.SerializeObject("<span>" + WebUtility.HtmlEncode(array[0]) + "</span><span>" + WebUtility.HtmlEncode(array[1]) + "</span><span>" + WebUtility.HtmlEncode(array[2]) + "</span><span>" + WebUtility.HtmlEncode(array[3]) + "</span><span>" + WebUtility.HtmlEncode(array[4]) + "</span>") + ");");
                     var numCount = SystemConfig.Product.NumCount;
 
                     // Long issue numbers are split so the last numCount characters are shown
@@ -290,14 +290,14 @@ namespace L.BrineLor._11x5
                     // "12345-<span>67</span>".
                     if (data.Expect.Length >= numCount)
                     {
-                        ExJs("$('#spanExcept').html(" + JavaScriptConvert.SerializeObject(WebUtility.HtmlEncode(data.Expect.Substring(0, data.Expect.Length - numCount)) + "-<span>" + WebUtility.HtmlEncode(data.Expect.Substring(data.Expect.Length - numCount).PadLeft(SystemConfig.Product.NumCount, '0')) + "</span>") + ");");
+                        ExJs("$('#spanExcept').html(" + JsonConvert.SerializeObject(WebUtility.HtmlEncode(data.Expect.Substring(0, data.Expect.Length - numCount)) + "-<span>" + WebUtility.HtmlEncode(data.Expect.Substring(data.Expect.Length - numCount).PadLeft(SystemConfig.Product.NumCount, '0')) + "</span>") + ");");
                     }
                     else
                     {
                         // An issue shorter than numCount is shown whole, with commas removed.
-                        ExJs("$('#spanExcept').html(" + JavaScriptConvert.SerializeObject(WebUtility.HtmlEncode(data.Expect.Replace(",", ""))) + ");");
+                        ExJs("$('#spanExcept').html(" + JsonConvert.SerializeObject(WebUtility.HtmlEncode(data.Expect.Replace(",", ""))) + ");");
                     }
-                    ExJs("$('#spanOpenTime').html(" + JavaScriptConvert.SerializeObject(WebUtility.HtmlEncode(Convert.ToString(data.OpenTime))) + ");");
+                    ExJs("$('#spanOpenTime').html(" + JsonConvert.SerializeObject(WebUtility.HtmlEncode(Convert.ToString(data.OpenTime))) + ");");
 
                     #region 开奖
 

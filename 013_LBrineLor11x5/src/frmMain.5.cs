@@ -3,13 +3,11 @@
  * against the saved group conditions, keeping those whose miss count stays within the tolerance
  * passed in. GetGroup builds the arrangements with five nested loops over one shared list that
  * each level shrinks and then restores, turns each arrangement into zero-padded text, and hands
- * slices of its five numbers to the Numbers pattern tests. The condition list in
- * Settings.Groups.GroupConditionList is read for every arrangement; when it is empty, every
- * arrangement is accepted. The accepted count and the joined list go to the embedded page in one
+ * slices of its five numbers to the Numbers pattern tests. The form's GroupConditionList is
+ * read for every arrangement; when it is empty, every arrangement is accepted. The accepted count and the joined list go to the embedded page in one
  * script, and the loading indicator is closed whatever the outcome.
  */
 using L.BrineLor.FilePackage;
-using L.BrineLor.FilePackage.Helps;
 using L.BrineLor._11x5.Classes;
 using L.BrineLor._11x5.Interface;
 using L.BrineLor.Runtime;
@@ -119,9 +117,9 @@ namespace L.BrineLor._11x5
                                     // Conditions are evaluated in list order, and the list is
                                     // walked again for every one of the 55,440 arrangements. Order
                                     // matters because the tolerance check can stop the walk early.
-                                    for (int l = 0; l < Settings.Groups.GroupConditionList.Count; l++)
+                                    for (int l = 0; l < GroupConditionList.Count; l++)
                                     {
-                                        GroupCondition c = Settings.Groups.GroupConditionList[l];
+                                        GroupCondition c = GroupConditionList[l];
                                         // A condition whose Values is null or empty is skipped
                                         // outright. It adds no miss and never reaches the
                                         // tolerance check further down.

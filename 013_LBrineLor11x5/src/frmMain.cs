@@ -7,7 +7,6 @@
  * current user's saved login and data folder, then restarts the application.
  */
 using L.BrineLor._11x5.Classes;
-using L.BrineLor._11x5.Common;
 using L.BrineLor._11x5.Config;
 using L.BrineLor.Controls;
 using System;
@@ -18,10 +17,6 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using L.BrineLor._11x5.Interface;
 using Newtonsoft.Json.Linq;
-using L.BrineLor._11x5.Common.FirstGet;
-using L.BrineLor._11x5.Object;
-using L.BrineLor._11x5.Common.ThreadGet;
-using L.BrineLor._11x5.Common.ThreadVerify;
 namespace L.BrineLor._11x5
 {
     /// <summary>
@@ -155,6 +150,14 @@ namespace L.BrineLor._11x5
         {
             frmAbout frm = new frmAbout();
             frm.ShowDialog(this);
+        }
+        void MessageProcess_LoginOffline(MessageProcess mp, string message)
+        {
+            // 同一账号在别处登录：停止获取、断开连接，提示后回到登录窗口
+            Session.GetNewLotteryData.Stop();
+            mp.Client.Disconnect();
+            this.Warning(message);
+            Application.Restart();
         }
         protected override Boolean OnMenuButtonClick(Control sender)
         {
@@ -319,7 +322,7 @@ namespace L.BrineLor._11x5
             }
             // The list is serialized to JSON for the combobox, and lfkey is selected; the caller
             // gets back the key that was actually chosen.
-            this.ExJs("$('#selectLF" + key + "').combobox('clear').combobox('loadData', " + Newtonsoft.Json.JavaScriptConvert.SerializeObject(list) + ").combobox('select', '" + lfkey + "');");
+            this.ExJs("$('#selectLF" + key + "').combobox('clear').combobox('loadData', " + Newtonsoft.Json.JsonConvert.SerializeObject(list) + ").combobox('select', '" + lfkey + "');");
             return lfkey;
         }
         #region 彩票数据

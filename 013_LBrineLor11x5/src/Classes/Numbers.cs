@@ -452,7 +452,7 @@ namespace L.BrineLor._11x5.Classes
                 {
                     return false;
                 }
-                numbers = numbers.Replace(sourceNumbers[i] + ",", "");
+                numbers = numbers.Replace(sourceNumbers[i].ToString().PadLeft(2, '0') + ",", "");
             }
             return true;
         }
@@ -2343,7 +2343,7 @@ namespace L.BrineLor._11x5.Classes
         /// <param name="cs">余几</param>
         /// <param name="numbers">号码数组</param>
         /// <returns></returns>
-        public static bool IsHZYS(string curNumbers, int cs, int[] numbers)
+        public static bool IsHZYS(string curNumbers, int cs, params int[] numbers)
         {
             int he = 0;
             for (int i = 0; i < numbers.Length; i++)

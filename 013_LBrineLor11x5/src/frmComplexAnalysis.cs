@@ -1,0 +1,42 @@
+using System.Runtime.InteropServices;
+
+namespace L.BrineLor._11x5
+{
+    /// <summary>
+    /// 综合统计
+    /// </summary>
+    [ComVisible(true)]
+    public class frmComplexAnalysis : ProjectWebForm
+    {
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        public frmComplexAnalysis()
+            : base()
+        {
+            this.Text = "综合统计";
+            this.Size = new System.Drawing.Size(1000, 700);
+            // Sets a minimum size so the statistics page layout does not collapse when the window
+            // is made smaller.
+            this.MinimumSize = new System.Drawing.Size(680, 500);
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.LoadUrl = @"Html\frmComplexAnalysis.html";
+        }
+        /// <summary>
+        /// HTML加载完成时调用该方法
+        /// </summary>
+        public void HTMLInitCompleted()
+        {
+        }
+        /// <summary>
+        /// 统计方案管理
+        /// </summary>
+        public void AnalysisPlanManage()
+        {
+            frmAnalysisPlan frmAnalysisPlan = new frmAnalysisPlan();
+            // Opened modally with this form as owner, so the plan manager blocks and stays centred
+            // over the statistics window.
+            frmAnalysisPlan.ShowDialog(this);
+        }
+    }
+}

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using L.BrineLor.K3.Classes;
 using Xunit;
 
@@ -18,13 +19,13 @@ namespace L.BrineLor.K3.Tests
 
         // Each family as frmSearchFormula picks and checks it: d[0] for the single-die groups
         // (基础, 大小, 奇偶, 质合, 012路, 余数), the sum for 和大小, all three dice otherwise. A triple
-        // has no 组三/组六 pick (IsZ3Z6 wants 豹子), and 任选 counts a repeated die once per die.
+        // has no 组三/组六 pick (IsZ3Z6 wants 豹子).
         static readonly Dictionary<string, Func<int[], bool, bool>> Families = new Dictionary<string, Func<int[], bool, bool>>
         {
             ["基础"] = (d, h) => Check(h, () => Numbers.GetHaveNumbers(3, d[0]), () => Numbers.GetNotNumbers(3, d[0]), p => p.IndexOf(d[0].ToString()) > -1),
             ["不定位"] = (d, h) => Check(h, () => Numbers.GetHaveNumbers(2, d[1]), () => Numbers.GetNotNumbers(2, d), p => Numbers.IsBDWHave(d, p)),
             ["组选"] = (d, h) => Check(h, () => Numbers.GetHaveNumbers(4, d), () => Numbers.GetNotNumbers(4, d), p => Numbers.IsZXHave(d, p)),
-            ["任选"] = (d, h) => d.Distinct().Count() < 3 ? h : Check(h, () => Numbers.GetHaveRX(3, 2, d), () => Numbers.GetNotRX(3, 2, d), p => Numbers.IsRX(2, d, p)),
+            ["任选"] = (d, h) => Check(h, () => Numbers.GetHaveRX(3, 2, d), () => Numbers.GetNotRX(3, 2, d), p => Numbers.IsRX(2, d, p)),
             ["和值"] = (d, h) => Check(h, () => Numbers.GetHaveHZ(5, d), () => Numbers.GetNotHZ(5, d), p => Numbers.IsHZ(p, d)),
             ["和尾"] = (d, h) => Check(h, () => Numbers.GetHaveHW(3, d), () => Numbers.GetNotHW(3, d), p => Numbers.IsHW(p, d)),
             ["不同号"] = (d, h) => Check(h, () => Numbers.GetHaveBTS(1, d), () => Numbers.GetNotBTS(2, d), p => Numbers.IsBTS(p, d)),
@@ -73,6 +74,18 @@ namespace L.BrineLor.K3.Tests
                     Assert.False(Families[family](d, false), family + " not " + string.Join(",", d));
                 }
             }
+        }
+
+        /// <summary>
+        /// 任选1 with four faces on three different dice: only 4, 5, 6 avoid them, so the avoiding
+        /// pick ends by taking one die's face as well.
+        /// </summary>
+        [Fact]
+        public async Task NotRXEndsWhenTooFewFacesAvoidTheThrow()
+        {
+            Task<string> pick = Task.Run(() => Numbers.GetNotRX(4, 1, new[] { 1, 2, 3 }));
+            Assert.Same(pick, await Task.WhenAny(pick, Task.Delay(5000)));
+            Assert.Matches("^[123],4,5,6$", await pick);
         }
     }
 }

@@ -1326,11 +1326,12 @@ namespace L.BrineLor.K3.Classes
                 {
                     if (tj.Contains(t))
                     {
-                        // number.Length - tj.Count is how many given numbers are already in rs.
-                        // Once that reaches rxCount - 1, further given numbers are skipped. For
-                        // example, with rxCount 2 at most one given number appears.
-                        if (number.Length - tj.Count >= rxCount - 1) continue;
-                        tj.Remove(t);
+                        // number.Length - tj.Count is how many dice rs already holds, and a face
+                        // holds every die showing it. A face that would take that past rxCount - 1
+                        // is skipped while other faces remain. For example, with rxCount 2 at most
+                        // one die appears.
+                        if (number.Length - tj.Count + tj.Count(p => p == t) > rxCount - 1 && rs.Count + tj.Distinct().Count() < 6) continue;
+                        tj.RemoveAll(p => p == t);
                     }
                     rs.Add(t);
                 }

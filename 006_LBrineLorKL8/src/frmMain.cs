@@ -20,7 +20,7 @@ namespace L.BrineLor.KL8
     /// 主窗体
     /// </summary>
     [ComVisible(true)]
-    public class frmMain : ProjectWebForm, IRefreshLotteryData, IRefreshConfig
+    public partial class frmMain : ProjectWebForm, IRefreshLotteryData, IRefreshConfig
     {
         #region 字段、属性
         public frmMain()
@@ -170,14 +170,6 @@ namespace L.BrineLor.KL8
             }
         }
 
-        /// <summary>
-        /// 获取计划信息（计划分析页面的统计，尚未接入，返回空表示没有统计）
-        /// </summary>
-        public string GetInfo(string group, string key, string name, bool isFirst, string qqContent, int count, bool getInfo, string lfKey)
-        {
-            return "";
-        }
-
         #region 刷新开奖数据
         /// <summary>
         /// 刷新开奖数据
@@ -202,6 +194,8 @@ namespace L.BrineLor.KL8
                     }
                     ExJs("$('#spanOpenTime').html(" + JsonConvert.SerializeObject(WebUtility.HtmlEncode(Convert.ToString(data.OpenTime))) + ");");
                 }
+                // 重新统计当前的玩法页签
+                ExJs("RefreshSelectTAB();");
             }
             catch (Exception ex)
             {

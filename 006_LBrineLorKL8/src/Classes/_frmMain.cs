@@ -67,13 +67,13 @@ namespace L.BrineLor.KL8 {
             // sees the page before its fields are filled.
             ExJs("$('#txtExceptCount').val(" + Session.UserConfig.QQConfig.ExceptCount + ");");
             ExJs("$('#txtSendInterval').val(" + Session.UserConfig.QQConfig.SendInterval + ");");
-            // Single quotes are escaped because each value is inserted into a single-quoted script
-            // string literal; an unescaped quote would end the literal early.
-            ExJs("$('#txtOK').val('" + Session.UserConfig.QQConfig.OK.Replace("'", "\\'") + "');");
-            ExJs("$('#txtNO').val('" + Session.UserConfig.QQConfig.NO.Replace("'", "\\'") + "');");
+            // Backslashes are escaped first and single quotes after, because each value is inserted
+            // into a single-quoted script string literal; an unescaped quote would end it early.
+            ExJs("$('#txtOK').val('" + Session.UserConfig.QQConfig.OK.Replace("\\", "\\\\").Replace("'", "\\'") + "');");
+            ExJs("$('#txtNO').val('" + Session.UserConfig.QQConfig.NO.Replace("\\", "\\\\").Replace("'", "\\'") + "');");
             // CRLF pairs become the two-character sequence \r\n so the script literal stays on one
             // line and the textarea receives real line breaks.
-            ExJs("$('#txtQQContent').val('" + Session.UserConfig.QQContent.Replace("'", "\\'").Replace("\r\n", "\\r\\n") + "');");
+            ExJs("$('#txtQQContent').val('" + Session.UserConfig.QQContent.Replace("\\", "\\\\").Replace("'", "\\'").Replace("\r\n", "\\r\\n") + "');");
         }
 
         /// <summary>

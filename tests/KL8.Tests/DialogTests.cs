@@ -1,0 +1,138 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using L.BrineLor.KL8;
+using L.BrineLor.KL8.Classes;
+using L.BrineLor.KL8.Config;
+using L.BrineLor.XML;
+using Xunit;
+
+// Session is static: its tests run one at a time
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace L.BrineLor.Tests
+{
+    /// <summary>
+    /// The rules under KL8's dialogs that run without a page: the draw file import and export of
+    /// frmLotteryData, UserConfig's files and its draw list upkeep.
+    /// </summary>
+    public class DialogTests : IDisposable
+    {
+        readonly string dir = Path.Combine(Path.GetTempPath(), "kl8d-" + Guid.NewGuid().ToString("N"));
+        readonly string loginName = "kl8d-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        const string Code = "01,05,09,13,17,21,25,29,33,37,41,45,49,53,57,61,65,69,73,80";
+
+        public DialogTests()
+        {
+            typeof(SystemConfig).GetField("ResourcesPath").SetValue(null, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "L.BrineLor.Resources.dll"));
+            Directory.CreateDirectory(dir);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(dir, true);
+            string user = new UserConfig(SystemConfig.TicketKeys[0], loginName).UserPath;
+            if (Directory.Exists(user)) Directory.Delete(user, true);
+        }
+
+        /// <summary>
+        /// Session is touched only here, after ResourcesPath is set
+        /// </summary>
+        UserConfig SignedIn(params string[] expects)
+        {
+            Session.UserConfig = new UserConfig(SystemConfig.TicketKeys[0], loginName);
+            Session.UserConfig.ReadAll();
+            Session.UserConfig.LotteryDataList = expects.Select(e => new LotteryData { Expect = e, OpenCode = Code, OpenTime = "2024-01-01 09:05:00" }).ToList();
+            return Session.UserConfig;
+        }
+
+        [Fact]
+        public void ImportReadsTwentyNumbersWithEitherSeparatorsAndSkipsMalformedLines()
+        {
+            foreach (var split in new[] { new[] { "|", " " }, new[] { " ", "-" } })
+            {
+                string file = Path.Combine(dir, "import.txt");
+                File.WriteAllLines(file, new[] {
+                    "2024001" + split[0] + Code.Replace(",", split[1]) + split[0] + "2024-01-01 09:05:00",
+                    "malformed",
+                    "2024002" + split[0],
+                    "2024003" + split[0] + Code.Replace(",", split[1]) });
+                var list = frmLotteryData.ReadFile(file, split[0], split[1]);
+                Assert.Equal(new[] { "2024001", "2024003" }, list.Select(d => d.Expect));
+                Assert.All(list, d => Assert.Equal(Code, d.OpenCode));
+                Assert.Equal("2024-01-01 09:05:00", list[0].OpenTime);
+                Assert.Null(list[1].OpenTime);
+            }
+        }
+
+        [Fact]
+        public void ExportWritesLinesThatImportReadsBack()
+        {
+            SignedIn("2024001", "2024002");
+            string file = Path.Combine(dir, "export.txt");
+            frmLotteryData.WriteFile(file, "\t", " ");
+            Assert.Equal("2024001\t" + Code.Replace(",", " ") + "\t2024-01-01 09:05:00", File.ReadAllLines(file)[0]);
+            var list = frmLotteryData.ReadFile(file, "\t", " ");
+            Assert.Equal(new[] { "2024001", "2024002" }, list.Select(d => d.Expect));
+            Assert.All(list, d => Assert.Equal(Code + "|2024-01-01 09:05:00", d.OpenCode + "|" + d.OpenTime));
+        }
+
+        [Fact]
+        public void RefreshLotteryDataSortsDropsDuplicatesAndKeepsNewest1000()
+        {
+            var expects = Enumerable.Range(1, 1002).Select(i => (2024000000 + i).ToString()).Reverse().ToList();
+            expects.Insert(500, "2024001002");
+            SignedIn(expects.ToArray()).RefreshLotteryData();
+            var kept = Enumerable.Range(3, 1000).Select(i => (2024000000 + i).ToString()).ToList();
+            Assert.Equal(kept, Session.UserConfig.LotteryDataList.Select(d => d.Expect));
+            Assert.Equal(kept, XMLHelper.Deserialize<List<LotteryData>>(Session.UserConfig.LotteryDataPath).Select(d => d.Expect));
+        }
+
+        [Fact]
+        public void UserConfigSavesAndReadsGroupPlansDataPortsConfigAndQQSettings()
+        {
+            var saved = SignedIn();
+            Assert.Equal(new[] { "默认" }, saved.GroupNumberPlan.GroupNumberPlanList.Keys);
+            Assert.Equal(" ,", saved.Import.DataSplit + saved.Import.NumberSplit);
+            saved.GroupNumberPlan.GroupNumberPlanList.Add("方案1", new List<GroupCondition> { new GroupCondition { Key = "DANMA", Group = "", Name = "胆码", Title = "胆码", AllValues = "01,02", Values = "01" } });
+            saved.GroupNumberPlan.SelectKey = "方案1";
+            saved.Import = new DataPort { DataSplit = "|", NumberSplit = " " };
+            saved.Export = new DataPort { DataSplit = "\t", NumberSplit = "" };
+            saved.Config.IsSound = false;
+            saved.Config.IsAutoLotteryData = false;
+            saved.QQConfig.ExceptCount = 5;
+            saved.QQConfig.OK = "对\\'";
+            saved.QQContent = "第一行 \\ '\r\n第二行";
+            Assert.True(saved.SaveGroupNumberPlan());
+            saved.SaveImport();
+            saved.SaveExport();
+            saved.SaveConfig();
+            Assert.True(saved.SaveQQConfig());
+
+            var read = new UserConfig(SystemConfig.TicketKeys[0], loginName);
+            read.ReadAll();
+            Assert.Equal("方案1", read.GroupNumberPlan.SelectKey);
+            Assert.Equal("DANMA|01", string.Join("", read.GroupNumberPlan.GroupNumberPlanList["方案1"].Select(c => c.Key + "|" + c.Values)));
+            Assert.Equal("| \t", read.Import.DataSplit + read.Import.NumberSplit + read.Export.DataSplit + read.Export.NumberSplit);
+            Assert.False(read.Config.IsSound || read.Config.IsAutoLotteryData);
+            Assert.Equal(5, read.QQConfig.ExceptCount);
+            Assert.Equal("对\\'", read.QQConfig.OK);
+            Assert.Equal(saved.QQContent, read.QQContent);
+        }
+
+        [Fact]
+        public void DialogPagesArePacked()
+        {
+            Session.WebServer.Start();
+            using (WebClient web = new WebClient() { Encoding = System.Text.Encoding.UTF8 })
+            {
+                foreach (string page in new[] { "frmLotteryData", "frmAddDataPort", "frmSettingDataPort", "frmSystemSettings", "frmQQSendConfig", "frmGroupNumberName", "frmComplexAnalysis", "frmAnalysisPlan", "frmAbout", "frmRefresh" })
+                {
+                    Assert.Contains("window.external.HTMLInitCompleted()", web.DownloadString("http://127.0.0.1:" + Session.WebServer.Port + "/Html/" + page + ".html"));
+                }
+            }
+        }
+    }
+}

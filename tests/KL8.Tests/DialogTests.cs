@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
 using L.BrineLor.KL8;
 using L.BrineLor.KL8.Classes;
 using L.BrineLor.KL8.Config;
@@ -120,19 +119,6 @@ namespace L.BrineLor.Tests
             Assert.Equal(5, read.QQConfig.ExceptCount);
             Assert.Equal("对\\'", read.QQConfig.OK);
             Assert.Equal(saved.QQContent, read.QQContent);
-        }
-
-        [Fact]
-        public void DialogPagesArePacked()
-        {
-            Session.WebServer.Start();
-            using (WebClient web = new WebClient() { Encoding = System.Text.Encoding.UTF8 })
-            {
-                foreach (string page in new[] { "frmLotteryData", "frmAddDataPort", "frmSettingDataPort", "frmSystemSettings", "frmQQSendConfig", "frmGroupNumberName", "frmComplexAnalysis", "frmAnalysisPlan", "frmAbout", "frmRefresh" })
-                {
-                    Assert.Contains("window.external.HTMLInitCompleted()", web.DownloadString("http://127.0.0.1:" + Session.WebServer.Port + "/Html/" + page + ".html"));
-                }
-            }
         }
     }
 }

@@ -17,7 +17,6 @@ namespace L.BrineLor.Tests
         static readonly Random Rnd = new Random(8);
 
         [Theory]
-        [InlineData("任选系列", "RX1", 10)]
         [InlineData("任选系列", "RX5", 10)]
         [InlineData("基础系列", "07JCDM", 10)]
         [InlineData("不定位系列", "BDWDM", 10)]

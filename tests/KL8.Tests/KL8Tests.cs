@@ -101,9 +101,9 @@ namespace L.BrineLor.Tests
             using (WebClient web = new WebClient() { Encoding = System.Text.Encoding.UTF8 })
             {
                 string root = "http://127.0.0.1:" + Session.WebServer.Port + "/";
-                foreach (string page in new[] { "Html/frmLogin.html", "Html/frmMain.html", "Html/frmMessageBox.html" })
+                foreach (string page in new[] { "frmLogin", "frmMain", "frmMessageBox", "frmLotteryData", "frmAddDataPort", "frmSettingDataPort", "frmSystemSettings", "frmQQSendConfig", "frmGroupNumberName", "frmComplexAnalysis", "frmAnalysisPlan", "frmAbout", "frmRefresh", "frmSearchFormula", "frmFormulaName", "frmFormulaManager" })
                 {
-                    Assert.Contains("window.external.HTMLInitCompleted()", web.DownloadString(root + page));
+                    Assert.Contains("window.external.HTMLInitCompleted()", web.DownloadString(root + "Html/" + page + ".html"));
                 }
                 Assert.Contains("jQuery", web.DownloadString(root + "Scripts/jquery.js"));
                 Assert.Contains("function ExJs(js)", web.DownloadString(root + "Scripts/WebForm.js"));

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 namespace L.BrineLor._11x5
@@ -23,6 +24,10 @@ namespace L.BrineLor._11x5
             this.LoadUrl = @"Html\frmComplexAnalysis.html";
         }
         /// <summary>
+        /// 统计方案
+        /// </summary>
+        public Classes.AnalysisPlanList AnalysisPlanList = new Classes.AnalysisPlanList { PlanList = new XmlDictionary<string, List<Classes.AnalysisPlan>>(), SystemPlanList = new XmlDictionary<string, List<Classes.AnalysisPlan>>() };
+        /// <summary>
         /// HTML加载完成时调用该方法
         /// </summary>
         public void HTMLInitCompleted()
@@ -34,6 +39,7 @@ namespace L.BrineLor._11x5
         public void AnalysisPlanManage()
         {
             frmAnalysisPlan frmAnalysisPlan = new frmAnalysisPlan();
+            frmAnalysisPlan.AnalysisPlanList = AnalysisPlanList;
             // Opened modally with this form as owner, so the plan manager blocks and stays centred
             // over the statistics window.
             frmAnalysisPlan.ShowDialog(this);

@@ -90,85 +90,7 @@ namespace L.BrineLor._11x5
                             List<LotteryData> lotteryDataList = new List<LotteryData>();
                             for (int i = 0; i < OpenFileDialog.FileNames.Length; i++)
                             {
-                                StreamReader sr = File.OpenText(OpenFileDialog.FileNames[i]);
-                                string tmpStr = null;
-
-                                // Each line is one draw. Text before the first data separator is
-                                // the period; a line with no data separator is skipped, and so is
-                                // one that ends right after it, so that draw has no code.
-                                while ((tmpStr = sr.ReadLine()) != null)
-                                {
-                                    int startInx = tmpStr.IndexOf(dataSplit);
-                                    if (startInx != -1)
-                                    {
-                                        LotteryData data = new LotteryData();
-                                        data.Expect = tmpStr.Substring(0, startInx).Trim();
-                                        startInx += dataSplit.Length;
-                                        if (startInx < tmpStr.Length)
-                                        {
-                                            tmpStr = tmpStr.Substring(startInx);
-                                            int tmpInt = 0;
-                                            StringBuilder sb = new StringBuilder();
-                                            if (numberSplit == "")
-                                            {
-                                                // With an empty number separator each character is
-                                                // one number, so "0123" becomes "0,1,2,3,". At most
-                                                // 10 characters are taken and the remainder is still
-                                                // appended below.
-                                                for (int j = 0; j < tmpStr.Length && j < 10; j++)
-                                                {
-                                                    sb.Append(tmpStr[j] + ",");
-                                                    tmpInt++;
-                                                }
-                                            }
-                                            else
-                                            {
-                                                // At most 10 separated numbers are split off here.
-                                                // Whatever follows, up to the next data separator,
-                                                // is appended as the last number, so the code can
-                                                // hold 11 parts.
-                                                for (int j = 0; j < 10; j++)
-                                                {
-                                                    startInx = tmpStr.IndexOf(numberSplit);
-                                                    if (startInx == -1)
-                                                    {
-                                                        break;
-                                                    }
-                                                    sb.Append(tmpStr.Substring(0, startInx).Trim() + ",");
-                                                    startInx += numberSplit.Length;
-                                                    if (startInx >= tmpStr.Length)
-                                                    {
-                                                        break;
-                                                    }
-                                                    tmpStr = tmpStr.Substring(startInx);
-                                                }
-                                            }
-                                            // A second data separator ends the code, and the text
-                                            // after it, trimmed, becomes the open time. Without it
-                                            // the whole remainder joins the code and OpenTime is
-                                            // not set.
-                                            startInx = tmpStr.IndexOf(dataSplit);
-                                            if (startInx > -1)
-                                            {
-                                                sb.Append(tmpStr.Substring(0, startInx));
-                                                startInx += dataSplit.Length;
-                                                if (startInx < tmpStr.Length)
-                                                {
-                                                    data.OpenTime = tmpStr.Substring(startInx).Trim();
-                                                }
-                                            }
-                                            else
-                                            {
-                                                sb.Append(tmpStr.Substring(0));
-                                            }
-                                            // Trailing commas from the loops are trimmed, so the
-                                            // code is always stored comma-separated whatever
-                                            // separator the file used.
-                                            data.OpenCode = sb.ToString().Trim().Trim(',');
-                                            lotteryDataList.Add(data);
-                                        }
-                                    }
-                                }
+                                lotteryDataList.AddRange(ReadFile(OpenFileDialog.FileNames[i], dataSplit, numberSplit));
                             }
                             // Every file is parsed before the lock is taken, so the list is
                             // cleared (when isFg is true) and refilled in one locked step. If
@@ -199,6 +121,97 @@ namespace L.BrineLor._11x5
                     });
                 }
             }
+        }
+        #endregion
+
+        #region 读取导入文件
+        /// <summary>
+        /// 读取导入文件中的开奖数据
+        /// </summary>
+        public static List<LotteryData> ReadFile(string fileName, string dataSplit, string numberSplit)
+        {
+            List<LotteryData> lotteryDataList = new List<LotteryData>();
+            StreamReader sr = File.OpenText(fileName);
+            string tmpStr = null;
+
+            // Each line is one draw. Text before the first data separator is
+            // the period; a line with no data separator is skipped, and so is
+            // one that ends right after it, so that draw has no code.
+            while ((tmpStr = sr.ReadLine()) != null)
+            {
+                int startInx = tmpStr.IndexOf(dataSplit);
+                if (startInx != -1)
+                {
+                    LotteryData data = new LotteryData();
+                    data.Expect = tmpStr.Substring(0, startInx).Trim();
+                    startInx += dataSplit.Length;
+                    if (startInx < tmpStr.Length)
+                    {
+                        tmpStr = tmpStr.Substring(startInx);
+                        int tmpInt = 0;
+                        StringBuilder sb = new StringBuilder();
+                        if (numberSplit == "")
+                        {
+                            // With an empty number separator each character is
+                            // one number, so "0123" becomes "0,1,2,3,". At most
+                            // NumberCount characters are taken and the remainder is still
+                            // appended below.
+                            for (int j = 0; j < tmpStr.Length && j < SystemConfig.NumberCount; j++)
+                            {
+                                sb.Append(tmpStr[j] + ",");
+                                tmpInt++;
+                            }
+                        }
+                        else
+                        {
+                            // At most NumberCount - 1 separated numbers are split off here.
+                            // Whatever follows, up to the next data separator,
+                            // is appended as the last number, so the code can
+                            // hold NumberCount parts.
+                            for (int j = 0; j < SystemConfig.NumberCount - 1; j++)
+                            {
+                                startInx = tmpStr.IndexOf(numberSplit);
+                                if (startInx == -1)
+                                {
+                                    break;
+                                }
+                                sb.Append(tmpStr.Substring(0, startInx).Trim() + ",");
+                                startInx += numberSplit.Length;
+                                if (startInx >= tmpStr.Length)
+                                {
+                                    break;
+                                }
+                                tmpStr = tmpStr.Substring(startInx);
+                            }
+                        }
+                        // A second data separator ends the code, and the text
+                        // after it, trimmed, becomes the open time. Without it
+                        // the whole remainder joins the code and OpenTime is
+                        // not set.
+                        startInx = tmpStr.IndexOf(dataSplit);
+                        if (startInx > -1)
+                        {
+                            sb.Append(tmpStr.Substring(0, startInx));
+                            startInx += dataSplit.Length;
+                            if (startInx < tmpStr.Length)
+                            {
+                                data.OpenTime = tmpStr.Substring(startInx).Trim();
+                            }
+                        }
+                        else
+                        {
+                            sb.Append(tmpStr.Substring(0));
+                        }
+                        // Trailing commas from the loops are trimmed, so the
+                        // code is always stored comma-separated whatever
+                        // separator the file used.
+                        data.OpenCode = sb.ToString().Trim().Trim(',');
+                        lotteryDataList.Add(data);
+                    }
+                }
+            }
+            sr.Close();
+            return lotteryDataList;
         }
         #endregion
 
@@ -413,20 +426,7 @@ namespace L.BrineLor._11x5
                     {
                         string dataSplit = Session.UserConfig.Export.DataSplit;
                         string numberSplit = Session.UserConfig.Export.NumberSplit;
-                        // A line is written as period, separator, code, separator, time. This is
-                        // the same layout the import reads, so files round-trip when the import
-                        // and export separators match.
-                        StreamWriter sw = File.CreateText(SaveFileDialog.FileName);
-                        lock (Session.UserConfig.LotteryDataList)
-                        {
-                            for (int i = 0; i < Session.UserConfig.LotteryDataList.Count; i++)
-                            {
-                                sw.WriteLine(Session.UserConfig.LotteryDataList[i].Expect + dataSplit + Session.UserConfig.LotteryDataList[i].OpenCode.Replace(",", numberSplit) + dataSplit + Session.UserConfig.LotteryDataList[i].OpenTime);
-                            }
-                        }
-                        // If a write throws, the writer is not closed here, and the file may stay
-                        // open.
-                        sw.Close();
+                        WriteFile(SaveFileDialog.FileName, dataSplit, numberSplit);
                         this.MsgOK("导出成功！");
                     }
                 }
@@ -435,6 +435,29 @@ namespace L.BrineLor._11x5
                     this.Error("导出错误：" + ex.Message);
                 }
             }
+        }
+        #endregion
+
+        #region 写出导出文件
+        /// <summary>
+        /// 把开奖数据写入导出文件
+        /// </summary>
+        public static void WriteFile(string fileName, string dataSplit, string numberSplit)
+        {
+            // A line is written as period, separator, code, separator, time. This is
+            // the same layout the import reads, so files round-trip when the import
+            // and export separators match.
+            StreamWriter sw = File.CreateText(fileName);
+            lock (Session.UserConfig.LotteryDataList)
+            {
+                for (int i = 0; i < Session.UserConfig.LotteryDataList.Count; i++)
+                {
+                    sw.WriteLine(Session.UserConfig.LotteryDataList[i].Expect + dataSplit + Session.UserConfig.LotteryDataList[i].OpenCode.Replace(",", numberSplit) + dataSplit + Session.UserConfig.LotteryDataList[i].OpenTime);
+                }
+            }
+            // If a write throws, the writer is not closed here, and the file may stay
+            // open.
+            sw.Close();
         }
         #endregion
 
@@ -456,8 +479,8 @@ namespace L.BrineLor._11x5
         /// </summary>
         public void RefreshConfig()
         {
-            object spanAuto = this.ExJsGet("$('#spanAuto').attr('checked');");
-            // The checkbox state can come back null or DBNull, and both count as unchecked.
+            object spanAuto = this.ExJsGet("$('#spanAuto').attr('checked') ? true : false;");
+            // The checkbox state is read as true or false; null or DBNull count as unchecked.
             bool isAuto = spanAuto != null && !(spanAuto is DBNull) && Convert.ToBoolean(spanAuto);
             // The click is triggered only when the states differ, which keeps the page in step
             // with the config without toggling it back.

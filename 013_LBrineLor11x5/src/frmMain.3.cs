@@ -45,6 +45,8 @@ namespace L.BrineLor._11x5
       // before the tip is shown and outside the worker's try blocks, so anything thrown here is
       // not reported through Error.
       int maxError = Convert.ToInt32(ExJs("$('#txtGLTJRC').val();"));
+      // The conditions are those of the page's condition list at this moment.
+      GroupConditionList = ReadGroupCondition();
       // The tip opened here is closed only by the CloseLoading in the worker's finally block,
       // which keeps the two paired.
       ShowTipLoading("正在组号，请稍后");
@@ -1167,14 +1169,11 @@ namespace L.BrineLor._11x5
                                 check = Numbers.IsXT(condition.Values, num2, num3, num4);
                               }
                               // Under the first Type value the check must hold, and under the
-                              // second it must not; any other Type never counts. On a failure the
-                              // break leaves the whole condition loop, so later conditions are not
-                              // evaluated. With maxError 1 and a typed condition failing first,
-                              // errorCount is 1 and the pick is kept without checking the rest.
+                              // second it must not; any other Type never counts. A failure counts
+                              // once, and the tolerance test below decides whether to go on.
                               if ((condition.Type == "定码" && !check) || (condition.Type == "杀码" && check))
                               {
                                 errorCount++;
-                                break;
                               }
                             }
                             // Stops checking once the pick can no longer be kept, which saves work

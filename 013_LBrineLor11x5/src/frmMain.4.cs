@@ -29,6 +29,22 @@ namespace L.BrineLor._11x5
     {
         #region 保存组号方案
         /// <summary>
+        /// 读取主页面的条件列表(AddGroupCondition添加的各行)
+        /// </summary>
+        List<GroupCondition> ReadGroupCondition()
+        {
+            var list = new List<GroupCondition>();
+            var count = Convert.ToInt32(ExJsGet("$('#divGroupCondition .condition').length;"));
+            for (var i = 0; i < count; i++)
+            {
+                var row = "$('#divGroupCondition .condition:eq(" + i + ")')";
+                Func<string, string> attr = name => Convert.ToString(ExJsGet(row + ".attr('" + name + "');"));
+                list.Add(new GroupCondition { Key = attr("key"), Group = attr("group"), Type = attr("type"), AllValues = attr("allValues"), Values = attr("values"), Name = attr("name"), Title = attr("title") });
+            }
+            return list;
+        }
+
+        /// <summary>
         /// 保存组号方案
         /// </summary>
         public void SaveGroupPlan(bool isOther)
@@ -59,8 +75,9 @@ namespace L.BrineLor._11x5
                 name = Convert.ToString(ExJsGet("$('#SelectZHFA').combobox('getText');")).Trim();
             }
 
-            // An existing name is overwritten with the current GroupConditionList, and an unknown
+            // An existing name is overwritten with the page's current conditions, and an unknown
             // name adds a new entry.
+            GroupConditionList = ReadGroupCondition();
             if (Session.UserConfig.GroupNumberPlan.GroupNumberPlanList.ContainsKey(name))
             {
                 Session.UserConfig.GroupNumberPlan.GroupNumberPlanList[name] = GroupConditionList;
@@ -390,5 +407,14 @@ namespace L.BrineLor._11x5
            }
         }
         #endregion
+
+        /// <summary>
+        /// QQ群发参数设置
+        /// </summary>
+        public void ShowQQSendConfig()
+        {
+            frmQQSendConfig frm = new frmQQSendConfig();
+            frm.ShowDialog(this);
+        }
     }
 }

@@ -35,6 +35,8 @@ namespace L.BrineLor._11x5
             // the page receives neither a count nor a list from this run.
             try
             {
+                // The conditions are those of the page's condition list at this moment.
+                GroupConditionList = ReadGroupCondition();
                 // Number of accepted arrangements. It changes only in the accept branch, together
                 // with the append to sb, so it always equals the number of lines in the text that
                 // is sent.
@@ -1203,7 +1205,6 @@ namespace L.BrineLor._11x5
                                                 if ((c.Type == "定码" && !b) || (c.Type == "杀码" && b != false))
                                                 {
                                                     error++;
-                                                    break;
                                                 }
                                             }
 

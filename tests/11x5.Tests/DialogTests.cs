@@ -1,0 +1,105 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Windows.Forms;
+using L.BrineLor._11x5.Classes;
+using L.BrineLor._11x5.Config;
+using L.BrineLor._11x5.Utility;
+using Xunit;
+
+namespace L.BrineLor._11x5.Tests
+{
+    /// <summary>
+    /// The rules under 11x5's dialogs and QQ send that run without a page: frmLotteryData's draw
+    /// file import and export, QQSend's message, the dialogs and their packed pages. Session is
+    /// touched only in this class.
+    /// </summary>
+    public class DialogTests : IDisposable
+    {
+        readonly string dir = Path.Combine(Path.GetTempPath(), "11x5d-" + Guid.NewGuid().ToString("N"));
+        const string Code = "03,10,02,05,01";
+
+        public DialogTests()
+        {
+            typeof(SystemConfig).GetField("ResourcesPath").SetValue(null, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "L.BrineLor.Resources.dll"));
+            Directory.CreateDirectory(dir);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(dir, true);
+        }
+
+        [Fact]
+        public void ImportReadsFiveNumbersWithEitherSeparatorsAndSkipsMalformedLines()
+        {
+            foreach (var split in new[] { new[] { "|", " " }, new[] { " ", "-" } })
+            {
+                string file = Path.Combine(dir, "import.txt");
+                File.WriteAllLines(file, new[] {
+                    "2024010101" + split[0] + Code.Replace(",", split[1]) + split[0] + "2024-01-01 09:10:00",
+                    "malformed",
+                    "2024010102" + split[0],
+                    "2024010103" + split[0] + Code.Replace(",", split[1]) });
+                var list = frmLotteryData.ReadFile(file, split[0], split[1]);
+                Assert.Equal(new[] { "2024010101", "2024010103" }, list.Select(d => d.Expect));
+                Assert.All(list, d => Assert.Equal(Code, d.OpenCode));
+                Assert.Equal("2024-01-01 09:10:00", list[0].OpenTime);
+                Assert.Null(list[1].OpenTime);
+            }
+        }
+
+        [Fact]
+        public void ExportWritesLinesThatImportReadsBack()
+        {
+            Session.UserConfig = new UserConfig(SystemConfig.TicketKeys[0], "11x5d");
+            Session.UserConfig.LotteryDataList = new[] { "2024010101", "2024010102" }.Select(e => new LotteryData { Expect = e, OpenCode = Code, OpenTime = "2024-01-01 09:10:00" }).ToList();
+            string file = Path.Combine(dir, "export.txt");
+            frmLotteryData.WriteFile(file, "\t", " ");
+            Assert.Equal("2024010101\t03 10 02 05 01\t2024-01-01 09:10:00", File.ReadAllLines(file)[0]);
+            var list = frmLotteryData.ReadFile(file, "\t", " ");
+            Assert.Equal(new[] { "2024010101", "2024010102" }, list.Select(d => d.Expect));
+            Assert.All(list, d => Assert.Equal(Code + "|2024-01-01 09:10:00", d.OpenCode + "|" + d.OpenTime));
+        }
+
+        /// <summary>
+        /// The default template with the newest draw, and its plan part once per checked plan, in
+        /// order, as GetInfo's QQ mode fills it; with no checked plan nothing is sent.
+        /// </summary>
+        [Fact]
+        public void QQSendMessageHasTheNewestDrawAndThePlanPartForEachCheckedPlan()
+        {
+            var draw = new LotteryData { Expect = "2024010142", OpenCode = Code, OpenTime = "2024-01-01 15:50:00" };
+            string message = QQSend.GetContent(SystemConfig.DefaultQQContent, draw, new[] { "基础系列|GWDM|个位定码", "龙虎系列|LONGDM|龙虎定码" },
+                (plan, part) => part.Substring(0, part.IndexOf("[LOTTERY:FOR]")).Replace("[PLAN:NAME]", plan.Split('|')[2]));
+            string[] lines = message.Split(new[] { "\r\n" }, StringSplitOptions.None);
+            Assert.Equal(2, lines.Count(l => l == "最新 2024010142 期，号码：03,10,02,05,01 时间：2024-01-01 15:50:00"));
+            Assert.Equal(new[] { "[PLAN:GROUP] - 个位定码", "[PLAN:GROUP] - 龙虎定码", "=======================================" }, lines.Skip(5).Take(3));
+            Assert.DoesNotContain("[", message.Replace("[PLAN:GROUP]", ""));
+            Assert.Null(QQSend.GetContent(SystemConfig.DefaultQQContent, draw, new string[0], (plan, part) => part));
+        }
+
+        /// <summary>
+        /// Each dialog frmMain opens constructs, and its page is in the package.
+        /// </summary>
+        [Fact]
+        public void DialogsConstructAndTheirPagesArePacked()
+        {
+            Session.UserConfig = new UserConfig(SystemConfig.TicketKeys[0], "11x5d");
+            foreach (Func<Form> open in new Func<Form>[] { () => new frmSystemSettings(), () => new frmRefresh(), () => new frmAbout(), () => new frmLotteryData(),
+                () => new frmAddDataPort(null), () => new frmSettingDataPort(), () => new frmComplexAnalysis(), () => new frmAnalysisPlan(), () => new frmGroupNumberName(), () => new frmQQSendConfig() })
+            {
+                open().Dispose();
+            }
+            Session.WebServer.Start();
+            using (WebClient web = new WebClient() { Encoding = System.Text.Encoding.UTF8 })
+            {
+                foreach (string page in new[] { "frmSystemSettings", "frmRefresh", "frmAbout", "frmLotteryData", "frmAddDataPort", "frmSettingDataPort", "frmComplexAnalysis", "frmAnalysisPlan", "frmGroupNumberName", "frmQQSendConfig" })
+                {
+                    Assert.Contains("HTMLInitCompleted()", web.DownloadString("http://127.0.0.1:" + Session.WebServer.Port + "/Html/" + page + ".html"));
+                }
+            }
+        }
+    }
+}

@@ -8,6 +8,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Newtonsoft.Json;
@@ -153,6 +154,13 @@ namespace L.BrineLor._3DPL3
             {
                 this.Opacity = 1;
                 this.Activate();
+                // 福彩3D、排列三的票种没有工具版本，以软件版本为准
+                if (Session.UserConfig.Config.VerTool != SystemConfig.SoftVer)
+                {
+                    Session.UserConfig.Config.VerTool = SystemConfig.SoftVer;
+                    Session.UserConfig.SaveConfig();
+                    refreshLog_Click(null, null);
+                }
             }
         }
 
@@ -167,9 +175,18 @@ namespace L.BrineLor._3DPL3
                 if (Session.UserConfig.LotteryDataList.Count > 0)
                 {
                     var data = Session.UserConfig.LotteryDataList.Last();
-                    ExJs("$('#div_numbers').html(" + JsonConvert.SerializeObject(string.Concat(data.OpenCode.Split(',').Select(n => "<span>" + System.Net.WebUtility.HtmlEncode(n) + "</span>"))) + ");");
-                    ExJs("$('#spanExcept').html(" + JsonConvert.SerializeObject(System.Net.WebUtility.HtmlEncode(data.Expect)) + ");");
-                    ExJs("$('#spanOpenTime').html(" + JsonConvert.SerializeObject(System.Net.WebUtility.HtmlEncode(Convert.ToString(data.OpenTime))) + ");");
+                    // 每期3个号码，逐个显示
+                    ExJs("$('#div_numbers').html(" + JsonConvert.SerializeObject(string.Concat(data.OpenCode.Split(',').Select(n => "<span>" + WebUtility.HtmlEncode(n) + "</span>"))) + ");");
+                    var numCount = SystemConfig.Product.NumCount;
+                    if (data.Expect.Length >= numCount)
+                    {
+                        ExJs("$('#spanExcept').html(" + JsonConvert.SerializeObject(WebUtility.HtmlEncode(data.Expect.Substring(0, data.Expect.Length - numCount)) + "-<span>" + WebUtility.HtmlEncode(data.Expect.Substring(data.Expect.Length - numCount).PadLeft(SystemConfig.Product.NumCount, '0')) + "</span>") + ");");
+                    }
+                    else
+                    {
+                        ExJs("$('#spanExcept').html(" + JsonConvert.SerializeObject(WebUtility.HtmlEncode(data.Expect.Replace(",", ""))) + ");");
+                    }
+                    ExJs("$('#spanOpenTime').html(" + JsonConvert.SerializeObject(WebUtility.HtmlEncode(Convert.ToString(data.OpenTime))) + ");");
                 }
             }
             catch (Exception ex)

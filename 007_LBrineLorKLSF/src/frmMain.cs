@@ -84,11 +84,11 @@ namespace L.BrineLor.KLSF
                     var numCount = SystemConfig.Product.NumCount;
                     if (data.Expect.Length >= numCount)
                     {
-                        ExJs("$('#spanExcept').html(" + JsonConvert.SerializeObject(WebUtility.HtmlEncode(data.Expect.Substring(0, data.Expect.Length - numCount)) + "-<span>" + WebUtility.HtmlEncode(data.Expect.Substring(data.Expect.Length - numCount)) + "</span>") + ");");
+                        ExJs("$('#spanExcept').html(" + JsonConvert.SerializeObject(WebUtility.HtmlEncode(data.Expect.Substring(0, data.Expect.Length - numCount)) + "-<span>" + WebUtility.HtmlEncode(data.Expect.Substring(data.Expect.Length - numCount).PadLeft(SystemConfig.Product.NumCount, '0')) + "</span>") + ");");
                     }
                     else
                     {
-                        ExJs("$('#spanExcept').html(" + JsonConvert.SerializeObject(WebUtility.HtmlEncode(data.Expect)) + ");");
+                        ExJs("$('#spanExcept').html(" + JsonConvert.SerializeObject(WebUtility.HtmlEncode(data.Expect.Replace(",", ""))) + ");");
                     }
                     ExJs("$('#spanOpenTime').html(" + JsonConvert.SerializeObject(WebUtility.HtmlEncode(Convert.ToString(data.OpenTime))) + ");");
                 }
@@ -105,7 +105,7 @@ namespace L.BrineLor.KLSF
         void MessageProcess_LoginOffline(MessageProcess mp, string message)
         {
             Session.GetNewLotteryData.Stop();
-            mp.Client.Disconnect();
+            Session.MessageProcess.Client.Disconnect();
             this.Warning(message);
             Application.Restart();
         }

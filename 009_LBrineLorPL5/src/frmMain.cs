@@ -126,7 +126,7 @@ namespace L.BrineLor.PL5
         void MessageProcess_LoginOffline(MessageProcess mp, string message)
         {
             Session.GetNewLotteryData.Stop();
-            mp.Client.Disconnect();
+            Session.MessageProcess.Client.Disconnect();
             this.Warning(message);
             Application.Restart();
         }
@@ -209,7 +209,7 @@ namespace L.BrineLor.PL5
             {
                 if (string.IsNullOrEmpty(lfkey))
                 {
-                    if (Session.UserConfig.PlayInfoList[key].FormulaList.ContainsKey(Session.UserConfig.PlayInfoList[key].FormulaKey))
+                    if (Session.UserConfig.PlayInfoList[key].FormulaList.ContainsKey(Session.UserConfig.PlayInfoList[key].FormulaKey ?? ""))
                     {
                         lfkey = Session.UserConfig.PlayInfoList[key].FormulaKey;
                     }
@@ -236,7 +236,7 @@ namespace L.BrineLor.PL5
                 lfkey = "默认";
                 list.Add(new ComboxItem { text = "默认", value = "默认" });
             }
-            this.ExJs("$('#selectLF" + key + "').combobox('clear').combobox('loadData', " + JsonConvert.SerializeObject(list) + ").combobox('select', '" + lfkey + "');");
+            this.ExJs("$('#selectLF" + key + "').combobox('clear').combobox('loadData', " + JsonConvert.SerializeObject(list) + ").combobox('select', " + JsonConvert.SerializeObject(lfkey) + ");");
             return lfkey;
         }
 

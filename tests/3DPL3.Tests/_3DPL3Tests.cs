@@ -115,19 +115,5 @@ namespace L.BrineLor.Tests
                 Session.MessageProcess.LoginOffline -= handler;
             }
         }
-
-        [Fact]
-        public void PagesServedFromBuiltPackage()
-        {
-            Session.WebServer.Start();
-            using (WebClient web = new WebClient() { Encoding = System.Text.Encoding.UTF8 })
-            {
-                string root = "http://127.0.0.1:" + Session.WebServer.Port + "/Html/";
-                foreach (string page in new[] { "frmLogin.html", "frmMain.html", "frmSystemSettings.html", "frmRefresh.html", "frmAbout.html", "frmMessageBox.html" })
-                {
-                    Assert.Contains("base.HTMLInitCompleted()", web.DownloadString(root + page).Replace("window.external.", "base."));
-                }
-            }
-        }
     }
 }

@@ -22,7 +22,7 @@ namespace L.BrineLor.QUANOLOR.Config
         /// <summary>
         /// 数字个数
         /// </summary>
-        public const int NumberCount = 10;
+        public const int NumberCount = 7;
         /// <summary>
         /// 默认公式名称
         /// </summary>

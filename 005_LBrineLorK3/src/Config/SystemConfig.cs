@@ -22,7 +22,7 @@ namespace L.BrineLor.K3.Config
         /// <summary>
         /// 数字个数
         /// </summary>
-        public const int NumberCount = 10;
+        public const int NumberCount = 3;
         /// <summary>
         /// 默认公式名称
         /// </summary>

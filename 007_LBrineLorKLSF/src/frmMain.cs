@@ -1,5 +1,5 @@
 /*
- * 主窗口：页面载入后显示昵称、授权状态和最新一期开奖，开始自动获取开奖数据；被迫下线时提示并重新启动。
+ * 主窗口：设置菜单（系统设置、重置、更新日志、关于），页面载入后显示昵称、授权状态和最新一期开奖，开始自动获取开奖数据；被迫下线时提示并重新启动。
  * 页面上各玩法打开公式搜索，并加载玩法保存的公式。
  */
 using L.BrineLor.KLSF.Classes;
@@ -8,6 +8,7 @@ using L.BrineLor.KLSF.Interface;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Runtime.InteropServices;
@@ -24,6 +25,38 @@ namespace L.BrineLor.KLSF
     {
         public frmMain()
         {
+            CmsMenu = new ContextMenuStrip();
+            CmsMenu.RenderMode = ToolStripRenderMode.Professional;
+            CmsMenu.BackColor = Color.White;
+
+            ToolStripMenuItem Miset = new ToolStripMenuItem();
+            Miset.Text = "系统设置";
+            Miset.Click += new EventHandler(system_Click);
+            Miset.Image = Properties.Resources.Setting;
+
+            ToolStripMenuItem Mire = new ToolStripMenuItem();
+            Mire.Text = "重置软件配置";
+            Mire.Click += new EventHandler(reset_Click);
+            Mire.Image = Properties.Resources.reset;
+
+            ToolStripSeparator MSep = new ToolStripSeparator();
+
+            ToolStripMenuItem Mura = new ToolStripMenuItem();
+            Mura.Text = "更新日志";
+            Mura.Image = Properties.Resources.refresh;
+            Mura.Click += new EventHandler(refreshLog_Click);
+
+            ToolStripMenuItem Mabo = new ToolStripMenuItem();
+            Mabo.Text = "关于";
+            Mabo.Image = Properties.Resources.cb_16x16.ToBitmap();
+            Mabo.Click += new EventHandler(about_Click);
+
+            CmsMenu.Items.Add(Miset);
+            CmsMenu.Items.Add(Mire);
+            CmsMenu.Items.Add(MSep);
+            CmsMenu.Items.Add(Mura);
+            CmsMenu.Items.Add(Mabo);
+
             this.Size = new Size(1000, 700);
             this.MinimumSize = this.Size;
             this.StartPosition = FormStartPosition.CenterScreen;
@@ -32,8 +65,64 @@ namespace L.BrineLor.KLSF
 
             this.FormBorderStyle = FormBorderStyle.FixedSingle;
             this.MaximizeBox = false;
+            this.DisplayMenuButton = true;
             // 页面载入(HTMLInitCompleted)后才显示
             this.Opacity = 0;
+        }
+
+        void refreshLog_Click(object sender, EventArgs e)
+        {
+            frmRefresh fm = new frmRefresh();
+            fm.ShowDialog(this);
+        }
+        void reset_Click(object sender, EventArgs e)
+        {
+            if (this.MsgYesNo("系统提示", "重置软件配置将清空当前用户的所有数据，是否执行？"))
+            {
+                try
+                {
+                    var users = UserConfig.ReadLoginUsers();
+                    for (int i = 0; i < users.Count; i++)
+                    {
+                        var user = users[i];
+                        if (user.LoginName.ToLower() == Session.User.LoginName.ToLower())
+                        {
+                            users.RemoveAt(i);
+                            break;
+                        }
+                    }
+                    UserConfig.SaveLoginUsers(users);
+                    var userPath = new DirectoryInfo(Session.UserConfig.UserPath);
+                    if (userPath.Exists)
+                    {
+                        userPath.Delete(true);
+                    }
+                    Session.GetNewLotteryData.Stop();
+                    Session.MessageProcess.Client.Disconnect();
+
+                    this.Msg("重置软件配置成功，请重新登录！");
+                    Application.Restart();
+                }
+                catch (Exception ex)
+                {
+                    this.Error("重置软件出错：" + ex.Message);
+                }
+            }
+        }
+        void system_Click(object sender, EventArgs e)
+        {
+            frmSystemSettings frm = new frmSystemSettings();
+            frm.ShowDialog(this);
+        }
+        void about_Click(object sender, EventArgs e)
+        {
+            frmAbout frm = new frmAbout();
+            frm.ShowDialog(this);
+        }
+        protected override Boolean OnMenuButtonClick(Control sender)
+        {
+            CmsMenu.Show(this, sender.Location.X + 1, sender.Location.Y + sender.Height);
+            return true;
         }
 
         /// <summary>
@@ -67,6 +156,13 @@ namespace L.BrineLor.KLSF
             {
                 this.Opacity = 1;
                 this.Activate();
+                // 票种没有工具版本，以软件版本为准
+                if (Session.UserConfig.Config.VerTool != SystemConfig.SoftVer)
+                {
+                    Session.UserConfig.Config.VerTool = SystemConfig.SoftVer;
+                    Session.UserConfig.SaveConfig();
+                    refreshLog_Click(null, null);
+                }
             }
         }
 
@@ -168,5 +264,6 @@ namespace L.BrineLor.KLSF
             // 主窗口关闭即结束程序的消息循环(登录窗口只是隐藏)
             Application.ExitThread();
         }
+        private ContextMenuStrip CmsMenu;
     }
 }

@@ -1,11 +1,12 @@
 /*
  * Enumerates every ordered arrangement of five distinct numbers from 1 to 11 and scores each one
- * against the saved group conditions, keeping those whose miss count stays within the tolerance
+ * against the page's group conditions, keeping those whose miss count stays within the tolerance
  * passed in. GetGroup builds the arrangements with five nested loops over one shared list that
  * each level shrinks and then restores, turns each arrangement into zero-padded text, and hands
  * slices of its five numbers to the Numbers pattern tests. The form's GroupConditionList is
- * read for every arrangement; when it is empty, every arrangement is accepted. The accepted count and the joined list go to the embedded page in one
- * script, and the loading indicator is closed whatever the outcome.
+ * read for every arrangement; when it is empty, every arrangement is accepted. The accepted
+ * count and the joined list go to the embedded page in one script, and the loading indicator is
+ * closed whatever the outcome.
  */
 using L.BrineLor.FilePackage;
 using L.BrineLor._11x5.Classes;

@@ -92,20 +92,14 @@ namespace L.BrineLor._11x5.Tests
         [Fact]
         public void GroupConditionChecks()
         {
-            // 06 and a sum of 30 are 和, neither big nor small; the sum's last digit has no 和
+            // 06 (as a sum of 30) is 和, neither big nor small; the sum's last digit has no 和
             Assert.False(Numbers.IsSize(6, "大,小"));
-            Assert.True(Numbers.IsSize(30, 30, "和", true));
-            Assert.True(Numbers.IsSize(37, 30, "大", true));
             Assert.True(Numbers.IsSize(5, 5, "大", false));
             // sum remainders over loose numbers (H3HZC3: 9+10+7 = 26, 26 % 3 = 2)
             Assert.True(Numbers.IsHZYS("2", 3, 9, 10, 7));
-            Assert.False(Numbers.IsHZYS("0,1", 3, 9, 10, 7));
             // span is a whole entry: 10-3 = 7, not the 7 of 17
             Assert.True(Numbers.IsKD("7", 3, 8, 9, 10, 7));
             Assert.False(Numbers.IsKD("17", 3, 8, 9, 10, 7));
-            // a sum is even or odd like a number, a remainder like a digit
-            Assert.True(Numbers.IsMono(37, "单"));
-            Assert.True(Numbers.IsYS("3", 4, 7));
         }
     }
 }

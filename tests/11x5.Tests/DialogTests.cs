@@ -22,7 +22,7 @@ namespace L.BrineLor._11x5.Tests
 
         public DialogTests()
         {
-            typeof(SystemConfig).GetField("ResourcesPath").SetValue(null, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "L.BrineLor.Resources.dll"));
+            typeof(SystemConfig).GetField("ResourcesPath").SetValue(null, Path.Combine(Path.GetDirectoryName(GetType().Assembly.Location), "L.BrineLor.Resources.dll"));
             Directory.CreateDirectory(dir);
         }
 

@@ -39,7 +39,7 @@ namespace L.BrineLor._11x5.Tests
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
-                WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory
+                WorkingDirectory = Path.GetDirectoryName(GetType().Assembly.Location)
             });
             server.StandardOutput.ReadLine(); // printed once it listens
         }

@@ -27,7 +27,7 @@ namespace L.BrineLor.Tests
         public _3DPL3Tests()
         {
             // The package is looked for beside the entry exe, which here is the SDK's test host
-            typeof(SystemConfig).GetField("ResourcesPath").SetValue(null, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "L.BrineLor.Resources.dll"));
+            typeof(SystemConfig).GetField("ResourcesPath").SetValue(null, Path.Combine(Path.GetDirectoryName(GetType().Assembly.Location), "L.BrineLor.Resources.dll"));
             Directory.CreateDirectory(dir);
             File.WriteAllText(Path.Combine(dir, "users.txt"), loginName + " 123456 演示用户\n");
             XMLHelper.Serialize(Path.Combine(dir, "FC3D.xml"), Draws("2024001", "2024002", "2024003"));
@@ -39,7 +39,7 @@ namespace L.BrineLor.Tests
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
-                WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory
+                WorkingDirectory = Path.GetDirectoryName(GetType().Assembly.Location)
             });
             server.StandardOutput.ReadLine(); // printed once it listens
             Connect();

@@ -23,7 +23,7 @@ namespace L.BrineLor.K3.Tests
         public K3Tests()
         {
             // Session's web server opens the package beside the entry exe, which here is the test host
-            typeof(SystemConfig).GetField("ResourcesPath").SetValue(null, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "L.BrineLor.Resources.dll"));
+            typeof(SystemConfig).GetField("ResourcesPath").SetValue(null, Path.Combine(Path.GetDirectoryName(GetType().Assembly.Location), "L.BrineLor.Resources.dll"));
             Directory.CreateDirectory(dir);
             File.WriteAllText(Path.Combine(dir, "users.txt"), loginName + " 123456 演示用户\n");
             TcpListener free = new TcpListener(IPAddress.Loopback, 0);
@@ -34,7 +34,7 @@ namespace L.BrineLor.K3.Tests
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
-                WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory
+                WorkingDirectory = Path.GetDirectoryName(GetType().Assembly.Location)
             });
             server.StandardOutput.ReadLine(); // printed once it listens
         }

@@ -25,7 +25,7 @@ namespace L.BrineLor.Tests
 
         public DialogTests()
         {
-            typeof(SystemConfig).GetField("ResourcesPath").SetValue(null, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "L.BrineLor.Resources.dll"));
+            typeof(SystemConfig).GetField("ResourcesPath").SetValue(null, Path.Combine(Path.GetDirectoryName(GetType().Assembly.Location), "L.BrineLor.Resources.dll"));
             Directory.CreateDirectory(dir);
         }
 

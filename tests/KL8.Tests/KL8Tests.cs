@@ -26,7 +26,7 @@ namespace L.BrineLor.Tests
         public KL8Tests()
         {
             // The package is looked for beside the entry exe, which here is the SDK's test host
-            typeof(SystemConfig).GetField("ResourcesPath").SetValue(null, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "L.BrineLor.Resources.dll"));
+            typeof(SystemConfig).GetField("ResourcesPath").SetValue(null, Path.Combine(Path.GetDirectoryName(GetType().Assembly.Location), "L.BrineLor.Resources.dll"));
             Directory.CreateDirectory(dir);
             File.WriteAllText(Path.Combine(dir, "users.txt"), loginName + " 123456 演示用户\n");
             XMLHelper.Serialize(Path.Combine(dir, "BJKL8.xml"), Draws("20240101001", "20240101002", "20240101003"));
@@ -38,7 +38,7 @@ namespace L.BrineLor.Tests
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
-                WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory
+                WorkingDirectory = Path.GetDirectoryName(GetType().Assembly.Location)
             });
             server.StandardOutput.ReadLine(); // printed once it listens
         }

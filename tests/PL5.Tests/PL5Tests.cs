@@ -26,7 +26,7 @@ namespace L.BrineLor.Tests
         public PL5Tests()
         {
             // The package is looked for beside the entry exe, which here is the SDK's test host
-            typeof(SystemConfig).GetField("ResourcesPath").SetValue(null, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "L.BrineLor.Resources.dll"));
+            typeof(SystemConfig).GetField("ResourcesPath").SetValue(null, Path.Combine(Path.GetDirectoryName(GetType().Assembly.Location), "L.BrineLor.Resources.dll"));
         }
 
         public void Dispose()
@@ -53,7 +53,7 @@ namespace L.BrineLor.Tests
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,
-                WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory
+                WorkingDirectory = Path.GetDirectoryName(GetType().Assembly.Location)
             });
             server.StandardOutput.ReadLine(); // printed once it listens
             Assert.True(Session.MessageProcess.Client.Connect("127.0.0.1", port));

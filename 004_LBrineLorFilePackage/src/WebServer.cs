@@ -258,7 +258,8 @@ namespace L.BrineLor.FilePackage
                 {
                     break;
                 }
-                catch { }
+                // 服务已停止
+                catch { if (HttpListener == null) return; }
 
                 try
                 {
@@ -285,7 +286,7 @@ namespace L.BrineLor.FilePackage
             if (ServerThread != null)
             {
                 ServerThread.Abort();
-                HttpListener = null;
+                ServerThread = null;
             }
 
             IsStart = false;

@@ -234,7 +234,7 @@ namespace L.BrineLor.FilePackage
 
         private void ServerListener()
         {
-            while (true)
+            while (HttpListener != null)
             {
                 HttpListenerContext http = null;
                 try
@@ -285,7 +285,7 @@ namespace L.BrineLor.FilePackage
             if (ServerThread != null)
             {
                 ServerThread.Abort();
-                HttpListener = null;
+                ServerThread = null;
             }
 
             IsStart = false;

@@ -15,7 +15,7 @@ namespace L.BrineLor.Tests
 {
     /// <summary>
     /// PL5's sign-in against a stand-in server on a free port, the number rules its formula search
-    /// uses, and a formula saved as AddFormula saves it.
+    /// uses, a formula saved as AddFormula saves it, and the pages its forms load served from its package.
     /// </summary>
     public class PL5Tests : IDisposable
     {
@@ -134,6 +134,19 @@ namespace L.BrineLor.Tests
             Assert.Equal("0,2,4,6,8", m.CurNumbers);
             Assert.Equal("1,3,5", m.ExceptNumbers["2024001"]);
             Assert.Equal(3, read.PlanCycel);
+        }
+
+        [Fact]
+        public void PagesServedFromBuiltPackage()
+        {
+            Session.WebServer.Start();
+            using (WebClient web = new WebClient() { Encoding = System.Text.Encoding.UTF8 })
+            {
+                foreach (string page in new[] { "frmLogin", "frmMain", "frmMessageBox", "frmSearchFormula", "frmFormulaName", "frmSystemSettings", "frmRefresh", "frmAbout" })
+                {
+                    Assert.Contains("HTMLInitCompleted()", web.DownloadString("http://127.0.0.1:" + Session.WebServer.Port + "/Html/" + page + ".html"));
+                }
+            }
         }
     }
 }

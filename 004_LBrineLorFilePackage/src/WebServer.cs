@@ -234,7 +234,7 @@ namespace L.BrineLor.FilePackage
 
         private void ServerListener()
         {
-            while (true)
+            while (HttpListener != null)
             {
                 HttpListenerContext http = null;
                 try

@@ -258,7 +258,7 @@ namespace L.BrineLor.QUANOLOR
                 && Session.UserConfig.PlayInfoList[key].FormulaList != null && Session.UserConfig.PlayInfoList[key].FormulaList.Count > 0)
             {
                 // With no requested formula, the stored FormulaKey is used if it still exists;
-                // otherwise both lfkey and the stored key fall back to 默认.
+                // otherwise both lfkey and the stored key fall back to the first formula.
                 if (string.IsNullOrEmpty(lfkey))
                 {
                     if (Session.UserConfig.PlayInfoList[key].FormulaList.ContainsKey(Session.UserConfig.PlayInfoList[key].FormulaKey ?? ""))
@@ -267,16 +267,17 @@ namespace L.BrineLor.QUANOLOR
                     }
                     else
                     {
-                        lfkey = Session.UserConfig.PlayInfoList[key].FormulaKey = "默认";
+                        lfkey = Session.UserConfig.PlayInfoList[key].FormulaKey = Session.UserConfig.PlayInfoList[key].FormulaList.Keys.First();
                     }
                 }
                 else
                 {
                     if (!Session.UserConfig.PlayInfoList[key].FormulaList.ContainsKey(lfkey))
                     {
-                        lfkey = "默认";
+                        lfkey = Session.UserConfig.PlayInfoList[key].FormulaList.Keys.First();
                     }
                     Session.UserConfig.PlayInfoList[key].FormulaKey = lfkey;
+                    Session.UserConfig.SavePlayInfo(key);
                 }
                 foreach (var item in Session.UserConfig.PlayInfoList[key].FormulaList)
                 {

@@ -225,7 +225,7 @@ namespace L.BrineLor.KLSF
         }
 
         /// <summary>
-        /// 加载公式（lfkey为空时选玩法保存的公式，没有则为默认），返回选中的公式
+        /// 加载公式（lfkey为空时选玩法保存的公式，没有则为第一个公式），返回选中的公式
         /// </summary>
         public string LoadFormula(string key, string lfkey)
         {
@@ -240,9 +240,13 @@ namespace L.BrineLor.KLSF
                 }
                 if (!pi.FormulaList.ContainsKey(lfkey ?? ""))
                 {
-                    lfkey = SystemConfig.DefaultLFKey;
+                    lfkey = pi.FormulaList.Keys.First();
                 }
-                pi.FormulaKey = lfkey;
+                if (pi.FormulaKey != lfkey)
+                {
+                    pi.FormulaKey = lfkey;
+                    Session.UserConfig.SavePlayInfo(key);
+                }
                 foreach (var item in pi.FormulaList)
                 {
                     list.Add(new ComboxItem { text = item.Key, value = item.Key });

@@ -215,16 +215,17 @@ namespace L.BrineLor.PL5
                     }
                     else
                     {
-                        lfkey = Session.UserConfig.PlayInfoList[key].FormulaKey = "默认";
+                        lfkey = Session.UserConfig.PlayInfoList[key].FormulaKey = Session.UserConfig.PlayInfoList[key].FormulaList.Keys.First();
                     }
                 }
                 else
                 {
                     if (!Session.UserConfig.PlayInfoList[key].FormulaList.ContainsKey(lfkey))
                     {
-                        lfkey = "默认";
+                        lfkey = Session.UserConfig.PlayInfoList[key].FormulaList.Keys.First();
                     }
                     Session.UserConfig.PlayInfoList[key].FormulaKey = lfkey;
+                    Session.UserConfig.SavePlayInfo(key);
                 }
                 foreach (var item in Session.UserConfig.PlayInfoList[key].FormulaList)
                 {

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using L.BrineLor.KLSF;
+using L.BrineLor.KLSF.Classes;
 using L.BrineLor.KLSF.Config;
 using Xunit;
 
@@ -62,6 +63,29 @@ namespace L.BrineLor.KLSF.Tests
             Assert.Equal(20, Session.UserConfig.LotteryDataList.Count);
             Assert.Equal("2024010120", Session.UserConfig.LotteryDataList.Last().Expect);
             Assert.True(File.Exists(Session.UserConfig.LotteryDataPath));
+        }
+
+        /// <summary>
+        /// A play saved by the search with two formulas: frmMain.LoadFormula selects the first, and
+        /// the second, once chosen, is selected again after the user's config is read afresh.
+        /// </summary>
+        [Fact]
+        public void ChosenFormulaSelectedAgainAfterReading()
+        {
+            Session.UserConfig = new UserConfig(SystemConfig.TicketKeys[0], loginName);
+            Session.UserConfig.ReadAll();
+            var play = new PlayInfo { FormulaList = new XmlDictionary<string, XmlDictionary<int, LotteryFormulaMin>>() };
+            play.FormulaList.Add("公式1", new XmlDictionary<int, LotteryFormulaMin>());
+            play.FormulaList.Add("公式2", new XmlDictionary<int, LotteryFormulaMin>());
+            Session.UserConfig.PlayInfoList["1DM"] = play;
+            Session.UserConfig.SavePlayInfo("1DM");
+            frmMain main = new frmMain();
+            main.Dispose(); // Mono has no page engine: a disposed window's ExJs does nothing, the rest runs as under the page
+            Assert.Equal("公式1", main.LoadFormula("1DM", ""));
+            main.LoadFormula("1DM", "公式2");
+            Session.UserConfig = new UserConfig(SystemConfig.TicketKeys[0], loginName);
+            Session.UserConfig.ReadAll();
+            Assert.Equal("公式2", main.LoadFormula("1DM", ""));
         }
     }
 }

@@ -135,5 +135,28 @@ namespace L.BrineLor.Tests
             Assert.Equal("1,3,5", m.ExceptNumbers["2024001"]);
             Assert.Equal(3, read.PlanCycel);
         }
+
+        /// <summary>
+        /// A play saved by the search with two formulas: frmMain.LoadFormula selects the first, and
+        /// the second, once chosen, is selected again after the user's config is read afresh.
+        /// </summary>
+        [Fact]
+        public void ChosenFormulaSelectedAgainAfterReading()
+        {
+            Session.UserConfig = new UserConfig(SystemConfig.TicketKeys[0], loginName);
+            Session.UserConfig.ReadAll();
+            var play = new PlayInfo { FormulaList = new XmlDictionary<string, XmlDictionary<int, LotteryFormulaMin>>() };
+            play.FormulaList.Add("公式1", new XmlDictionary<int, LotteryFormulaMin>());
+            play.FormulaList.Add("公式2", new XmlDictionary<int, LotteryFormulaMin>());
+            Session.UserConfig.PlayInfoList["GWDM"] = play;
+            Session.UserConfig.SavePlayInfo("GWDM");
+            frmMain main = new frmMain();
+            main.Dispose(); // Mono has no page engine: a disposed window's ExJs does nothing, the rest runs as under the page
+            Assert.Equal("公式1", main.LoadFormula("GWDM", ""));
+            main.LoadFormula("GWDM", "公式2");
+            Session.UserConfig = new UserConfig(SystemConfig.TicketKeys[0], loginName);
+            Session.UserConfig.ReadAll();
+            Assert.Equal("公式2", main.LoadFormula("GWDM", ""));
+        }
     }
 }

@@ -1,11 +1,16 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
 using L.BrineLor.K3;
 using L.BrineLor.K3.Classes;
 using L.BrineLor.K3.Config;
+using L.BrineLor.K3.Service;
 using Xunit;
 
 namespace L.BrineLor.K3.Tests
@@ -81,6 +86,62 @@ namespace L.BrineLor.K3.Tests
             LotteryFormulaMin read = Session.UserConfig.PlayInfoList["1JCDM"].FormulaList["公式1"][3];
             Assert.Equal("1,3,5", read.ExceptNumbers["20240101001"]);
             Assert.Equal("2,4,6", read.CurNumbers);
+        }
+
+        /// <summary>
+        /// A link down for over five minutes: the service hides the windows and shows 断线提醒 over
+        /// frmMain on its thread. The service is stopped while the box is up, so Restart is not reached.
+        /// </summary>
+        [Fact]
+        public void LinkDownOverFiveMinutesShowsSignInAgainBox()
+        {
+            Assert.Null(SignIn("123456"));
+            Session.UserConfig.Config.IsAutoLotteryData = false; // the service's first round only checks the link
+            frmMain main = null;
+            Controls.MessageBox box = null;
+            bool onMainThread = false, hidden = false;
+            ManualResetEvent started = new ManualResetEvent(false), shown = new ManualResetEvent(false);
+            Thread ui = new Thread(() =>
+            {
+                main = new frmMain();
+                main.Shown += (s, e) => { Session.GetNewLotteryData.Start(); started.Set(); }; // as frmMain.HTMLInitCompleted does (no page here)
+                System.Windows.Forms.Timer watch = new System.Windows.Forms.Timer { Interval = 100 };
+                watch.Tick += (s, e) =>
+                {
+                    box = box ?? Application.OpenForms.OfType<Controls.MessageBox>().FirstOrDefault(f => f.Visible);
+                    if (box == null || shown.WaitOne(0)) return;
+                    onMainThread = !box.InvokeRequired;
+                    hidden = Application.OpenForms.Cast<Form>().All(f => f == box || !f.Visible);
+                    shown.Set();
+                };
+                watch.Start();
+                Application.Run(main);
+            });
+            ui.IsBackground = true;
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            Assert.True(started.WaitOne(30000));
+            Thread service = (Thread)typeof(LotteryDataService).GetField("RefThread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Session.GetNewLotteryData);
+            try
+            {
+                Assert.True(SpinWait.SpinUntil(() => (service.ThreadState & System.Threading.ThreadState.WaitSleepJoin) != 0, 10000));
+                server.Kill();
+                Assert.True(SpinWait.SpinUntil(() => !Session.MessageProcess.Client.IsConnected, 10000));
+                typeof(LotteryDataService).GetField("StartTime", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Session.GetNewLotteryData, DateTime.Now.AddMinutes(-6));
+                Assert.True(shown.WaitOne(SystemConfig.RefLotteryDataSecond * 1000 + 10000));
+                Assert.Equal("断线提醒", box.Text);
+                Assert.True(onMainThread);
+                Assert.True(hidden);
+            }
+            finally
+            {
+                Session.GetNewLotteryData.Stop();
+                Assert.True(service.Join(10000));
+                if (box != null) main.BeginInvoke(new MethodInvoker(() => box.Sure("OK"))); // the page's 确定
+                SpinWait.SpinUntil(() => box == null || !box.Modal, 10000); // main closes once out of the box's loop
+                main.BeginInvoke(new MethodInvoker(main.Close));
+                ui.Join(10000);
+            }
         }
     }
 }

@@ -75,10 +75,6 @@ namespace L.BrineLor.K3.Service
                             {
                                 System.Windows.Forms.MethodInvoker vsFormDispose = null;
                                 frmMain frm = Classes.BrineLorForm.SearchForm<frmMain>();
-                                for (int i = 0; i < System.Windows.Forms.Application.OpenForms.Count; i++)
-                                {
-                                    System.Windows.Forms.Application.OpenForms[i].Hide();
-                                }
                                 if (frm != null)
                                 {
                                     frmMain frm2 = frm;
@@ -86,6 +82,10 @@ namespace L.BrineLor.K3.Service
                                     {
                                         vsFormDispose = delegate ()
                                         {
+                                            for (int i = 0; i < System.Windows.Forms.Application.OpenForms.Count; i++)
+                                            {
+                                                System.Windows.Forms.Application.OpenForms[i].Hide();
+                                            }
                                             Controls.MessageBox box = new Controls.MessageBox("断线提醒", "已与服务器长时间断开连接，请重新登录！", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
                                             box.TopMost = true;
                                             box.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;

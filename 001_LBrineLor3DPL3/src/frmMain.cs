@@ -187,6 +187,17 @@ namespace L.BrineLor._3DPL3
                         ExJs("$('#spanExcept').html(" + JsonConvert.SerializeObject(WebUtility.HtmlEncode(data.Expect.Replace(",", ""))) + ");");
                     }
                     ExJs("$('#spanOpenTime').html(" + JsonConvert.SerializeObject(WebUtility.HtmlEncode(Convert.ToString(data.OpenTime))) + ");");
+
+                    // 新的一期只提示一次：记下期号，开启开奖提示音时播放
+                    if (Session.UserConfig.Config.LastExcept != data.Expect)
+                    {
+                        Session.UserConfig.Config.LastExcept = data.Expect;
+                        Session.UserConfig.SaveConfig();
+                        if (Session.UserConfig.Config.IsSound)
+                        {
+                            Utility.Player.AutoPlay(SystemConfig.LotterySoundName);
+                        }
+                    }
                 }
             }
             catch (Exception ex)

@@ -1,11 +1,14 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using L.BrineLor.K3;
 using L.BrineLor.K3.Classes;
 using L.BrineLor.K3.Config;
+using L.BrineLor.XML;
 using Xunit;
 
 namespace L.BrineLor.K3.Tests
@@ -61,6 +64,41 @@ namespace L.BrineLor.K3.Tests
             Assert.Equal("演示用户", Session.User.NickName);
             Assert.Equal("JSK3", SystemConfig.Product.ProductKey);
             Assert.False(Session.IsAuthorize);
+        }
+
+        /// <summary>
+        /// frmMain's refresh on the session's draws: a new period is taken once (LastExcept saved) and,
+        /// with 开奖提示音 on, its sound reaches the sound device (ALSA's default, here a file); the same
+        /// period again, or a new one with the switch off, plays nothing. Mono has no page: the window is
+        /// disposed first, so its ExJs writes nothing and the refresh goes on past the page.
+        /// </summary>
+        [Fact]
+        public void NewDrawSoundPlaysOncePerPeriodWithTheSwitchOn()
+        {
+            string sound = Path.Combine(dir, "sound.raw");
+            File.WriteAllText(Path.Combine(dir, "asound.conf"), "pcm.!default { type file slave.pcm { type null } file \"" + sound + "\" format raw }");
+            Environment.SetEnvironmentVariable("ALSA_CONFIG_PATH", Path.Combine(dir, "asound.conf"));
+            Func<int, bool> played = ms => { for (; ms > 0 && !File.Exists(sound); ms -= 100) Thread.Sleep(100); bool was = File.Exists(sound); File.Delete(sound); return was; };
+            Func<string> saved = () => XMLHelper.Deserialize<Classes.Config>(Session.UserConfig.ConfigPath).LastExcept;
+            Assert.Null(SignIn("123456"));
+            Session.UserConfig.LotteryDataList = new List<LotteryData> { new LotteryData { Expect = "20240101001", OpenCode = "1,3,5" } };
+            MessageProcess signedIn = Session.MessageProcess;
+            Session.MessageProcess = new MessageProcess(); // the window keeps its LoginOffline handler for life: on a spare client, not the session's
+            frmMain main = new frmMain();
+            Session.MessageProcess = signedIn;
+            main.Dispose();
+
+            main.RefreshLotteryData();
+            Assert.True(played(10000));
+            Assert.Equal("20240101001", saved());
+            main.RefreshLotteryData();
+            Assert.False(played(2000));
+
+            Session.UserConfig.Config.IsSound = false;
+            Session.UserConfig.LotteryDataList.Add(new LotteryData { Expect = "20240101002", OpenCode = "2,2,6" });
+            main.RefreshLotteryData();
+            Assert.False(played(2000));
+            Assert.Equal("20240101002", saved());
         }
 
         /// <summary>

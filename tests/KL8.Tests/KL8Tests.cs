@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using L.BrineLor.KL8;
 using L.BrineLor.KL8.Classes;
 using L.BrineLor.KL8.Config;
@@ -92,6 +93,41 @@ namespace L.BrineLor.Tests
             string[] expects = { "20240101001", "20240101002", "20240101003" };
             Assert.Equal(expects, Session.UserConfig.LotteryDataList.Select(d => d.Expect));
             Assert.Equal(expects, XMLHelper.Deserialize<List<LotteryData>>(Session.UserConfig.LotteryDataPath).Select(d => d.Expect));
+        }
+
+        /// <summary>
+        /// frmMain's refresh on the session's draws: a new period is taken once (LastExcept saved) and,
+        /// with 开奖提示音 on, its sound reaches the sound device (ALSA's default, here a file); the same
+        /// period again, or a new one with the switch off, plays nothing. Mono has no page: the window is
+        /// disposed first, so its ExJs writes nothing and the refresh goes on past the page.
+        /// </summary>
+        [Fact]
+        public void NewDrawSoundPlaysOncePerPeriodWithTheSwitchOn()
+        {
+            string sound = Path.Combine(dir, "sound.raw");
+            File.WriteAllText(Path.Combine(dir, "asound.conf"), "pcm.!default { type file slave.pcm { type null } file \"" + sound + "\" format raw }");
+            Environment.SetEnvironmentVariable("ALSA_CONFIG_PATH", Path.Combine(dir, "asound.conf"));
+            Func<int, bool> played = ms => { for (; ms > 0 && !File.Exists(sound); ms -= 100) Thread.Sleep(100); bool was = File.Exists(sound); File.Delete(sound); return was; };
+            Func<string> saved = () => XMLHelper.Deserialize<KL8.Classes.Config>(Session.UserConfig.ConfigPath).LastExcept;
+            Assert.Null(SignIn("123456"));
+            Session.UserConfig.LotteryDataList = Draws("20240101001");
+            MessageProcess signedIn = Session.MessageProcess;
+            Session.MessageProcess = new MessageProcess(); // the window keeps its LoginOffline handler for life: on a spare client, not the session's
+            frmMain main = new frmMain();
+            Session.MessageProcess = signedIn;
+            main.Dispose();
+
+            main.RefreshLotteryData();
+            Assert.True(played(10000));
+            Assert.Equal("20240101001", saved());
+            main.RefreshLotteryData();
+            Assert.False(played(2000));
+
+            Session.UserConfig.Config.IsSound = false;
+            Session.GetNewLotteryData.GetLotteryData();
+            main.RefreshLotteryData();
+            Assert.False(played(2000));
+            Assert.Equal("20240101003", saved());
         }
 
         [Fact]

@@ -1,11 +1,15 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using L.BrineLor.KLSF;
+using L.BrineLor.KLSF.Classes;
 using L.BrineLor.KLSF.Config;
+using L.BrineLor.XML;
 using Xunit;
 
 namespace L.BrineLor.KLSF.Tests
@@ -45,6 +49,42 @@ namespace L.BrineLor.KLSF.Tests
             if (!server.HasExited) server.Kill();
             Directory.Delete(dir, true);
             if (Session.UserConfig != null && Directory.Exists(Session.UserConfig.UserPath)) Directory.Delete(Session.UserConfig.UserPath, true);
+        }
+
+        /// <summary>
+        /// frmMain's refresh on the session's draws: a new period is taken once (LastExcept saved) and,
+        /// with 开奖提示音 on, its sound reaches the sound device (ALSA's default, here a file); the same
+        /// period again, or a new one with the switch off, plays nothing. Mono has no page: the window is
+        /// disposed first, so its ExJs writes nothing and the refresh goes on past the page.
+        /// </summary>
+        [Fact]
+        public void NewDrawSoundPlaysOncePerPeriodWithTheSwitchOn()
+        {
+            string sound = Path.Combine(dir, "sound.raw");
+            File.WriteAllText(Path.Combine(dir, "asound.conf"), "pcm.!default { type file slave.pcm { type null } file \"" + sound + "\" format raw }");
+            Environment.SetEnvironmentVariable("ALSA_CONFIG_PATH", Path.Combine(dir, "asound.conf"));
+            Func<int, bool> played = ms => { for (; ms > 0 && !File.Exists(sound); ms -= 100) Thread.Sleep(100); bool was = File.Exists(sound); File.Delete(sound); return was; };
+            Func<string> saved = () => XMLHelper.Deserialize<Classes.Config>(Session.UserConfig.ConfigPath).LastExcept;
+            Assert.True(Session.MessageProcess.Client.Connect("127.0.0.1", port));
+            Assert.Null(frmLogin.SignIn(loginName, "123456", SystemConfig.TicketKeys[0]));
+            Session.UserConfig.LotteryDataList = new List<LotteryData> { new LotteryData { Expect = "2024010101", OpenCode = "16,09,17,12,05,07,01,06" } };
+            MessageProcess signedIn = Session.MessageProcess;
+            Session.MessageProcess = new MessageProcess(); // the window keeps its LoginOffline handler for life: on a spare client, not the session's
+            frmMain main = new frmMain();
+            Session.MessageProcess = signedIn;
+            main.Dispose();
+
+            main.RefreshLotteryData();
+            Assert.True(played(10000));
+            Assert.Equal("2024010101", saved());
+            main.RefreshLotteryData();
+            Assert.False(played(2000));
+
+            Session.UserConfig.Config.IsSound = false;
+            Session.GetNewLotteryData.GetLotteryData();
+            main.RefreshLotteryData();
+            Assert.False(played(2000));
+            Assert.Equal("2024010120", saved());
         }
 
         [Fact]

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using L.BrineLor.PL5;
 using L.BrineLor.PL5.Classes;
 using L.BrineLor.PL5.Config;
@@ -114,6 +115,43 @@ namespace L.BrineLor.Tests
                     Assert.False(family.Value.Item3(d, not), family.Key + " not " + not);
                 }
             }
+        }
+
+        /// <summary>
+        /// frmMain's refresh on the session's draws: a new period is taken once (LastExcept saved) and,
+        /// with 开奖提示音 on, its sound reaches the sound device (ALSA's default, here a file); the same
+        /// period again, or a new one with the switch off, plays nothing. Mono has no page: the window is
+        /// disposed first, so its ExJs writes nothing and the refresh goes on past the page.
+        /// </summary>
+        [Fact]
+        public void NewDrawSoundPlaysOncePerPeriodWithTheSwitchOn()
+        {
+            Directory.CreateDirectory(dir);
+            string sound = Path.Combine(dir, "sound.raw");
+            File.WriteAllText(Path.Combine(dir, "asound.conf"), "pcm.!default { type file slave.pcm { type null } file \"" + sound + "\" format raw }");
+            Environment.SetEnvironmentVariable("ALSA_CONFIG_PATH", Path.Combine(dir, "asound.conf"));
+            Func<int, bool> played = ms => { for (; ms > 0 && !File.Exists(sound); ms -= 100) Thread.Sleep(100); bool was = File.Exists(sound); File.Delete(sound); return was; };
+            Func<string> saved = () => XMLHelper.Deserialize<PL5.Classes.Config>(Session.UserConfig.ConfigPath).LastExcept;
+            Session.UserConfig = new UserConfig(SystemConfig.TicketKeys[0], loginName);
+            Session.UserConfig.ReadAll();
+            Session.UserConfig.LotteryDataList = new List<LotteryData> { new LotteryData { Expect = "2024001", OpenCode = "3,8,1,6,9" } };
+            MessageProcess signedIn = Session.MessageProcess;
+            Session.MessageProcess = new MessageProcess(); // the window keeps its LoginOffline handler for life: on a spare client, not the session's
+            frmMain main = new frmMain();
+            Session.MessageProcess = signedIn;
+            main.Dispose();
+
+            main.RefreshLotteryData();
+            Assert.True(played(10000));
+            Assert.Equal("2024001", saved());
+            main.RefreshLotteryData();
+            Assert.False(played(2000));
+
+            Session.UserConfig.Config.IsSound = false;
+            Session.UserConfig.LotteryDataList.Add(new LotteryData { Expect = "2024002", OpenCode = "9,2,4,4,0" });
+            main.RefreshLotteryData();
+            Assert.False(played(2000));
+            Assert.Equal("2024002", saved());
         }
 
         [Fact]

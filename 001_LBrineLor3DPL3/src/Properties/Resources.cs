@@ -1,4 +1,6 @@
 using System.Drawing;
+using System.IO;
+using System.Text;
 
 namespace L.BrineLor._3DPL3.Properties
 {
@@ -19,5 +21,31 @@ namespace L.BrineLor._3DPL3.Properties
         internal static Bitmap Setting { get { return new Bitmap(16, 16); } }
         internal static Bitmap reset { get { return new Bitmap(16, 16); } }
         internal static Bitmap refresh { get { return new Bitmap(16, 16); } }
+
+        /// <summary>
+        /// 开奖提示音(空白占位：不含采样的WAV)
+        /// </summary>
+        internal static Stream Lottery
+        {
+            get
+            {
+                var stream = new MemoryStream();
+                var writer = new BinaryWriter(stream);
+                writer.Write(Encoding.ASCII.GetBytes("RIFF"));
+                writer.Write(36);
+                writer.Write(Encoding.ASCII.GetBytes("WAVEfmt "));
+                writer.Write(16);
+                writer.Write((short)1);
+                writer.Write((short)1);
+                writer.Write(8000);
+                writer.Write(8000);
+                writer.Write((short)1);
+                writer.Write((short)8);
+                writer.Write(Encoding.ASCII.GetBytes("data"));
+                writer.Write(0);
+                stream.Position = 0;
+                return stream;
+            }
+        }
     }
 }

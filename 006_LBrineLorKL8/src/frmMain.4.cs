@@ -102,7 +102,7 @@ namespace L.BrineLor.KL8
             var js = new StringBuilder("$('#divGroupCondition').html('');");
             foreach (var gc in Session.UserConfig.GroupNumberPlan.GroupNumberPlanList[Session.UserConfig.GroupNumberPlan.SelectKey])
             {
-                js.Append("AddGroupCondition('" + gc.Key + "', '" + gc.Group + "', '" + gc.AllValues + "','" + gc.Name + "','" + gc.Title + "','" + gc.Values + "');");
+                js.Append("AddGroupCondition('" + gc.Key + "', '" + gc.Group + "', '" + gc.AllValues + "','" + gc.Name + "','" + gc.Title + "','" + gc.Values + "','" + gc.Type + "');");
             }
             ExJs(js.ToString());
         }

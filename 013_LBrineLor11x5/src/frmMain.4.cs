@@ -139,7 +139,7 @@ namespace L.BrineLor._11x5
             {
                 var gc = Session.UserConfig.GroupNumberPlan.GroupNumberPlanList[Session.UserConfig.GroupNumberPlan.SelectKey][i];
 
-                js.Append("AddGroupCondition('" + gc.Key + "', '" + gc.Group + "', '" + gc.AllValues + "','" + gc.Name + "','" + gc.Title + "','" + gc.Values + "');");
+                js.Append("AddGroupCondition('" + gc.Key + "', '" + gc.Group + "', '" + gc.AllValues + "','" + gc.Name + "','" + gc.Title + "','" + gc.Values + "','" + gc.Type + "');");
             }
             ExJs(js);
         }

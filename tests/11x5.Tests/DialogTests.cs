@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -6,14 +7,15 @@ using System.Windows.Forms;
 using L.BrineLor._11x5.Classes;
 using L.BrineLor._11x5.Config;
 using L.BrineLor._11x5.Utility;
+using L.BrineLor.Tests;
 using Xunit;
 
 namespace L.BrineLor._11x5.Tests
 {
     /// <summary>
     /// The rules under 11x5's dialogs and QQ send that run without a page: frmLotteryData's draw
-    /// file import and export, QQSend's message, the dialogs and their packed pages. Session is
-    /// touched only in this class.
+    /// file import and export, QQSend's message, the dialogs and their packed pages, what frmMain
+    /// sends its page when it loads a group plan. Session is touched only in this class.
     /// </summary>
     public class DialogTests : IDisposable
     {
@@ -78,6 +80,24 @@ namespace L.BrineLor._11x5.Tests
             Assert.Equal(new[] { "[PLAN:GROUP] - 个位定码", "[PLAN:GROUP] - 龙虎定码", "=======================================" }, lines.Skip(5).Take(3));
             Assert.DoesNotContain("[", message.Replace("[PLAN:GROUP]", ""));
             Assert.Null(QQSend.GetContent(SystemConfig.DefaultQQContent, draw, new string[0], (plan, part) => part));
+        }
+
+        /// <summary>
+        /// Each condition goes to the page's AddGroupCondition with its type, which the group
+        /// filter and saving read back from the row.
+        /// </summary>
+        [Fact]
+        public void GroupPlanLoadsEachConditionWithItsType()
+        {
+            Session.UserConfig = new UserConfig(SystemConfig.TicketKeys[0], "11x5d");
+            var condition = new GroupCondition { Key = "WWDX", Group = "万位", Type = "杀码", AllValues = "大,小,和", Name = "万位大小", Title = "万位大小(杀码)", Values = "大" };
+            Session.UserConfig.GroupNumberPlan = new GroupNumberPlan { SelectKey = "默认", GroupNumberPlanList = new XmlDictionary<string, List<GroupCondition>> { { "默认", new List<GroupCondition> { condition } } } };
+            using (var page = new PageStandIn(js => js.Contains("combobox('getText')") ? "默认" : null))
+            using (var main = new frmMain())
+            {
+                main.LoadGroupPlan();
+                Assert.EndsWith("AddGroupCondition('WWDX', '万位', '大,小,和','万位大小','万位大小(杀码)','大','杀码');", page.Scripts.Last());
+            }
         }
 
         /// <summary>

@@ -15,7 +15,8 @@ namespace L.BrineLor.Tests
 {
     /// <summary>
     /// The rules under KL8's dialogs that run without a page: the draw file import and export of
-    /// frmLotteryData, UserConfig's files and its draw list upkeep.
+    /// frmLotteryData, UserConfig's files and its draw list upkeep; and what frmMain sends its page
+    /// when it loads a group plan.
     /// </summary>
     public class DialogTests : IDisposable
     {
@@ -119,6 +120,22 @@ namespace L.BrineLor.Tests
             Assert.Equal(5, read.QQConfig.ExceptCount);
             Assert.Equal("对\\'", read.QQConfig.OK);
             Assert.Equal(saved.QQContent, read.QQContent);
+        }
+
+        /// <summary>
+        /// Each condition goes to the page's AddGroupCondition with its type, which saving reads
+        /// back from the row.
+        /// </summary>
+        [Fact]
+        public void GroupPlanLoadsEachConditionWithItsType()
+        {
+            SignedIn().GroupNumberPlan.GroupNumberPlanList["默认"].Add(new GroupCondition { Key = "ZHDX", Group = "总和", Type = "杀码", AllValues = "大,小", Name = "总和大小", Title = "总和大小(杀码)", Values = "大" });
+            using (var page = new PageStandIn(js => js.Contains("combobox('getText')") ? "默认" : null))
+            using (var main = new frmMain())
+            {
+                main.LoadGroupPlan();
+                Assert.EndsWith("AddGroupCondition('ZHDX', '总和', '大,小','总和大小','总和大小(杀码)','大','杀码');", page.Scripts.Last());
+            }
         }
     }
 }

@@ -276,7 +276,8 @@ namespace L.BrineLor._11x5
                 this.Warning(string.Concat("没有找到开奖期数【", period, "】！"));
                 return;
             }
-            frmAddDataPort frm = new frmAddDataPort(ld);
+            // The dialog edits a copy: the list's draw changes only once the licence check passes.
+            frmAddDataPort frm = new frmAddDataPort(new LotteryData { Expect = ld.Expect, OpenCode = ld.OpenCode, OpenTime = ld.OpenTime });
             if (frm.ShowDialog() == DialogResult.OK)
             {
                 if (!Session.IsAuthorize)
@@ -284,6 +285,9 @@ namespace L.BrineLor._11x5
                     this.Warning("未授权！");
                     return;
                 }
+                ld.Expect = frm.LotteryData.Expect;
+                ld.OpenCode = frm.LotteryData.OpenCode;
+                ld.OpenTime = frm.LotteryData.OpenTime;
                 this.ExThread(delegate
                 {
                     lock (Session.UserConfig.LotteryDataList)

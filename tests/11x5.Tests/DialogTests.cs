@@ -14,8 +14,9 @@ namespace L.BrineLor._11x5.Tests
 {
     /// <summary>
     /// The rules under 11x5's dialogs and QQ send that run without a page: frmLotteryData's draw
-    /// file import and export, QQSend's message, the dialogs and their packed pages, what frmMain
-    /// sends its page when it loads a group plan. Session is touched only in this class.
+    /// file import and export and its refused edit, QQSend's message, the dialogs and their packed
+    /// pages, what frmMain sends its page when it loads a group plan. Session is touched only in
+    /// this class.
     /// </summary>
     public class DialogTests : IDisposable
     {
@@ -80,6 +81,35 @@ namespace L.BrineLor._11x5.Tests
             Assert.Equal(new[] { "[PLAN:GROUP] - 个位定码", "[PLAN:GROUP] - 龙虎定码", "=======================================" }, lines.Skip(5).Take(3));
             Assert.DoesNotContain("[", message.Replace("[PLAN:GROUP]", ""));
             Assert.Null(QQSend.GetContent(SystemConfig.DefaultQQContent, draw, new string[0], (plan, part) => part));
+        }
+
+        /// <summary>
+        /// An edit that the licence check refuses (an expired licence, as the stand-in server gives)
+        /// leaves the list's draw as it was: the edit dialog and the warning are answered as a user
+        /// would.
+        /// </summary>
+        [Fact]
+        public void EditRefusedByTheLicenceCheckLeavesTheDrawAsItWas()
+        {
+            Session.UserConfig = new UserConfig(SystemConfig.TicketKeys[0], "11x5d");
+            Session.UserConfig.LotteryDataList = new List<LotteryData> { new LotteryData { Expect = "2024010101", OpenCode = Code, OpenTime = "2024-01-01 09:10:00" } };
+            Session.ServerTime = DateTime.Now;
+            Session.User = new User { ETime = DateTime.Now.AddDays(-1) };
+            string warning = null;
+            var user = new Timer { Interval = 100 };
+            user.Tick += (o, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (form is frmAddDataPort) ((frmAddDataPort)form).Sure("2024010101", "11,09,08,07,06", "2024-01-02 09:10:00");
+                    else if (form is Controls.MessageBox) { warning = form.Text; form.Close(); }
+                }
+            };
+            user.Start();
+            using (var data = new frmLotteryData()) data.Edit("2024010101");
+            user.Stop();
+            Assert.Equal("警告", warning);
+            Assert.Equal(Code + "|2024-01-01 09:10:00", Session.UserConfig.LotteryDataList[0].OpenCode + "|" + Session.UserConfig.LotteryDataList[0].OpenTime);
         }
 
         /// <summary>

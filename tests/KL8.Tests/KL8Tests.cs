@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Windows.Forms;
 using L.BrineLor.KL8;
 using L.BrineLor.KL8.Classes;
 using L.BrineLor.KL8.Config;
@@ -92,6 +93,33 @@ namespace L.BrineLor.Tests
             string[] expects = { "20240101001", "20240101002", "20240101003" };
             Assert.Equal(expects, Session.UserConfig.LotteryDataList.Select(d => d.Expect));
             Assert.Equal(expects, XMLHelper.Deserialize<List<LotteryData>>(Session.UserConfig.LotteryDataPath).Select(d => d.Expect));
+        }
+
+        /// <summary>
+        /// An edit that the licence check refuses (the stand-in's users have none) leaves the
+        /// list's draw as it was: the edit dialog and the warning are answered as a user would.
+        /// </summary>
+        [Fact]
+        public void EditRefusedByTheLicenceCheckLeavesTheDrawAsItWas()
+        {
+            Assert.Null(SignIn("123456"));
+            Session.UserConfig.LotteryDataList = Draws("20240101001");
+            LotteryData was = Draws("20240101001")[0];
+            string warning = null;
+            var user = new Timer { Interval = 100 };
+            user.Tick += (o, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (form is frmAddDataPort) ((frmAddDataPort)form).Sure("20240101001", "80,79,78,77,76,75,74,73,72,71,70,69,68,67,66,65,64,63,62,61", "2024-01-02 09:05:00");
+                    else if (form is Controls.MessageBox) { warning = form.Text; form.Close(); }
+                }
+            };
+            user.Start();
+            using (var data = new frmLotteryData()) data.Edit("20240101001");
+            user.Stop();
+            Assert.Equal("警告", warning);
+            Assert.Equal(was.OpenCode + "|" + was.OpenTime, Session.UserConfig.LotteryDataList[0].OpenCode + "|" + Session.UserConfig.LotteryDataList[0].OpenTime);
         }
 
         [Fact]

@@ -299,6 +299,21 @@ namespace L.BrineLor.QUANOLOR
         /// </summary>
         List<GroupCondition> GroupConditionList = new List<GroupCondition>();
         /// <summary>
+        /// 读取主页面的条件列表(AddGroupCondition添加的各行)
+        /// </summary>
+        List<GroupCondition> ReadGroupCondition()
+        {
+            var list = new List<GroupCondition>();
+            var count = Convert.ToInt32(ExJsGet("$('#divGroupCondition .condition').length;"));
+            for (var i = 0; i < count; i++)
+            {
+                var row = "$('#divGroupCondition .condition:eq(" + i + ")')";
+                Func<string, string> attr = name => Convert.ToString(ExJsGet(row + ".attr('" + name + "');"));
+                list.Add(new GroupCondition { Key = attr("key"), Group = attr("group"), Type = attr("type"), AllValues = attr("allValues"), Values = attr("values"), Name = attr("name"), Title = attr("title") });
+            }
+            return list;
+        }
+        /// <summary>
         /// 保存组号方案（isOther：另存，名称由frmGroupNumberName输入）
         /// </summary>
         public void SaveGroupPlan(bool isOther)
@@ -320,6 +335,7 @@ namespace L.BrineLor.QUANOLOR
             {
                 name = Convert.ToString(ExJsGet("$('#SelectZHFA').combobox('getText');")).Trim();
             }
+            GroupConditionList = ReadGroupCondition();
             if (Session.UserConfig.GroupNumberPlan.GroupNumberPlanList.ContainsKey(name))
             {
                 Session.UserConfig.GroupNumberPlan.GroupNumberPlanList[name] = GroupConditionList;
@@ -361,7 +377,7 @@ namespace L.BrineLor.QUANOLOR
             var js = new StringBuilder("$('#divGroupCondition').html('');");
             foreach (var gc in Session.UserConfig.GroupNumberPlan.GroupNumberPlanList[Session.UserConfig.GroupNumberPlan.SelectKey])
             {
-                js.Append("AddGroupCondition('" + gc.Key + "', '" + gc.Group + "', '" + gc.AllValues + "','" + gc.Name + "','" + gc.Title + "','" + gc.Values + "');");
+                js.Append("AddGroupCondition('" + gc.Key + "', '" + gc.Group + "', '" + gc.AllValues + "','" + gc.Name + "','" + gc.Title + "','" + gc.Values + "','" + gc.Type + "');");
             }
             ExJs(js);
         }

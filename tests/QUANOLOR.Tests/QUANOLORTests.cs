@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using L.BrineLor.QUANOLOR;
 using L.BrineLor.QUANOLOR.Classes;
 using L.BrineLor.QUANOLOR.Config;
@@ -12,7 +14,8 @@ using Xunit;
 namespace L.BrineLor.Tests
 {
     /// <summary>
-    /// QUANOLOR's session against a stand-in server on a free port, as frmLogin joins it.
+    /// QUANOLOR's session against a stand-in server on a free port, as frmLogin joins it, and what
+    /// the signed-in user's group plans keep of the main page.
     /// </summary>
     public class QUANOLORLoginTests : IDisposable
     {
@@ -85,6 +88,24 @@ namespace L.BrineLor.Tests
             LotteryFormulaMin read = again.PlayInfoList["1JCDM"].FormulaList["公式1"][10];
             Assert.Equal("02,07,30", read.CurNumbers);
             Assert.Equal("01,05,09", read.ExceptNumbers["2024001"]);
+        }
+
+        /// <summary>
+        /// Saving reads the page's condition rows (SaveGroupPlan stops at the licence check here,
+        /// so its reading is called directly), and loading gives each back to the page with its type.
+        /// </summary>
+        [Fact]
+        public void GroupPlanKeepsThePageConditionsWithTheirTypes()
+        {
+            Assert.Null(SignIn("123456"));
+            var row = new Dictionary<string, string> { { "key", "1DX" }, { "group", "大小系列" }, { "type", "杀码" }, { "allValues", "" }, { "values", "大" }, { "name", "前区一大小" }, { "title", "前区一大小(杀码)" } };
+            using (var page = new PageStandIn(js => js.Contains(".condition').length") ? 1 : js.Contains("combobox('getText')") ? "默认" : (object)row.Where(a => js.Contains(".attr('" + a.Key + "')")).Select(a => a.Value).FirstOrDefault()))
+            using (var main = new frmMain())
+            {
+                Session.UserConfig.GroupNumberPlan.GroupNumberPlanList["默认"] = (List<GroupCondition>)typeof(frmMain).GetMethod("ReadGroupCondition", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, null);
+                main.LoadGroupPlan();
+                Assert.EndsWith("AddGroupCondition('1DX', '大小系列', '','前区一大小','前区一大小(杀码)','大','杀码');", page.Scripts.Last());
+            }
         }
     }
 

@@ -77,6 +77,21 @@ namespace L.BrineLor.K3.Tests
         }
 
         /// <summary>
+        /// The span of three dice runs 0-5: picks as large as that pool hold each span once and no 6.
+        /// </summary>
+        [Fact]
+        public void SpanPicksHoldOnlySpansThreeDiceCanHave()
+        {
+            foreach (int[] d in Throws)
+            {
+                int kd = d.Max() - d.Min();
+                Assert.Equal("0,1,2,3,4,5", Numbers.GetRKD(6));
+                Assert.Equal("0,1,2,3,4,5", Numbers.GetHaveKD(6, d));
+                Assert.Equal(string.Join(",", Enumerable.Range(0, 6).Where(n => n != kd)), Numbers.GetNotKD(5, d));
+            }
+        }
+
+        /// <summary>
         /// 任选1 with four faces on three different dice: only 4, 5, 6 avoid them, so the avoiding
         /// pick ends by taking one die's face as well.
         /// </summary>

@@ -661,8 +661,7 @@ namespace L.BrineLor.K3.Classes
         public static string GetRKD(int count)
         {
             List<int> ls = new List<int>();
-            // The span of three faces 1-6 is 0-5, but the pool runs to 6.
-            for (int i = 0; i <= 6; i++)
+            for (int i = 0; i <= 5; i++)
             {
                 ls.Add(i);
             }
@@ -708,7 +707,7 @@ namespace L.BrineLor.K3.Classes
             int kd = maxNumber - minNumber;
 
             List<int> ls = new List<int>();
-            for (int i = 0; i <= 6; i++)
+            for (int i = 0; i <= 5; i++)
             {
                 if (i != kd)
                 {
@@ -758,7 +757,7 @@ namespace L.BrineLor.K3.Classes
             int kd = maxNumber - minNumber;
 
             List<int> ls = new List<int>();
-            for (int i = 0; i <= 6; i++)
+            for (int i = 0; i <= 5; i++)
             {
                 if (i != kd)
                 {

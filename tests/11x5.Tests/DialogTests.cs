@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -6,14 +7,16 @@ using System.Windows.Forms;
 using L.BrineLor._11x5.Classes;
 using L.BrineLor._11x5.Config;
 using L.BrineLor._11x5.Utility;
+using L.BrineLor.Tests;
 using Xunit;
 
 namespace L.BrineLor._11x5.Tests
 {
     /// <summary>
     /// The rules under 11x5's dialogs and QQ send that run without a page: frmLotteryData's draw
-    /// file import and export, QQSend's message, the dialogs and their packed pages. Session is
-    /// touched only in this class.
+    /// file import and export and its refused edit, QQSend's message, the dialogs and their packed
+    /// pages, what frmMain sends its page when it loads a group plan. Session is touched only in
+    /// this class.
     /// </summary>
     public class DialogTests : IDisposable
     {
@@ -78,6 +81,53 @@ namespace L.BrineLor._11x5.Tests
             Assert.Equal(new[] { "[PLAN:GROUP] - 个位定码", "[PLAN:GROUP] - 龙虎定码", "=======================================" }, lines.Skip(5).Take(3));
             Assert.DoesNotContain("[", message.Replace("[PLAN:GROUP]", ""));
             Assert.Null(QQSend.GetContent(SystemConfig.DefaultQQContent, draw, new string[0], (plan, part) => part));
+        }
+
+        /// <summary>
+        /// An edit that the licence check refuses (an expired licence, as the stand-in server gives)
+        /// leaves the list's draw as it was: the edit dialog and the warning are answered as a user
+        /// would.
+        /// </summary>
+        [Fact]
+        public void EditRefusedByTheLicenceCheckLeavesTheDrawAsItWas()
+        {
+            Session.UserConfig = new UserConfig(SystemConfig.TicketKeys[0], "11x5d");
+            Session.UserConfig.LotteryDataList = new List<LotteryData> { new LotteryData { Expect = "2024010101", OpenCode = Code, OpenTime = "2024-01-01 09:10:00" } };
+            Session.ServerTime = DateTime.Now;
+            Session.User = new User { ETime = DateTime.Now.AddDays(-1) };
+            string warning = null;
+            var user = new Timer { Interval = 100 };
+            user.Tick += (o, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (form is frmAddDataPort) ((frmAddDataPort)form).Sure("2024010101", "11,09,08,07,06", "2024-01-02 09:10:00");
+                    else if (form is Controls.MessageBox) { warning = form.Text; form.Close(); }
+                }
+            };
+            user.Start();
+            using (var data = new frmLotteryData()) data.Edit("2024010101");
+            user.Stop();
+            Assert.Equal("警告", warning);
+            Assert.Equal(Code + "|2024-01-01 09:10:00", Session.UserConfig.LotteryDataList[0].OpenCode + "|" + Session.UserConfig.LotteryDataList[0].OpenTime);
+        }
+
+        /// <summary>
+        /// Each condition goes to the page's AddGroupCondition with its type, which the group
+        /// filter and saving read back from the row.
+        /// </summary>
+        [Fact]
+        public void GroupPlanLoadsEachConditionWithItsType()
+        {
+            Session.UserConfig = new UserConfig(SystemConfig.TicketKeys[0], "11x5d");
+            var condition = new GroupCondition { Key = "WWDX", Group = "万位", Type = "杀码", AllValues = "大,小,和", Name = "万位大小", Title = "万位大小(杀码)", Values = "大" };
+            Session.UserConfig.GroupNumberPlan = new GroupNumberPlan { SelectKey = "默认", GroupNumberPlanList = new XmlDictionary<string, List<GroupCondition>> { { "默认", new List<GroupCondition> { condition } } } };
+            using (var page = new PageStandIn(js => js.Contains("combobox('getText')") ? "默认" : null))
+            using (var main = new frmMain())
+            {
+                main.LoadGroupPlan();
+                Assert.EndsWith("AddGroupCondition('WWDX', '万位', '大,小,和','万位大小','万位大小(杀码)','大','杀码');", page.Scripts.Last());
+            }
         }
 
         /// <summary>

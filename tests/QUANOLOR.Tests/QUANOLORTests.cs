@@ -6,6 +6,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using System.Reflection;
 using L.BrineLor.QUANOLOR;
 using L.BrineLor.QUANOLOR.Classes;
 using L.BrineLor.QUANOLOR.Config;
@@ -15,7 +16,8 @@ using Xunit;
 namespace L.BrineLor.Tests
 {
     /// <summary>
-    /// QUANOLOR's session against a stand-in server on a free port, as frmLogin joins it.
+    /// QUANOLOR's session against a stand-in server on a free port, as frmLogin joins it, and what
+    /// the signed-in user's group plans keep of the main page.
     /// </summary>
     public class QUANOLORLoginTests : IDisposable
     {
@@ -146,6 +148,24 @@ namespace L.BrineLor.Tests
             Session.UserConfig = new UserConfig(SystemConfig.TicketKeys[0], loginName);
             Session.UserConfig.ReadAll();
             Assert.Equal("公式2", main.LoadFormula("1JCDM", ""));
+        }
+
+        /// <summary>
+        /// Saving reads the page's condition rows (SaveGroupPlan stops at the licence check here,
+        /// so its reading is called directly), and loading gives each back to the page with its type.
+        /// </summary>
+        [Fact]
+        public void GroupPlanKeepsThePageConditionsWithTheirTypes()
+        {
+            Assert.Null(SignIn("123456"));
+            var row = new Dictionary<string, string> { { "key", "1DX" }, { "group", "大小系列" }, { "type", "杀码" }, { "allValues", "" }, { "values", "大" }, { "name", "前区一大小" }, { "title", "前区一大小(杀码)" } };
+            using (var page = new PageStandIn(js => js.Contains(".condition').length") ? 1 : js.Contains("combobox('getText')") ? "默认" : (object)row.Where(a => js.Contains(".attr('" + a.Key + "')")).Select(a => a.Value).FirstOrDefault()))
+            using (var main = new frmMain())
+            {
+                Session.UserConfig.GroupNumberPlan.GroupNumberPlanList["默认"] = (List<GroupCondition>)typeof(frmMain).GetMethod("ReadGroupCondition", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(main, null);
+                main.LoadGroupPlan();
+                Assert.EndsWith("AddGroupCondition('1DX', '大小系列', '','前区一大小','前区一大小(杀码)','大','杀码');", page.Scripts.Last());
+            }
         }
     }
 

@@ -276,7 +276,7 @@ namespace L.BrineLor.KL8
                 this.Warning(string.Concat("没有找到开奖期数【", period, "】！"));
                 return;
             }
-            // The dialog edits a copy: the list's draw changes only once the licence check passes.
+            // 编辑副本：授权检查通过后才改动列表中的开奖数据
             frmAddDataPort frm = new frmAddDataPort(new LotteryData { Expect = ld.Expect, OpenCode = ld.OpenCode, OpenTime = ld.OpenTime });
             if (frm.ShowDialog() == DialogResult.OK)
             {

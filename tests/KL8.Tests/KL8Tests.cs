@@ -158,6 +158,51 @@ namespace L.BrineLor.Tests
             Assert.Equal(was.OpenCode + "|" + was.OpenTime, Session.UserConfig.LotteryDataList[0].OpenCode + "|" + Session.UserConfig.LotteryDataList[0].OpenTime);
         }
 
+        /// <summary>
+        /// With the draw list open on its own thread, a link down for over five minutes hides it and
+        /// frmMain and shows 断线提醒. The service is stopped while the box is up, so Restart is not reached.
+        /// </summary>
+        [Fact]
+        public void LinkDownOverFiveMinutesWithTheDrawListOpenShowsSignInAgainBox()
+        {
+            Assert.Null(SignIn("123456"));
+            Session.UserConfig.Config.IsAutoLotteryData = false; // the service's rounds only check the link
+            frmMain main = null;
+            ManualResetEvent started = new ManualResetEvent(false);
+            Thread ui = new Thread(() =>
+            {
+                main = new frmMain();
+                main.Shown += (s, e) => { main.ShowLotteryData(); Session.GetNewLotteryData.Start(); started.Set(); };
+                Application.Run(main);
+            });
+            ui.IsBackground = true;
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+            Assert.True(started.WaitOne(30000));
+            Thread service = (Thread)typeof(KL8.Service.LotteryDataService).GetField("RefThread", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Session.GetNewLotteryData);
+            frmLotteryData list = null;
+            Controls.MessageBox box = null;
+            try
+            {
+                Assert.True(SpinWait.SpinUntil(() => (list = BrineLorForm.SearchForm<frmLotteryData>()) != null && list.Visible, 10000));
+                server.Kill();
+                Session.MessageProcess.Client.Disconnect();
+                typeof(KL8.Service.LotteryDataService).GetField("StartTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Session.GetNewLotteryData, DateTime.Now.AddMinutes(-6));
+                Assert.True(SpinWait.SpinUntil(() => (box = BrineLorForm.SearchForm<Controls.MessageBox>()) != null && box.Visible, SystemConfig.RefLotteryDataSecond * 1000 + 10000));
+                Assert.Equal("断线提醒", box.Text);
+                Assert.True(SpinWait.SpinUntil(() => !main.Visible && !list.Visible, 5000));
+            }
+            finally
+            {
+                Session.GetNewLotteryData.Stop();
+                Assert.True(service.Join(10000));
+                if (box != null) main.BeginInvoke(new MethodInvoker(() => box.Sure("OK"))); // the page's 确定
+                SpinWait.SpinUntil(() => box == null || !box.Modal, 10000);
+                main.BeginInvoke(new MethodInvoker(main.Close));
+                ui.Join(10000);
+            }
+        }
+
         [Fact]
         public void PagesServedFromBuiltPackage()
         {

@@ -79,7 +79,11 @@ namespace L.BrineLor._11x5.Service
                                         {
                                             for (int i = 0; i < System.Windows.Forms.Application.OpenForms.Count; i++)
                                             {
-                                                System.Windows.Forms.Application.OpenForms[i].Hide();
+                                                System.Windows.Forms.Form form = System.Windows.Forms.Application.OpenForms[i];
+                                                if (form.InvokeRequired)
+                                                    form.BeginInvoke(new System.Windows.Forms.MethodInvoker(form.Hide)); // 开奖数据窗口在自己的线程上
+                                                else
+                                                    form.Hide();
                                             }
                                             Controls.MessageBox box = new Controls.MessageBox("断线提醒", "已与服务器长时间断开连接，请重新登录！", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Warning);
                                             box.TopMost = true;

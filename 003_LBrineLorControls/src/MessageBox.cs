@@ -90,10 +90,12 @@ namespace L.BrineLor.Controls
             MessageButtons = buttons;
 
             message = Message.Replace("<br/>", "\r\n").Replace("<br />", "\r\n");
-            _Rows = Regex.Split(message, "\r\n", RegexOptions.IgnoreCase).Length;
+            _Rows = Regex.Split(message, "\r?\n", RegexOptions.IgnoreCase).Length;
             Graphics g = this.CreateGraphics();
-            SizeF size = g.MeasureString(message, new Font("宋体", 9));
+            Font font = new Font("宋体", 9);
+            SizeF size = g.MeasureString(message, font);
             int width = Convert.ToInt32(size.Width);
+            font.Dispose();
             g.Dispose();
             if (width > 120)
             {
@@ -162,9 +164,9 @@ namespace L.BrineLor.Controls
                     break;
             }
             ExJs("$('#imgIcon').attr('src', 'Images/MessageBox/" + IconFile + "');");
-            ExJs("$('#divMessage').html('" + Message.Replace("'", "\\'").Replace("\r\n", "<br />") + "');");
+            ExJs("$('#divMessage').html('" + ReplaceHtml(Regex.Replace(Message, "\r?\n", "<br />")) + "');");
 
-            int HtmlRows = Regex.Split(Message, "\r\n", RegexOptions.IgnoreCase).Length;
+            int HtmlRows = _Rows;
             if (HtmlRows == 2)
             {
                 ExJs("$('#divMessage').css('top', 38);");

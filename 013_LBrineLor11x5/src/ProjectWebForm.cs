@@ -63,7 +63,7 @@ namespace L.BrineLor._11x5
         public void ShowLoading(string message)
         {
             LoadLoading();
-            ExJs("$('#spanLoading').html('" + message.Replace("'", "\\'") + "');$('#loadingBox').modal();");
+            ExJs("$('#spanLoading').html('" + ReplaceHtml(message) + "');$('#loadingBox').modal();");
         }
 
         public void ShowTipLoading(string message)

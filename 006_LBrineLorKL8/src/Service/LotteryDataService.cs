@@ -105,7 +105,7 @@ namespace L.BrineLor.KL8.Service
                             {
                                 Socket.Message msg = Session.MessageProcess.UserLogin(Session.User.LoginName, Session.User.LoginPassword, Config.SystemConfig.Product.ProductKey);
 
-                                if (msg.Command != Socket.CommandType.OK)
+                                if (msg == null || msg.Command != Socket.CommandType.OK)
                                 {
                                     isSucess = false;
                                     Session.MessageProcess.Client.Disconnect();

@@ -299,7 +299,9 @@ namespace L.BrineLor._11x5
                         if (tmpLd == null)
                         {
                             Session.UserConfig.LotteryDataList.Add(ld);
-                            Session.UserConfig.LotteryDataList = Session.UserConfig.LotteryDataList.OrderBy(p => p.Expect).ToList();
+                            List<LotteryData> list = Session.UserConfig.LotteryDataList.OrderBy(p => p.Expect).ToList();
+                            Session.UserConfig.LotteryDataList.Clear(); // 在原列表上重排，锁对象不变
+                            Session.UserConfig.LotteryDataList.AddRange(list);
                         }
                         Session.UserConfig.SaveLotteryData();
                     }

@@ -324,8 +324,10 @@ namespace L.BrineLor._3DPL3.Config
             {
                 lock (Session.UserConfig.LotteryDataList)
                 {
-                    Session.UserConfig.LotteryDataList = Session.UserConfig.LotteryDataList.OrderBy(p => { return p.Expect; }).ToList();
-                    Session.UserConfig.LotteryDataList = Session.UserConfig.LotteryDataList.Distinct(new LotteryDataComparer()).ToList();
+                    // 在原列表上排序去重，其他线程锁的仍是同一对象
+                    List<LotteryData> list = Session.UserConfig.LotteryDataList.OrderBy(p => { return p.Expect; }).Distinct(new LotteryDataComparer()).ToList();
+                    Session.UserConfig.LotteryDataList.Clear();
+                    Session.UserConfig.LotteryDataList.AddRange(list);
                     int overCount = Session.UserConfig.LotteryDataList.Count - 1000;
                     if (overCount > 0)
                     {
@@ -457,7 +459,7 @@ namespace L.BrineLor._3DPL3.Config
         /// 读取其他配置
         /// </summary>
         /// <returns></returns>
-        public List<LotteryData> ReadConfig()
+        public Classes.Config ReadConfig()
         {
             try
             {
@@ -475,7 +477,7 @@ namespace L.BrineLor._3DPL3.Config
                 Config = new Classes.Config() { IsAutoLotteryData = true, IsAutoQQSend = false, LastExcept = "", IsSound=true, };
             }
 
-            return LotteryDataList;
+            return Config;
         }
 
         /// <summary>

@@ -422,17 +422,16 @@ namespace L.BrineLor.K3.Config
         /// </summary>
         public void RefreshLotteryData()
         {
-            // This works on Session.UserConfig, not on this instance. The lock is taken on the old
-            // list object, while the body swaps in new list objects, so another thread locking the
-            // property afterwards gets a different object.
+            // This works on Session.UserConfig, not on this instance. The list is reordered in
+            // place, so every thread locks the same list object.
             if (Session.UserConfig.LotteryDataList.Count > 0)
             {
                 lock (Session.UserConfig.LotteryDataList)
                 {
-                    //按期号升序排序
-                    Session.UserConfig.LotteryDataList = Session.UserConfig.LotteryDataList.OrderBy(p => p.Expect).ToList();
-                    //去除重复数据
-                    Session.UserConfig.LotteryDataList = Session.UserConfig.LotteryDataList.Distinct(new LotteryDataComparer()).ToList();
+                    //按期号升序排序，去除重复数据（在原列表上重排，锁对象不变）
+                    List<LotteryData> list = Session.UserConfig.LotteryDataList.OrderBy(p => p.Expect).Distinct(new LotteryDataComparer()).ToList();
+                    Session.UserConfig.LotteryDataList.Clear();
+                    Session.UserConfig.LotteryDataList.AddRange(list);
                     //保存最新1000条
                     int count = Session.UserConfig.LotteryDataList.Count - 1000;
                     // Sorting comes first, so this removes the oldest issues from the front. For
@@ -494,7 +493,7 @@ namespace L.BrineLor.K3.Config
         /// <summary>
         /// 用途：读取配置
         /// </summary>
-        public List<LotteryData> ReadConfig()
+        public Classes.Config ReadConfig()
         {
             try
             {
@@ -516,9 +515,7 @@ namespace L.BrineLor.K3.Config
                     IsSound = true
                 };
             }
-            // This returns LotteryDataList, not Config; the loaded config is only available
-            // through the Config property.
-            return LotteryDataList;
+            return Config;
         }
         #endregion
         #region [读取QQ配置]

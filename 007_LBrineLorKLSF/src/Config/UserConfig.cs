@@ -310,8 +310,10 @@ namespace L.BrineLor.KLSF.Config
             {
                 lock (Session.UserConfig.LotteryDataList)
                 {
-                    Session.UserConfig.LotteryDataList = Session.UserConfig.LotteryDataList.OrderBy(p => p.Expect).ToList();
-                    Session.UserConfig.LotteryDataList = Session.UserConfig.LotteryDataList.Distinct(new LotteryDataComparer()).ToList();
+                    // 在原列表上排序去重，其他线程锁的仍是同一对象
+                    List<LotteryData> list = Session.UserConfig.LotteryDataList.OrderBy(p => p.Expect).Distinct(new LotteryDataComparer()).ToList();
+                    Session.UserConfig.LotteryDataList.Clear();
+                    Session.UserConfig.LotteryDataList.AddRange(list);
                     int count = Session.UserConfig.LotteryDataList.Count - 1000;
                     if (count > 0)
                     {
@@ -443,7 +445,7 @@ namespace L.BrineLor.KLSF.Config
         /// 读取其他配置信息
         /// </summary>
         /// <returns></returns>
-        public List<LotteryData> ReadConfig()
+        public Config ReadConfig()
         {
             try
             {
@@ -461,7 +463,7 @@ namespace L.BrineLor.KLSF.Config
                 this.Config = new Config() { IsAutoLotteryData = true, IsAutoQQSend = false, LastExcept = "", IsSound = true };
             }
 
-            return LotteryDataList;
+            return this.Config;
         }
         
         /// <summary>

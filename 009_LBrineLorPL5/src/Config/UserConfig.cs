@@ -303,10 +303,10 @@ namespace L.BrineLor.PL5.Config
             {
                 lock (Session.UserConfig.LotteryDataList)
                 {
-                    Session.UserConfig.LotteryDataList = Session.UserConfig.LotteryDataList.OrderBy(p => p.Expect).ToList();
-                    //去重
-                    Session.UserConfig.LotteryDataList = 
-                        Session.UserConfig.LotteryDataList.Distinct(new LotteryDataComparer()).ToList();
+                    //排序去重，在原列表上重排，其他线程锁的仍是同一对象
+                    var list = Session.UserConfig.LotteryDataList.OrderBy(p => p.Expect).Distinct(new LotteryDataComparer()).ToList();
+                    Session.UserConfig.LotteryDataList.Clear();
+                    Session.UserConfig.LotteryDataList.AddRange(list);
                     var c = Session.UserConfig.LotteryDataList.Count - SystemConfig.LotteryMaxCount;//去除
                     if (c > 0)
                         Session.UserConfig.LotteryDataList.RemoveRange(0, c);
@@ -427,7 +427,7 @@ namespace L.BrineLor.PL5.Config
         /// <summary>
         /// 读取其他配置信息
         /// </summary>
-        public List<LotteryData> ReadConfig()
+        public Classes.Config ReadConfig()
         {
             try
             {
@@ -446,7 +446,7 @@ namespace L.BrineLor.PL5.Config
                     LastExcept = "",
                     IsSound = true
                 };
-            return LotteryDataList;
+            return this.Config;
         }
         #endregion
 

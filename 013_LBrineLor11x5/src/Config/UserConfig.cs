@@ -227,9 +227,8 @@ namespace L.BrineLor._11x5.Config
 
         /// <summary>
         /// Sorts by Expect, drops duplicates, keeps only the newest 1000 and saves. It works on
-        /// Session.UserConfig rather than this instance. The list is replaced while the lock is
-        /// held on the old list object, so a caller that locks the list reference afterwards gets a
-        /// different lock.
+        /// Session.UserConfig rather than this instance. The list is reordered in place, so every
+        /// caller that locks the list reference gets the same lock.
         /// </summary>
         public void RefreshLotteryData()
         {
@@ -239,9 +238,9 @@ namespace L.BrineLor._11x5.Config
                 {
                     // Sort first so the trim below removes the oldest draws. Distinct keeps the
                     // first item of each duplicate group in order, so sorting stays intact.
-                    Session.UserConfig.LotteryDataList = Session.UserConfig.LotteryDataList.OrderBy(p => p.Expect).ToList();
-
-                    Session.UserConfig.LotteryDataList = Session.UserConfig.LotteryDataList.Distinct(new LotteryDataComparer()).ToList();
+                    List<LotteryData> list = Session.UserConfig.LotteryDataList.OrderBy(p => p.Expect).Distinct(new LotteryDataComparer()).ToList();
+                    Session.UserConfig.LotteryDataList.Clear();
+                    Session.UserConfig.LotteryDataList.AddRange(list);
 
                     // With 1200 draws, count is 200, so the first 200 are removed and 1000 remain.
                     int count = Session.UserConfig.LotteryDataList.Count - 1000;
@@ -376,7 +375,7 @@ namespace L.BrineLor._11x5.Config
         /// Fills Config with defaults when it cannot be read: auto-fetch draws on, auto-send off,
         /// sound on.
         /// </summary>
-        public List<LotteryData> ReadConfig()
+        public Classes.Config ReadConfig()
         {
             try
             {
@@ -400,7 +399,7 @@ namespace L.BrineLor._11x5.Config
                 };
             }
 
-            return LotteryDataList;
+            return Config;
         }
 
         /// <summary>

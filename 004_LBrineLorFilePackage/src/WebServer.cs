@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using System.Web;
 
@@ -220,7 +221,15 @@ namespace L.BrineLor.FilePackage
                 }
                 catch (Exception ex)
                 {
-                    continue;
+                    // 端口被占用（Windows 为 32、183，Mono 为 400 或 AddressAlreadyInUse）时换一个端口，其它错误（如没有管理员权限）换端口也无用
+                    HttpListenerException listenerEx = ex as HttpListenerException;
+                    SocketException socketEx = ex as SocketException;
+                    if ((listenerEx != null && (listenerEx.ErrorCode == 32 || listenerEx.ErrorCode == 183 || listenerEx.ErrorCode == 400))
+                        || (socketEx != null && socketEx.SocketErrorCode == SocketError.AddressAlreadyInUse))
+                    {
+                        continue;
+                    }
+                    return false;
                 }
                 break;
             }
@@ -240,7 +249,7 @@ namespace L.BrineLor.FilePackage
                 try
                 {
                     http = HttpListener.GetContext();
-                    string path = HttpUtility.UrlDecode(http.Request.RawUrl).Replace("\\", "/").Trim().Trim('/');
+                    string path = HttpUtility.UrlDecode(http.Request.RawUrl.Split('?')[0]).Replace("\\", "/").Trim().Trim('/');
                     byte[] resBuffer = ReadFile.Read(path);
 
                     http.Response.ContentType = GetMIME(Path.GetExtension(path));

@@ -43,6 +43,7 @@ namespace L.BrineLor.Tests
                 {
                     string url = "http://127.0.0.1:" + server.Port + "/";
                     Assert.Equal(page, client.DownloadData(url + "Html/Sub/frmMain.html"));
+                    Assert.Equal(page, client.DownloadData(url + "Html/Sub/frmMain.html?v=1"));
                     Assert.Equal("image/gif", (client.DownloadData(url + "Images/Blank.gif") != null ? client.ResponseHeaders["Content-Type"] : null));
                     WebException missing = Assert.Throws<WebException>(() => client.DownloadData(url + "Html/none.html"));
                     Assert.Equal(HttpStatusCode.NotFound, ((HttpWebResponse)missing.Response).StatusCode);

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading;
+using System.Xml;
 
 namespace L.BrineLor.FilePackage
 {
@@ -182,12 +183,14 @@ namespace L.BrineLor.FilePackage
             if (string.IsNullOrEmpty(filesPath) || string.IsNullOrEmpty(saveFilePath))
             {
                 OnPackageError("打包路径 和 保存打包文件路径都不能为空！");
+                return;
             }
 
             DirectoryInfo directoryInfo = new DirectoryInfo(filesPath);
             if (!directoryInfo.Exists)
             {
                 OnPackageError("打包路径不存在！");
+                return;
             }
 
             FilesPath = filesPath;
@@ -196,7 +199,6 @@ namespace L.BrineLor.FilePackage
             _PackageThread = new Thread(new ThreadStart(() =>
                 {
                     _Count = 0;
-                    IsStart = true;
                     Exception error = null;
                     try
                     {
@@ -224,6 +226,9 @@ namespace L.BrineLor.FilePackage
                     int filesCount = _Count;
                     long totleLength = _FileStream != null ? _FileStream.Length : 0;
                     Dispose();
+                    // Dispose 清空了路径，留下本次的路径以便再次 Start
+                    FilesPath = filesPath;
+                    SaveFilePath = saveFilePath;
 
                     if (error != null)
                     {
@@ -236,6 +241,8 @@ namespace L.BrineLor.FilePackage
             {
                 IsBackground = true
             };
+            // 在线程启动前置位，连续两次 Start 不会启动两个线程
+            IsStart = true;
             _PackageThread.Start();
         }
 
@@ -249,6 +256,7 @@ namespace L.BrineLor.FilePackage
             if (filesPathList == null || filesPathList.Length == 0 || string.IsNullOrEmpty(saveFilePath))
             {
                 OnPackageError("打包路径 和 保存打包文件路径都不能为空！");
+                return;
             }
 
             FilesPathList = filesPathList;
@@ -257,7 +265,6 @@ namespace L.BrineLor.FilePackage
             _PackageThread = new Thread(new ThreadStart(() =>
                 {
                     _Count = 0;
-                    IsStart = true;
                     Exception error = null;
                     try
                     {
@@ -300,6 +307,8 @@ namespace L.BrineLor.FilePackage
                     int filesCount = _Count;
                     long totleLength = _FileStream != null ? _FileStream.Length : 0;
                     Dispose();
+                    // Dispose 清空了路径，留下本次的路径以便再次 StartList
+                    SaveFilePath = saveFilePath;
 
                     if (error != null)
                     {
@@ -312,6 +321,8 @@ namespace L.BrineLor.FilePackage
             {
                 IsBackground = true
             };
+            // 在线程启动前置位，连续两次 Start 不会启动两个线程
+            IsStart = true;
             _PackageThread.Start();
         }
 
@@ -335,12 +346,12 @@ namespace L.BrineLor.FilePackage
                 if (isShowPath)
                 {
                     temp = "    ";
-                    xmlPath += (IsZipXML ? string.Empty : parentSpace + "\r\n    ") + "<" + dicInfo.Name.ToLower() + ">";
+                    xmlPath += (IsZipXML ? string.Empty : parentSpace + "\r\n    ") + "<" + XmlConvert.EncodeLocalName(dicInfo.Name.ToLower()) + ">";
                 }
             }
             else
             {
-                xmlPath = "<" + dicInfo.Name.ToLower().Replace("&", "-") + ">";
+                xmlPath = "<" + XmlConvert.EncodeLocalName(dicInfo.Name.ToLower().Replace("&", "-")) + ">";
             }
 
             WriteXML((IsZipXML ? "" : parentSpace) + xmlPath + (IsZipXML ? "" : "\r\n"));
@@ -418,14 +429,14 @@ namespace L.BrineLor.FilePackage
             {
                 if (isShowPath)
                 {
-                    xmlPath += (IsZipXML ? "" : parentSpace + "    ") + "</" + dicInfo.Name.ToLower() + ">" + (IsZipXML ? "" : "\r\n");
+                    xmlPath += (IsZipXML ? "" : parentSpace + "    ") + "</" + XmlConvert.EncodeLocalName(dicInfo.Name.ToLower()) + ">" + (IsZipXML ? "" : "\r\n");
                 }
 
                 xmlPath += (IsZipXML ? "" : parentSpace) + "</BaseDirectory>";
             }
             else
             {
-                xmlPath = "</" + dicInfo.Name.ToLower().Replace("&", "-") + ">" + (IsZipXML ? "" : "\r\n");
+                xmlPath = "</" + XmlConvert.EncodeLocalName(dicInfo.Name.ToLower().Replace("&", "-")) + ">" + (IsZipXML ? "" : "\r\n");
             }
 
             WriteXML((IsZipXML ? "" : parentSpace) + xmlPath);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Xml;
 
@@ -57,10 +58,15 @@ namespace L.BrineLor.FilePackage
         public static string ReadXml(string packgePath)
         {
             ReadFile rf = new ReadFile();
-            rf.LoadXML(packgePath);
-            string xml = rf.XML;
-            rf.Dispose();
-            return xml;
+            try
+            {
+                rf.LoadXML(packgePath);
+                return rf.XML;
+            }
+            finally
+            {
+                rf.Dispose();
+            }
         }
 
         public XmlDocument LoadXML(string packgePath)
@@ -80,7 +86,8 @@ namespace L.BrineLor.FilePackage
                 string fileExt = Path.GetExtension(filePath);
                 if (lastIndex > -1)
                 {
-                    filePath = "BaseDirectory/" + filePath.Remove(lastIndex, 1).Insert(lastIndex, "/File[@Name='") + "']";
+                    // 文件夹的节点名按打包时的 XmlConvert.EncodeLocalName 编码
+                    filePath = "BaseDirectory/" + string.Join("/", filePath.Substring(0, lastIndex).Split('/').Select(XmlConvert.EncodeLocalName)) + "/File[@Name='" + filePath.Substring(lastIndex + 1) + "']";
                 }
                 else
                 {

@@ -296,10 +296,9 @@ namespace L.BrineLor.PK10.Classes
                     return false;
                 }
 
-                // Each matched number is consumed, so a repeated source number needs its own copy
-                // in numbers. The removal text is not padded, so "7," is searched rather than
-                // "07,", and "7," also occurs inside "07,", "17," and so on.
-                numbers = numbers.Replace(sourceNumbers[i] + ",", "");
+                // Each matched number is consumed. The removal text is padded as in the search, so
+                // "07," is removed whole and no stray digit is left to join the next entry.
+                numbers = numbers.Replace(sourceNumbers[i].ToString().PadLeft(2, '0') + ",", "");
             }
 
             return true;

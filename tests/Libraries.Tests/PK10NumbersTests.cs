@@ -58,6 +58,8 @@ namespace L.BrineLor.Tests
             Assert.True(Numbers.IsZXHave(new[] { 3, 10 }, "03,10"));
             Assert.False(Numbers.IsZXHave(new[] { 3, 10 }, "03,01"));
             Assert.True(Numbers.IsBDWHave(new[] { 9, 10 }, "01,10"));
+            Assert.True(Numbers.IsZ2Z6Have(new[] { 9, 10 }, "10,09"));
+            Assert.False(Numbers.IsZ2Z6Have(new[] { 9, 1 }, "09,10"));
         }
     }
 }

@@ -43,7 +43,7 @@ namespace L.BrineLor.TXT
         /// </summary>
         public static void SaveFileString(string file, string content)
         {
-            DirectoryInfo dir = new DirectoryInfo(Path.GetDirectoryName(file));
+            DirectoryInfo dir = new DirectoryInfo(Path.GetDirectoryName(Path.GetFullPath(file)));
             if (!dir.Exists)
             {
                 dir.Create();
@@ -69,7 +69,7 @@ namespace L.BrineLor.TXT
         /// </summary>
         public static void SaveFileArray(string file, string[] contents)
         {
-            DirectoryInfo dir = new DirectoryInfo(Path.GetDirectoryName(file));
+            DirectoryInfo dir = new DirectoryInfo(Path.GetDirectoryName(Path.GetFullPath(file)));
             if (!dir.Exists)
             {
                 dir.Create();

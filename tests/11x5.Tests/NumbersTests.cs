@@ -86,6 +86,17 @@ namespace L.BrineLor._11x5.Tests
         }
 
         /// <summary>
+        /// The formula search's 形态 rule: 0 when the key's three positions hold one number, else -1.
+        /// </summary>
+        [Fact]
+        public void SearchXTIsZeroOnlyWhenTheThreePositionsHoldOneNumber()
+        {
+            var draw = new LotteryData { OpenCode = "03,03,03,05,07" };
+            Assert.Equal(0, Numbers.IsSearchXT("Q3Z3Z6DM", draw));
+            Assert.Equal(-1, Numbers.IsSearchXT("Z3Z3Z6DM", draw));
+        }
+
+        /// <summary>
         /// The group filter's typed conditions on the pick 03 08 09 10 07 (sum 37), with Values as
         /// the page sends them.
         /// </summary>

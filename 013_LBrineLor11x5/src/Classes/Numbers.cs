@@ -2915,13 +2915,14 @@ namespace L.BrineLor._11x5.Classes
             {
                 indexs = new List<int>() { 1, 2, 3 };
             }
-            // Each selected OpenCode entry is parsed with Convert.ToInt32.
+            // Each selected OpenCode entry is parsed with Convert.ToInt32, and he keeps each value
+            // once, so it holds one value only when the three positions are all the same.
             string[] nums = ld.OpenCode.Split(',');//开奖记录
             List<int> he = new List<int>();
             for (int i = 0; i < indexs.Count; i++)
             {
                 int n = Convert.ToInt32(nums[indexs[i]]);
-                if (he.Contains(n))
+                if (!he.Contains(n))
                 {
                     he.Add(n);
                 }

@@ -95,9 +95,15 @@ namespace L.BrineLor.KL8
                 RefreshGroupPlan();
                 name = Session.UserConfig.GroupNumberPlan.SelectKey;
             }
-            else
+            else if (Session.UserConfig.GroupNumberPlan.GroupNumberPlanList.ContainsKey(name))
             {
                 Session.UserConfig.GroupNumberPlan.SelectKey = name;
+            }
+            else
+            {
+                // 输入的方案不存在：提示，当前方案不变
+                Warning("方案【" + name + "】不存在！");
+                return;
             }
             var js = new StringBuilder("$('#divGroupCondition').html('');");
             foreach (var gc in Session.UserConfig.GroupNumberPlan.GroupNumberPlanList[Session.UserConfig.GroupNumberPlan.SelectKey])

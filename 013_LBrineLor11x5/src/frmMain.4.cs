@@ -119,16 +119,21 @@ namespace L.BrineLor._11x5
             var name = Convert.ToString(ExJsGet("$('#SelectZHFA').combobox('getText');")).Trim();
 
             // With empty combobox text, RefreshGroupPlan first moves SelectKey to an existing plan
-            // if needed, and that plan is then loaded. Otherwise the typed name becomes SelectKey
-            // and is looked up directly.
+            // if needed, and that plan is then loaded. Otherwise a typed name of an existing plan
+            // becomes SelectKey, and an unknown name is rejected with SelectKey left as it was.
             if (name == "")
             {
                 RefreshGroupPlan();
                 name = Session.UserConfig.GroupNumberPlan.SelectKey;
             }
-            else
+            else if (Session.UserConfig.GroupNumberPlan.GroupNumberPlanList.ContainsKey(name))
             {
                 Session.UserConfig.GroupNumberPlan.SelectKey = name;
+            }
+            else
+            {
+                Warning("方案【" + name + "】不存在！");
+                return;
             }
 
             // The container is emptied first and then receives one AddGroupCondition call per

@@ -131,6 +131,36 @@ namespace L.BrineLor._11x5.Tests
         }
 
         /// <summary>
+        /// A typed plan name that no plan has is refused with a warning (answered as a user would),
+        /// and the chosen plan stays.
+        /// </summary>
+        [Fact]
+        public void GroupPlanOfAnUnknownNameIsRefusedAndTheChosenPlanStays()
+        {
+            Session.UserConfig = new UserConfig(SystemConfig.TicketKeys[0], "11x5d");
+            Session.UserConfig.GroupNumberPlan = new GroupNumberPlan { SelectKey = "默认", GroupNumberPlanList = new XmlDictionary<string, List<GroupCondition>> { { "默认", new List<GroupCondition>() } } };
+            string warning = null;
+            var user = new Timer { Interval = 100 };
+            user.Tick += (o, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (form is Controls.MessageBox) { warning = form.Text; form.Close(); }
+                }
+            };
+            using (var page = new PageStandIn(js => js.Contains("combobox('getText')") ? "无此方案" : null))
+            using (var main = new frmMain())
+            {
+                user.Start();
+                main.LoadGroupPlan();
+                user.Stop();
+                Assert.Equal("警告", warning);
+                Assert.Equal("默认", Session.UserConfig.GroupNumberPlan.SelectKey);
+                Assert.DoesNotContain(page.Scripts, js => js.Contains("divGroupCondition"));
+            }
+        }
+
+        /// <summary>
         /// Each dialog frmMain opens constructs, and its page is in the package.
         /// </summary>
         [Fact]

@@ -137,5 +137,34 @@ namespace L.BrineLor.Tests
                 Assert.EndsWith("AddGroupCondition('ZHDX', '总和', '大,小','总和大小','总和大小(杀码)','大','杀码');", page.Scripts.Last());
             }
         }
+
+        /// <summary>
+        /// A typed plan name that no plan has is refused with a warning (answered as a user would),
+        /// and the chosen plan stays.
+        /// </summary>
+        [Fact]
+        public void GroupPlanOfAnUnknownNameIsRefusedAndTheChosenPlanStays()
+        {
+            var config = SignedIn();
+            string warning = null;
+            var user = new System.Windows.Forms.Timer { Interval = 100 };
+            user.Tick += (o, e) =>
+            {
+                foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().ToList())
+                {
+                    if (form is Controls.MessageBox) { warning = form.Text; form.Close(); }
+                }
+            };
+            using (var page = new PageStandIn(js => js.Contains("combobox('getText')") ? "无此方案" : null))
+            using (var main = new frmMain())
+            {
+                user.Start();
+                main.LoadGroupPlan();
+                user.Stop();
+                Assert.Equal("警告", warning);
+                Assert.Equal("默认", config.GroupNumberPlan.SelectKey);
+                Assert.DoesNotContain(page.Scripts, js => js.Contains("divGroupCondition"));
+            }
+        }
     }
 }

@@ -58,6 +58,12 @@ namespace L.BrineLor.KL8
             else
             {
                 name = Convert.ToString(ExJsGet("$('#SelectZHFA').combobox('getText');")).Trim();
+                // 与删除一样，不接受空的方案名
+                if (name == "")
+                {
+                    Warning("方案名称不能为空！");
+                    return;
+                }
             }
             GroupConditionList = ReadGroupCondition();
             if (Session.UserConfig.GroupNumberPlan.GroupNumberPlanList.ContainsKey(name))

@@ -155,6 +155,7 @@ namespace L.BrineLor.KL8
             }
             catch (Exception ex)
             {
+                this.Error("页面初始化出错：" + ex.Message);
             }
             finally
             {

@@ -59,7 +59,7 @@ namespace L.BrineLor._11x5
             try
             {
                 // 判断计划是否隐藏，并不输出
-                if (Convert.ToInt32(ExJsGet("$('#txtFixedCode" + key + "').length")) < 0)
+                if (Convert.ToInt32(ExJsGet("$('#txtFixedCode" + key + "').length")) <= 0)
                     return "";
 
                 // 获取期数

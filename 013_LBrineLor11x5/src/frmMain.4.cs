@@ -60,7 +60,8 @@ namespace L.BrineLor._11x5
             string name = null;
 
             // Save-as takes its name from a dialog, and cancelling leaves every plan unchanged. A
-            // plain save uses the combobox text, so an edited text is stored as a new plan.
+            // plain save uses the combobox text, so an edited text is stored as a new plan, and an
+            // empty text is rejected as delete rejects it.
             if (isOther)
             {
                 var frm = new frmGroupNumberName();
@@ -73,6 +74,12 @@ namespace L.BrineLor._11x5
             else
             {
                 name = Convert.ToString(ExJsGet("$('#SelectZHFA').combobox('getText');")).Trim();
+
+                if (name == "")
+                {
+                    Warning("方案名称不能为空！");
+                    return;
+                }
             }
 
             // An existing name is overwritten with the page's current conditions, and an unknown
@@ -176,8 +183,9 @@ namespace L.BrineLor._11x5
             }
 
             // Clear, loadData and select are chained, so the old items and selection are replaced
-            // in one script call.
-            ExJs("$('#SelectZHFA').combobox('clear').combobox('loadData', " + JsonConvert.SerializeObject(data) + ").combobox('select', '" + Session.UserConfig.GroupNumberPlan.SelectKey + "');");
+            // in one script call. The selected name goes in as a JSON string, so a quote in it
+            // stays part of the name.
+            ExJs("$('#SelectZHFA').combobox('clear').combobox('loadData', " + JsonConvert.SerializeObject(data) + ").combobox('select', " + JsonConvert.SerializeObject(Session.UserConfig.GroupNumberPlan.SelectKey) + ");");
         }
         #endregion
 
@@ -275,12 +283,12 @@ namespace L.BrineLor._11x5
 
             if (SaveFileDialog.ShowDialog(this) == DialogResult.OK)
             {
-                // File.CreateText writes UTF-8 and replaces any existing file. Close flushes the
-                // text to disk.
-                var file = File.CreateText(SaveFileDialog.FileName);
-
-                file.Write(text);
-                file.Close();
+                // File.CreateText writes UTF-8 and replaces any existing file. Disposing flushes
+                // the text to disk and closes the file even when the write throws.
+                using (var file = File.CreateText(SaveFileDialog.FileName))
+                {
+                    file.Write(text);
+                }
 
                 MsgOK("导出成功！");
             }

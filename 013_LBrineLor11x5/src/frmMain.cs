@@ -205,7 +205,7 @@ namespace L.BrineLor._11x5
             }
             catch (Exception ex)
             {
-
+                this.Error("页面初始化出错：" + ex.Message);
             }
             finally
             {
@@ -320,9 +320,9 @@ namespace L.BrineLor._11x5
                 lfkey = "默认";
                 list.Add(new ComboxItem { text = "默认", value = "默认" });
             }
-            // The list is serialized to JSON for the combobox, and lfkey is selected; the caller
-            // gets back the key that was actually chosen.
-            this.ExJs("$('#selectLF" + key + "').combobox('clear').combobox('loadData', " + Newtonsoft.Json.JsonConvert.SerializeObject(list) + ").combobox('select', '" + lfkey + "');");
+            // The list and lfkey are serialized to JSON for the combobox, and lfkey is selected;
+            // the caller gets back the key that was actually chosen.
+            this.ExJs("$('#selectLF" + key + "').combobox('clear').combobox('loadData', " + Newtonsoft.Json.JsonConvert.SerializeObject(list) + ").combobox('select', " + Newtonsoft.Json.JsonConvert.SerializeObject(lfkey) + ");");
             return lfkey;
         }
         #region 彩票数据

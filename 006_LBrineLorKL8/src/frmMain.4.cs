@@ -58,6 +58,12 @@ namespace L.BrineLor.KL8
             else
             {
                 name = Convert.ToString(ExJsGet("$('#SelectZHFA').combobox('getText');")).Trim();
+                // 与删除一样，不接受空的方案名
+                if (name == "")
+                {
+                    Warning("方案名称不能为空！");
+                    return;
+                }
             }
             GroupConditionList = ReadGroupCondition();
             if (Session.UserConfig.GroupNumberPlan.GroupNumberPlanList.ContainsKey(name))
@@ -95,9 +101,15 @@ namespace L.BrineLor.KL8
                 RefreshGroupPlan();
                 name = Session.UserConfig.GroupNumberPlan.SelectKey;
             }
-            else
+            else if (Session.UserConfig.GroupNumberPlan.GroupNumberPlanList.ContainsKey(name))
             {
                 Session.UserConfig.GroupNumberPlan.SelectKey = name;
+            }
+            else
+            {
+                // 输入的方案不存在：提示，当前方案不变
+                Warning("方案【" + name + "】不存在！");
+                return;
             }
             var js = new StringBuilder("$('#divGroupCondition').html('');");
             foreach (var gc in Session.UserConfig.GroupNumberPlan.GroupNumberPlanList[Session.UserConfig.GroupNumberPlan.SelectKey])

@@ -152,15 +152,16 @@ namespace L.BrineLor._11x5
                         StringBuilder sb = new StringBuilder();
                         if (numberSplit == "")
                         {
-                            // With an empty number separator each character is
-                            // one number, so "0123" becomes "0,1,2,3,". At most
-                            // NumberCount characters are taken and the remainder is still
-                            // appended below.
-                            for (int j = 0; j < tmpStr.Length && j < SystemConfig.NumberCount; j++)
+                            // With an empty number separator every two characters are
+                            // one number, as the export writes the two-digit numbers, so
+                            // "0123" becomes "01,23,". At most NumberCount numbers are
+                            // taken, and only the text after them is appended below.
+                            for (int j = 0; j < SystemConfig.NumberCount && tmpInt + 2 <= tmpStr.Length; j++)
                             {
-                                sb.Append(tmpStr[j] + ",");
-                                tmpInt++;
+                                sb.Append(tmpStr.Substring(tmpInt, 2) + ",");
+                                tmpInt += 2;
                             }
+                            tmpStr = tmpStr.Substring(tmpInt);
                         }
                         else
                         {
@@ -179,6 +180,8 @@ namespace L.BrineLor._11x5
                                 startInx += numberSplit.Length;
                                 if (startInx >= tmpStr.Length)
                                 {
+                                    // Nothing follows the last separator, so nothing is left to append.
+                                    tmpStr = "";
                                     break;
                                 }
                                 tmpStr = tmpStr.Substring(startInx);

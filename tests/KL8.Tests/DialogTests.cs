@@ -67,16 +67,22 @@ namespace L.BrineLor.Tests
             }
         }
 
+        /// <summary>
+        /// With a space between the numbers, and with none (the two-digit numbers written side by side).
+        /// </summary>
         [Fact]
         public void ExportWritesLinesThatImportReadsBack()
         {
             SignedIn("2024001", "2024002");
             string file = Path.Combine(dir, "export.txt");
-            frmLotteryData.WriteFile(file, "\t", " ");
-            Assert.Equal("2024001\t" + Code.Replace(",", " ") + "\t2024-01-01 09:05:00", File.ReadAllLines(file)[0]);
-            var list = frmLotteryData.ReadFile(file, "\t", " ");
-            Assert.Equal(new[] { "2024001", "2024002" }, list.Select(d => d.Expect));
-            Assert.All(list, d => Assert.Equal(Code + "|2024-01-01 09:05:00", d.OpenCode + "|" + d.OpenTime));
+            foreach (string numberSplit in new[] { " ", "" })
+            {
+                frmLotteryData.WriteFile(file, "\t", numberSplit);
+                Assert.Equal("2024001\t" + Code.Replace(",", numberSplit) + "\t2024-01-01 09:05:00", File.ReadAllLines(file)[0]);
+                var list = frmLotteryData.ReadFile(file, "\t", numberSplit);
+                Assert.Equal(new[] { "2024001", "2024002" }, list.Select(d => d.Expect));
+                Assert.All(list, d => Assert.Equal(Code + "|2024-01-01 09:05:00", d.OpenCode + "|" + d.OpenTime));
+            }
         }
 
         [Fact]

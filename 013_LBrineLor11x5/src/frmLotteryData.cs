@@ -271,9 +271,8 @@ namespace L.BrineLor._11x5
         /// </summary>
         public void Edit(string period)
         {
-            // SingleOrDefault throws if two draws share the period, and that can happen after an
-            // appending import.
-            LotteryData ld = Session.UserConfig.LotteryDataList.SingleOrDefault(p => p.Expect == period);
+            // Two draws can share the period after an appending import; the first of them is edited.
+            LotteryData ld = Session.UserConfig.LotteryDataList.FirstOrDefault(p => p.Expect == period);
             if (ld == null)
             {
                 this.Warning(string.Concat("没有找到开奖期数【", period, "】！"));
@@ -298,7 +297,7 @@ namespace L.BrineLor._11x5
                         // If the draw was removed from the list while the dialog was open, it is
                         // added back and the list is re-sorted by period. The sort compares Expect
                         // as a string, so "10" comes before "9".
-                        LotteryData tmpLd = Session.UserConfig.LotteryDataList.SingleOrDefault(p => p.Expect == ld.Expect);
+                        LotteryData tmpLd = Session.UserConfig.LotteryDataList.FirstOrDefault(p => p.Expect == ld.Expect);
                         if (tmpLd == null)
                         {
                             Session.UserConfig.LotteryDataList.Add(ld);

@@ -134,12 +134,13 @@ namespace L.BrineLor.Tests
         /// <summary>
         /// An edit that the licence check refuses (the stand-in's users have none) leaves the
         /// list's draw as it was: the edit dialog and the warning are answered as a user would.
+        /// The period is listed twice, as an appending import can leave it.
         /// </summary>
         [Fact]
         public void EditRefusedByTheLicenceCheckLeavesTheDrawAsItWas()
         {
             Assert.Null(SignIn("123456"));
-            Session.UserConfig.LotteryDataList = Draws("20240101001");
+            Session.UserConfig.LotteryDataList = Draws("20240101001", "20240101001");
             LotteryData was = Draws("20240101001")[0];
             string warning = null;
             var user = new System.Windows.Forms.Timer { Interval = 100 };
@@ -155,7 +156,7 @@ namespace L.BrineLor.Tests
             using (var data = new frmLotteryData()) data.Edit("20240101001");
             user.Stop();
             Assert.Equal("警告", warning);
-            Assert.Equal(was.OpenCode + "|" + was.OpenTime, Session.UserConfig.LotteryDataList[0].OpenCode + "|" + Session.UserConfig.LotteryDataList[0].OpenTime);
+            Assert.All(Session.UserConfig.LotteryDataList, d => Assert.Equal(was.OpenCode + "|" + was.OpenTime, d.OpenCode + "|" + d.OpenTime));
         }
 
         /// <summary>

@@ -453,17 +453,17 @@ namespace L.BrineLor._11x5
             // A line is written as period, separator, code, separator, time. This is
             // the same layout the import reads, so files round-trip when the import
             // and export separators match.
-            StreamWriter sw = File.CreateText(fileName);
-            lock (Session.UserConfig.LotteryDataList)
+            // The writer is closed even when a write throws.
+            using (StreamWriter sw = File.CreateText(fileName))
             {
-                for (int i = 0; i < Session.UserConfig.LotteryDataList.Count; i++)
+                lock (Session.UserConfig.LotteryDataList)
                 {
-                    sw.WriteLine(Session.UserConfig.LotteryDataList[i].Expect + dataSplit + Session.UserConfig.LotteryDataList[i].OpenCode.Replace(",", numberSplit) + dataSplit + Session.UserConfig.LotteryDataList[i].OpenTime);
+                    for (int i = 0; i < Session.UserConfig.LotteryDataList.Count; i++)
+                    {
+                        sw.WriteLine(Session.UserConfig.LotteryDataList[i].Expect + dataSplit + Session.UserConfig.LotteryDataList[i].OpenCode.Replace(",", numberSplit) + dataSplit + Session.UserConfig.LotteryDataList[i].OpenTime);
+                    }
                 }
             }
-            // If a write throws, the writer is not closed here, and the file may stay
-            // open.
-            sw.Close();
         }
         #endregion
 

@@ -62,21 +62,22 @@ namespace L.BrineLor._11x5
             ExJs("$('#aDateTime').tooltip({position:\"top\",content:\"导入文件数据中可以不包含开奖时间\"});");
             if (DataPort != null)
             {
-                // Null or empty separators fall back to a space and a comma, the same defaults
-                // shown for a new format.
-                if (DataPort.DataSplit == null || DataPort.DataSplit == "") DataPort.DataSplit = " ";
-                if (DataPort.NumberSplit == null || DataPort.NumberSplit == "") DataPort.NumberSplit = ",";
+                // A null or empty data separator and a null number separator fall back to a space
+                // and a comma, the same defaults shown for a new format. An empty number separator
+                // is the "none" option. The caller's object is left as it is.
+                string dataSplit = DataPort.DataSplit == null || DataPort.DataSplit == "" ? " " : DataPort.DataSplit;
+                string numberSplit = DataPort.NumberSplit ?? ",";
                 // Comma and space map to the preset options. Any other string selects the custom
-                // option and is written into its text box, with single quotes escaped so the
-                // script string literal stays intact.
-                if (DataPort.DataSplit == ",") ExJs("$('[name=rdo_qk]:eq(0)').trigger('sClick');");
-                else if (DataPort.DataSplit == " ") ExJs("$('[name=rdo_qk]:eq(1)').trigger('sClick');");
-                else ExJs("$('[name=rdo_qk]:eq(2)').trigger('sClick');$('#txtDATENUM').val('" + DataPort.DataSplit.Replace("'","\\'") + "');");
-                if (DataPort.NumberSplit == "") ExJs("$('[name=rdo_kk]:eq(0)').trigger('sClick');");
-                else if (DataPort.NumberSplit == ",") ExJs("$('[name=rdo_kk]:eq(1)').trigger('sClick');");
-                else if (DataPort.NumberSplit == " ") ExJs("$('[name=rdo_kk]:eq(2)').trigger('sClick');");
-                else ExJs("$('[name=rdo_kk]:eq(3)').trigger('sClick');$('#txtNUM').val('" + DataPort.NumberSplit.Replace("'", "\\'") + "');");
-                ShowFormat(DataPort.DataSplit, DataPort.NumberSplit);
+                // option and is written into its text box, with backslashes and single quotes
+                // escaped so the script string literal stays intact.
+                if (dataSplit == ",") ExJs("$('[name=rdo_qk]:eq(0)').trigger('sClick');");
+                else if (dataSplit == " ") ExJs("$('[name=rdo_qk]:eq(1)').trigger('sClick');");
+                else ExJs("$('[name=rdo_qk]:eq(2)').trigger('sClick');$('#txtDATENUM').val('" + dataSplit.Replace("\\", "\\\\").Replace("'","\\'") + "');");
+                if (numberSplit == "") ExJs("$('[name=rdo_kk]:eq(0)').trigger('sClick');");
+                else if (numberSplit == ",") ExJs("$('[name=rdo_kk]:eq(1)').trigger('sClick');");
+                else if (numberSplit == " ") ExJs("$('[name=rdo_kk]:eq(2)').trigger('sClick');");
+                else ExJs("$('[name=rdo_kk]:eq(3)').trigger('sClick');$('#txtNUM').val('" + numberSplit.Replace("\\", "\\\\").Replace("'", "\\'") + "');");
+                ShowFormat(dataSplit, numberSplit);
             }
             else
             {
@@ -89,7 +90,9 @@ namespace L.BrineLor._11x5
         public void ShowFormat(string f1, string f2)
         {
             // With a space and a comma this reads "yyyyMMdd001 1,2,3,4,5 yyyy-MM-dd 00:00:00",
-            // using today's date.
+            // using today's date. The separators are escaped for the script string literal.
+            f1 = f1.Replace("\\", "\\\\").Replace("'", "\\'");
+            f2 = f2.Replace("\\", "\\\\").Replace("'", "\\'");
             ExJs("$('#txtFormart').val('" + DateTime.Now.ToString("yyyyMMdd") + "001"+f1+"1"+f2+"2"+f2+"3"+f2+"4"+f2+"5"+f1+DateTime.Now.ToString("yyyy-MM-dd 00:00:00") + "');");
         }
         /// <summary>

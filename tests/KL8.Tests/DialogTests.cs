@@ -85,6 +85,24 @@ namespace L.BrineLor.Tests
             }
         }
 
+        /// <summary>
+        /// A saved format without a number separator opens with the "none" option (the first
+        /// rdo_kk) chosen and previewed, and the format given to the dialog is left as it was.
+        /// </summary>
+        [Fact]
+        public void FormatWithoutNumberSeparatorOpensWithTheNoneOption()
+        {
+            var saved = new DataPort { DataSplit = " ", NumberSplit = "" };
+            using (var page = new PageStandIn(js => null))
+            using (var frm = new frmSettingDataPort(saved))
+            {
+                frm.HTMLInitCompleted();
+                Assert.Contains("$('[name=rdo_kk]:eq(0)').trigger('sClick');", page.Scripts);
+                Assert.Contains(" 12345 ", page.Scripts.Last());
+            }
+            Assert.Equal("", saved.NumberSplit);
+        }
+
         [Fact]
         public void RefreshLotteryDataSortsDropsDuplicatesAndKeepsNewest1000()
         {

@@ -3,6 +3,7 @@ using L.BrineLor.KL8.Classes;
 using L.BrineLor.KL8.Config;
 using System;
 using System.Collections.Generic;
+using System.Net;
 using System.Text;
 using System.Windows.Forms;
 
@@ -171,7 +172,7 @@ namespace L.BrineLor.KL8
                     // Only the first row carries the width of the row-number column, which sets it
                     // for the grid.
                     html.Append("<td class=\"datagrid-td-rownumber\" style=\"" + (rowindex == 0 ? "width:38px;" : "") + "text-align:center;\">" + (rowindex + 1) + "</td>");
-                    html.Append("<td style=\"width:68px;text-align:center;\">" + xd.Key + "</td>");
+                    html.Append("<td style=\"width:68px;text-align:center;\">" + WebUtility.HtmlEncode(xd.Key) + "</td>");
                     html.Append("<td style=\"width:58px;text-align:center;\">" + (strv == null ? "" : strv[0]) + "%</td>");
                     html.Append("<td style=\"width:68px;text-align:center;\">" + (strv == null ? "" : strv[1]) + "</td>");
                     html.Append("<td style=\"width:68px;text-align:center;\">" + (strv == null ? "" : strv[2]) + "</td>");
@@ -181,16 +182,16 @@ namespace L.BrineLor.KL8
                     html.Append("<td style=\"width:68px;text-align:center;\">" + (strv == null ? "" : strv[6]) + "</td>");
                     // Without authorization the formula text is replaced by a red placeholder, and
                     // only the statistics stay visible.
-                    html.Append("<td style=\"text-align:left;border-right:0px;\"><input style=\"width:100%;border:0px;padding-left:8px;padding-right:8px;color:" + (Session.IsAuthorize ? "black" : "red") + ";\" readonly=\"readonly\" ContextMenu=\"false\" type=\"text\" value=\"" + (Session.IsAuthorize ? (strv == null ? "" : strv[7]) : "[未授权]") + "\" /></td>");
+                    html.Append("<td style=\"text-align:left;border-right:0px;\"><input style=\"width:100%;border:0px;padding-left:8px;padding-right:8px;color:" + (Session.IsAuthorize ? "black" : "red") + ";\" readonly=\"readonly\" ContextMenu=\"false\" type=\"text\" value=\"" + (Session.IsAuthorize ? (strv == null ? "" : WebUtility.HtmlEncode(strv[7])) : "[未授权]") + "\" /></td>");
                     html.Append("</tr>");
                     // rowindex counts rows actually shown, so Index and the row number stay
                     // consecutive after filtering.
                     rowindex++;
                 }
-                // The HTML goes inside a single-quoted JavaScript string, so it must contain no
-                // single quotes or line breaks. Row markup uses only double quotes for this
-                // reason.
-                ExJs("$('#tableFormula').html('" + html + "');");
+                // The HTML goes inside a single-quoted JavaScript string. Row markup uses only double
+                // quotes, and the formula names and texts are HTML-encoded; backslashes, single
+                // quotes and line breaks are escaped for the string.
+                ExJs("$('#tableFormula').html('" + html.ToString().Replace("\\", "\\\\").Replace("'", "\\'").Replace("\r", "\\r").Replace("\n", "\\n") + "');");
                 CloseLoading();
             });
         }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using L.BrineLor.KL8;
 using L.BrineLor.KL8.Classes;
 using L.BrineLor.KL8.Config;
@@ -101,6 +102,32 @@ namespace L.BrineLor.Tests
                 Assert.Contains(" 12345 ", page.Scripts.Last());
             }
             Assert.Equal("", saved.NumberSplit);
+        }
+
+        /// <summary>
+        /// The formula manager lists a formula whose name holds an apostrophe in a script string
+        /// that stays whole, and the name reads back as it is.
+        /// </summary>
+        [Fact]
+        public void FormulaManagerListsANameWithAnApostrophe()
+        {
+            var play = new PlayInfo { FormulaList = new XmlDictionary<string, XmlDictionary<int, LotteryFormulaMin>>() };
+            play.FormulaList.Add("公式'1", new XmlDictionary<int, LotteryFormulaMin>());
+            SignedIn().PlayInfoList["RX5"] = play;
+            Session.User = new User { ETime = DateTime.Now.AddDays(-1) }; // an expired licence, as the stand-in server gives
+            Session.ServerTime = DateTime.Now;
+            const string fill = "$('#tableFormula').html('";
+            using (var page = new PageStandIn(js => js.Contains(".length") ? "0" : null))
+            using (var main = new frmMain())
+            using (var manager = new frmFormulaManager("任选系列", "RX5", "任选五") { Owner = main })
+            {
+                manager.LoadFormula(null);
+                string script = null;
+                Assert.True(SpinWait.SpinUntil(() => (script = page.Scripts.ToArray().FirstOrDefault(s => s != null && s.StartsWith(fill))) != null, 10000));
+                string rows = script.Substring(fill.Length, script.Length - fill.Length - "');".Length);
+                Assert.DoesNotMatch(@"(?<!\\)'", rows);
+                Assert.Contains(">公式'1</td>", System.Net.WebUtility.HtmlDecode(rows.Replace("\\'", "'")));
+            }
         }
 
         [Fact]

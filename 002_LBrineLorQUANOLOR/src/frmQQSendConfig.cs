@@ -64,9 +64,16 @@ namespace L.BrineLor.QUANOLOR
         /// </summary>
         public void Save()
         {
-            // Convert.ToInt32 throws on non-numeric text, and nothing here catches it.
-            Session.UserConfig.QQConfig.ExceptCount = Convert.ToInt32(ExJsGet("$('#txtExceptCount').val();"));
-            Session.UserConfig.QQConfig.SendInterval = Convert.ToInt32(ExJsGet("$('#txtSendInterval').val();"));
+            // An empty or non-numeric count is refused with a warning before anything is changed,
+            // and the dialog stays open.
+            int exceptCount, sendInterval;
+            if (!int.TryParse("" + ExJsGet("$('#txtExceptCount').val();"), out exceptCount) || !int.TryParse("" + ExJsGet("$('#txtSendInterval').val();"), out sendInterval))
+            {
+                Warning("发送期数和发送间隔必须是整数！");
+                return;
+            }
+            Session.UserConfig.QQConfig.ExceptCount = exceptCount;
+            Session.UserConfig.QQConfig.SendInterval = sendInterval;
             Session.UserConfig.QQConfig.OK = ("" + ExJsGet("$('#txtOK').val();")).Trim();
             Session.UserConfig.QQConfig.NO = ("" + ExJsGet("$('#txtNO').val();")).Trim();
             // The browser returns bare LF line breaks, which are changed back to CRLF to match how

@@ -151,6 +151,34 @@ namespace L.BrineLor.Tests
         }
 
         /// <summary>
+        /// A QQ settings save with a cleared count is refused with a warning (answered as a user
+        /// would), and the session's settings stay as they were.
+        /// </summary>
+        [Fact]
+        public void QQSettingsSaveWithAClearedCountIsRefused()
+        {
+            Session.UserConfig = new UserConfig(SystemConfig.TicketKeys[0], loginName);
+            Session.UserConfig.ReadAll();
+            var fields = new Dictionary<string, string> { { "#txtExceptCount", "12" }, { "#txtSendInterval", "" }, { "#txtOK", "对" }, { "#txtNO", "错" }, { "#txtQQContent", "" } };
+            string warning = null;
+            var user = new System.Windows.Forms.Timer { Interval = 100 };
+            user.Tick += (o, e) =>
+            {
+                foreach (var form in System.Windows.Forms.Application.OpenForms.OfType<Controls.MessageBox>().ToList()) { warning = form.Text; form.Close(); }
+            };
+            user.Start();
+            using (var page = new PageStandIn(js => fields.Where(f => js.Contains("$('" + f.Key + "').val()")).Select(f => f.Value).FirstOrDefault()))
+            using (var qq = new frmQQSendConfig())
+            {
+                qq.Save();
+            }
+            user.Stop();
+            Assert.Equal("警告", warning);
+            QQConfig config = Session.UserConfig.QQConfig;
+            Assert.Equal("10|100|中", config.ExceptCount + "|" + config.SendInterval + "|" + config.OK);
+        }
+
+        /// <summary>
         /// Saving reads the page's condition rows (SaveGroupPlan stops at the licence check here,
         /// so its reading is called directly), and loading gives each back to the page with its type.
         /// </summary>

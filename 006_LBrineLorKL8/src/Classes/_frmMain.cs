@@ -80,10 +80,15 @@ namespace L.BrineLor.KL8 {
         /// 保存
         /// </summary>
         public void Save() {
-            // Convert.ToInt32 throws if the field is empty or not a whole number, and then nothing
-            // is saved.
-            Session.UserConfig.QQConfig.ExceptCount = Convert.ToInt32(ExJsGet("$('#txtExceptCount').val();"));
-            Session.UserConfig.QQConfig.SendInterval = Convert.ToInt32(ExJsGet("$('#txtSendInterval').val();"));
+            // An empty or non-numeric count is refused with a warning before anything is changed,
+            // and the dialog stays open.
+            int exceptCount, sendInterval;
+            if (!int.TryParse(ExJsGet("$('#txtExceptCount').val();") + "", out exceptCount) || !int.TryParse(ExJsGet("$('#txtSendInterval').val();") + "", out sendInterval)) {
+                Warning("发送期数和发送间隔必须是整数！");
+                return;
+            }
+            Session.UserConfig.QQConfig.ExceptCount = exceptCount;
+            Session.UserConfig.QQConfig.SendInterval = sendInterval;
             Session.UserConfig.QQConfig.OK = (ExJsGet("$('#txtOK').val();") + "").Trim();
             Session.UserConfig.QQConfig.NO = (ExJsGet("$('#txtNO').val();") + "").Trim();
             // The page returns bare LF line breaks; they are turned back into CRLF so stored

@@ -32,13 +32,12 @@ namespace L.BrineLor.K3 {
         public string FormulaName;
 
         public void HTMLInitCompleted() {
+            SetEscClose();
+
             ExJs("$('#txtName').val('" + FormulaName.Replace("'", "\\'") + "').select();");
         }
 
         public void Sure() {
-            // Esc-to-close is only turned on once Sure has been called, not when the page loads.
-            SetEscClose();
-
             FormulaName = ExJsGet("$('#txtName').val();").ToString().Trim();
 
             if (FormulaName == "") {

@@ -38,11 +38,14 @@ namespace L.BrineLor.KL8
         /// </summary>
         public void AnalysisPlanManage()
         {
-            frmAnalysisPlan frmAnalysisPlan = new frmAnalysisPlan();
-            frmAnalysisPlan.AnalysisPlanList = AnalysisPlanList;
-            // Opened modally with this form as owner, so the plan manager blocks and stays centred
-            // over the statistics window.
-            frmAnalysisPlan.ShowDialog(this);
+            // Disposed once closed: a closed modal form is only hidden.
+            using (frmAnalysisPlan frmAnalysisPlan = new frmAnalysisPlan())
+            {
+                frmAnalysisPlan.AnalysisPlanList = AnalysisPlanList;
+                // Opened modally with this form as owner, so the plan manager blocks and stays centred
+                // over the statistics window.
+                frmAnalysisPlan.ShowDialog(this);
+            }
         }
     }
 }

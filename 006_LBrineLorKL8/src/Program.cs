@@ -50,9 +50,13 @@ namespace L.BrineLor.KL8
             {
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(SystemConfig.VerUrl);
                 request.Timeout = 5000;
-                StreamReader sr = new StreamReader(request.GetResponse().GetResponseStream());
-                string newVer = sr.ReadToEnd().Replace("V", "");
-                sr.Close();
+                string newVer;
+                // The response and its reader are closed even when reading fails or times out.
+                using (WebResponse response = request.GetResponse())
+                using (StreamReader sr = new StreamReader(response.GetResponseStream()))
+                {
+                    newVer = sr.ReadToEnd().Replace("V", "");
+                }
                 // The reply, with "V" removed, must parse as a number. It is compared with 5.3,
                 // and no reply or a bad one within the 5-second timeout just continues to login.
                 if (Convert.ToDouble(newVer) > 5.3D)

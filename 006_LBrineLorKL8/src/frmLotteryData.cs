@@ -152,15 +152,16 @@ namespace L.BrineLor.KL8
                         StringBuilder sb = new StringBuilder();
                         if (numberSplit == "")
                         {
-                            // With an empty number separator each character is
-                            // one number, so "0123" becomes "0,1,2,3,". At most
-                            // NumberCount characters are taken and the remainder is still
-                            // appended below.
-                            for (int j = 0; j < tmpStr.Length && j < SystemConfig.NumberCount; j++)
+                            // With an empty number separator every two characters are
+                            // one number, as the export writes the two-digit numbers, so
+                            // "0123" becomes "01,23,". At most NumberCount numbers are
+                            // taken, and only the text after them is appended below.
+                            for (int j = 0; j < SystemConfig.NumberCount && tmpInt + 2 <= tmpStr.Length; j++)
                             {
-                                sb.Append(tmpStr[j] + ",");
-                                tmpInt++;
+                                sb.Append(tmpStr.Substring(tmpInt, 2) + ",");
+                                tmpInt += 2;
                             }
+                            tmpStr = tmpStr.Substring(tmpInt);
                         }
                         else
                         {
@@ -179,6 +180,8 @@ namespace L.BrineLor.KL8
                                 startInx += numberSplit.Length;
                                 if (startInx >= tmpStr.Length)
                                 {
+                                    // Nothing follows the last separator, so nothing is left to append.
+                                    tmpStr = "";
                                     break;
                                 }
                                 tmpStr = tmpStr.Substring(startInx);
@@ -268,9 +271,8 @@ namespace L.BrineLor.KL8
         /// </summary>
         public void Edit(string period)
         {
-            // SingleOrDefault throws if two draws share the period, and that can happen after an
-            // appending import.
-            LotteryData ld = Session.UserConfig.LotteryDataList.SingleOrDefault(p => p.Expect == period);
+            // Two draws can share the period after an appending import; the first of them is edited.
+            LotteryData ld = Session.UserConfig.LotteryDataList.FirstOrDefault(p => p.Expect == period);
             if (ld == null)
             {
                 this.Warning(string.Concat("没有找到开奖期数【", period, "】！"));
@@ -295,7 +297,7 @@ namespace L.BrineLor.KL8
                         // If the draw was removed from the list while the dialog was open, it is
                         // added back and the list is re-sorted by period. The sort compares Expect
                         // as a string, so "10" comes before "9".
-                        LotteryData tmpLd = Session.UserConfig.LotteryDataList.SingleOrDefault(p => p.Expect == ld.Expect);
+                        LotteryData tmpLd = Session.UserConfig.LotteryDataList.FirstOrDefault(p => p.Expect == ld.Expect);
                         if (tmpLd == null)
                         {
                             Session.UserConfig.LotteryDataList.Add(ld);
@@ -453,17 +455,17 @@ namespace L.BrineLor.KL8
             // A line is written as period, separator, code, separator, time. This is
             // the same layout the import reads, so files round-trip when the import
             // and export separators match.
-            StreamWriter sw = File.CreateText(fileName);
-            lock (Session.UserConfig.LotteryDataList)
+            // The writer is closed even when a write throws.
+            using (StreamWriter sw = File.CreateText(fileName))
             {
-                for (int i = 0; i < Session.UserConfig.LotteryDataList.Count; i++)
+                lock (Session.UserConfig.LotteryDataList)
                 {
-                    sw.WriteLine(Session.UserConfig.LotteryDataList[i].Expect + dataSplit + Session.UserConfig.LotteryDataList[i].OpenCode.Replace(",", numberSplit) + dataSplit + Session.UserConfig.LotteryDataList[i].OpenTime);
+                    for (int i = 0; i < Session.UserConfig.LotteryDataList.Count; i++)
+                    {
+                        sw.WriteLine(Session.UserConfig.LotteryDataList[i].Expect + dataSplit + Session.UserConfig.LotteryDataList[i].OpenCode.Replace(",", numberSplit) + dataSplit + Session.UserConfig.LotteryDataList[i].OpenTime);
+                    }
                 }
             }
-            // If a write throws, the writer is not closed here, and the file may stay
-            // open.
-            sw.Close();
         }
         #endregion
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using L.BrineLor.KL8;
 using L.BrineLor.KL8.Classes;
 using L.BrineLor.KL8.Config;
@@ -67,16 +68,66 @@ namespace L.BrineLor.Tests
             }
         }
 
+        /// <summary>
+        /// With a space between the numbers, and with none (the two-digit numbers written side by side).
+        /// </summary>
         [Fact]
         public void ExportWritesLinesThatImportReadsBack()
         {
             SignedIn("2024001", "2024002");
             string file = Path.Combine(dir, "export.txt");
-            frmLotteryData.WriteFile(file, "\t", " ");
-            Assert.Equal("2024001\t" + Code.Replace(",", " ") + "\t2024-01-01 09:05:00", File.ReadAllLines(file)[0]);
-            var list = frmLotteryData.ReadFile(file, "\t", " ");
-            Assert.Equal(new[] { "2024001", "2024002" }, list.Select(d => d.Expect));
-            Assert.All(list, d => Assert.Equal(Code + "|2024-01-01 09:05:00", d.OpenCode + "|" + d.OpenTime));
+            foreach (string numberSplit in new[] { " ", "" })
+            {
+                frmLotteryData.WriteFile(file, "\t", numberSplit);
+                Assert.Equal("2024001\t" + Code.Replace(",", numberSplit) + "\t2024-01-01 09:05:00", File.ReadAllLines(file)[0]);
+                var list = frmLotteryData.ReadFile(file, "\t", numberSplit);
+                Assert.Equal(new[] { "2024001", "2024002" }, list.Select(d => d.Expect));
+                Assert.All(list, d => Assert.Equal(Code + "|2024-01-01 09:05:00", d.OpenCode + "|" + d.OpenTime));
+            }
+        }
+
+        /// <summary>
+        /// A saved format without a number separator opens with the "none" option (the first
+        /// rdo_kk) chosen and previewed, and the format given to the dialog is left as it was.
+        /// </summary>
+        [Fact]
+        public void FormatWithoutNumberSeparatorOpensWithTheNoneOption()
+        {
+            var saved = new DataPort { DataSplit = " ", NumberSplit = "" };
+            using (var page = new PageStandIn(js => null))
+            using (var frm = new frmSettingDataPort(saved))
+            {
+                frm.HTMLInitCompleted();
+                Assert.Contains("$('[name=rdo_kk]:eq(0)').trigger('sClick');", page.Scripts);
+                Assert.Contains(" 12345 ", page.Scripts.Last());
+            }
+            Assert.Equal("", saved.NumberSplit);
+        }
+
+        /// <summary>
+        /// The formula manager lists a formula whose name holds an apostrophe in a script string
+        /// that stays whole, and the name reads back as it is.
+        /// </summary>
+        [Fact]
+        public void FormulaManagerListsANameWithAnApostrophe()
+        {
+            var play = new PlayInfo { FormulaList = new XmlDictionary<string, XmlDictionary<int, LotteryFormulaMin>>() };
+            play.FormulaList.Add("公式'1", new XmlDictionary<int, LotteryFormulaMin>());
+            SignedIn().PlayInfoList["RX5"] = play;
+            Session.User = new User { ETime = DateTime.Now.AddDays(-1) }; // an expired licence, as the stand-in server gives
+            Session.ServerTime = DateTime.Now;
+            const string fill = "$('#tableFormula').html('";
+            using (var page = new PageStandIn(js => js.Contains(".length") ? "0" : null))
+            using (var main = new frmMain())
+            using (var manager = new frmFormulaManager("任选系列", "RX5", "任选五") { Owner = main })
+            {
+                manager.LoadFormula(null);
+                string script = null;
+                Assert.True(SpinWait.SpinUntil(() => (script = page.Scripts.ToArray().FirstOrDefault(s => s != null && s.StartsWith(fill))) != null, 10000));
+                string rows = script.Substring(fill.Length, script.Length - fill.Length - "');".Length);
+                Assert.DoesNotMatch(@"(?<!\\)'", rows);
+                Assert.Contains(">公式'1</td>", System.Net.WebUtility.HtmlDecode(rows.Replace("\\'", "'")));
+            }
         }
 
         [Fact]

@@ -488,8 +488,9 @@ namespace L.BrineLor.QUANOLOR
                         }
 
                         // The rate is hits over closed cycles as a percentage, rounded to 2
-                        // places. For example, 7 hits in 9 cycles gives 77.78.
-                        decimal correctRate = Math.Round((decimal)curYes / (decimal)allYes * 100, 2);
+                        // places. For example, 7 hits in 9 cycles gives 77.78. It is 0 when no
+                        // cycle has closed.
+                        decimal correctRate = allYes <= 0 ? 0 : Math.Round((decimal)curYes / (decimal)allYes * 100, 2);
                         bool yesNext = true;
                         // The filters are combined with AND. The loop stops at the first one that
                         // fails, and unknown names leave the result unchanged.

@@ -564,8 +564,9 @@ namespace L.BrineLor.K3
                         #endregion
 
                         // This is the hit share of finished cycles as a percentage, rounded to 2
-                        // places. For example, 8 hits in 10 cycles gives 80.00.
-                        decimal correctRate = Math.Round((decimal)OkNumber / NoNumber * 100, 2);
+                        // places. For example, 8 hits in 10 cycles gives 80.00. It is 0 when no
+                        // cycle has finished.
+                        decimal correctRate = NoNumber <= 0 ? 0 : Math.Round((decimal)OkNumber / NoNumber * 100, 2);
 
                         #region 检查连挂
 

@@ -408,7 +408,7 @@ namespace L.BrineLor.KL8
                             }
                         }
 
-                        decimal mathR = Math.Round((decimal)hitCount / (decimal)count * 100, 2);
+                        decimal mathR = count <= 0 ? 0 : Math.Round((decimal)hitCount / (decimal)count * 100, 2);
                         bool isAdd = true;
                         if (arrayList != null)
                         {

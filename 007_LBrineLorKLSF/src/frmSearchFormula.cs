@@ -587,8 +587,8 @@ namespace L.BrineLor.KLSF
                         }
 
                         // The rate covers closed cycles only. For example, 12 hits in 16 closed
-                        // cycles gives 75.00.
-                        decimal rate = Math.Round((decimal)yesCount / (decimal)okCount * 100, 2);
+                        // cycles gives 75.00. It is 0 when no cycle has closed.
+                        decimal rate = okCount <= 0 ? 0 : Math.Round((decimal)yesCount / (decimal)okCount * 100, 2);
                         bool b1 = true;
                         if (arrayList != null)
                         {

@@ -717,8 +717,8 @@ namespace L.BrineLor.PL5
                         }
 
                         // Hit rate as a percentage rounded to two places. With the case above, 1 /
-                        // 2 * 100 gives 50.00.
-                        decimal mathR = Math.Round((decimal)hitCount / (decimal)count * 100, 2);
+                        // 2 * 100 gives 50.00. It is 0 when no cycle has completed.
+                        decimal mathR = count <= 0 ? 0 : Math.Round((decimal)hitCount / (decimal)count * 100, 2);
                         // isAdd stays true when there are no conditions. The loop stops at the
                         // first failed condition, so each condition sees true on entry, and an
                         // unrecognised type passes.

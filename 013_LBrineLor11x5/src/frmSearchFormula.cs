@@ -888,8 +888,8 @@ namespace L.BrineLor._11x5
                         }
 
                         // Hit rate as a percentage rounded to two places. With the case above, 1 /
-                        // 2 * 100 gives 50.00.
-                        decimal mathR = Math.Round((decimal)hitCount / (decimal)count * 100, 2);
+                        // 2 * 100 gives 50.00. It is 0 when no cycle has completed.
+                        decimal mathR = count <= 0 ? 0 : Math.Round((decimal)hitCount / (decimal)count * 100, 2);
                         // For "任选系列" with dx 5, candidates above 80% (one-draw cycles) or above
                         // 92% (longer cycles) are dropped. They are not counted and get no
                         // progress refresh.

@@ -12,6 +12,7 @@ using L.BrineLor.K3;
 using L.BrineLor.K3.Classes;
 using L.BrineLor.K3.Config;
 using L.BrineLor.K3.Service;
+using L.BrineLor.Tests;
 using L.BrineLor.XML;
 using Xunit;
 
@@ -146,6 +147,28 @@ namespace L.BrineLor.K3.Tests
             Session.UserConfig = new UserConfig(SystemConfig.TicketKeys[0], loginName);
             Session.UserConfig.ReadAll();
             Assert.Equal("公式2", main.LoadFormula("1JCDM", ""));
+        }
+
+        /// <summary>
+        /// The formula search as frmMain opens it, on one draw with a plan cycle of 5: a pick that
+        /// misses closes no cycle and is rated 0, and the search lists every formula asked for.
+        /// </summary>
+        [Fact]
+        public void SearchOnFewerDrawsThanTheCycleRatesOpenCyclesZero()
+        {
+            Assert.Null(SignIn("123456"));
+            Session.UserConfig.LotteryDataList = new List<LotteryData> { new LotteryData { Expect = "20240101001", OpenCode = "1,3,5" } };
+            using (var page = new PageStandIn(js => js.Contains(".length") ? (object)0 : null))
+            using (var search = new frmSearchFormula("基础系列", "1JCDM", "第一骰定码", 100, 3, 5))
+            {
+                search.Search(110, "");
+                bool done = SpinWait.SpinUntil(() => page.Scripts.Count > 0 && page.Scripts[page.Scripts.Count - 1].Contains("'disabled', false"), 30000);
+                foreach (Controls.MessageBox box in Application.OpenForms.OfType<Controls.MessageBox>().ToList()) box.BeginInvoke(new MethodInvoker(() => box.Sure("OK"))); // an error's box
+                Assert.True(done);
+                string table = page.Scripts.Last(js => js.StartsWith("$('#tableFormula').html("));
+                Assert.Equal(110, table.Split(new[] { "datagrid-row\"" }, StringSplitOptions.None).Length - 1);
+                Assert.Contains(">0%<", table);
+            }
         }
 
         /// <summary>

@@ -6,9 +6,11 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using System.Windows.Forms;
 using L.BrineLor.KLSF;
 using L.BrineLor.KLSF.Classes;
 using L.BrineLor.KLSF.Config;
+using L.BrineLor.Tests;
 using L.BrineLor.XML;
 using Xunit;
 
@@ -102,6 +104,29 @@ namespace L.BrineLor.KLSF.Tests
             Assert.Equal(20, Session.UserConfig.LotteryDataList.Count);
             Assert.Equal("2024010120", Session.UserConfig.LotteryDataList.Last().Expect);
             Assert.True(File.Exists(Session.UserConfig.LotteryDataPath));
+        }
+
+        /// <summary>
+        /// The formula search as frmMain opens it, on one draw with a plan cycle of 5: a pick that
+        /// misses closes no cycle and is rated 0, and the search lists every formula asked for.
+        /// </summary>
+        [Fact]
+        public void SearchOnFewerDrawsThanTheCycleRatesOpenCyclesZero()
+        {
+            Assert.True(Session.MessageProcess.Client.Connect("127.0.0.1", port));
+            Assert.Null(frmLogin.SignIn(loginName, "123456", SystemConfig.TicketKeys[0]));
+            Session.UserConfig.LotteryDataList = new List<LotteryData> { new LotteryData { Expect = "2024010101", OpenCode = "16,09,17,12,05,07,01,06" } };
+            using (var page = new PageStandIn(js => js.Contains(".length") ? (object)0 : null))
+            using (var search = new frmSearchFormula("基础系列", "1DM", "第一球定码", 100, 5, 5))
+            {
+                search.Search(110, "");
+                bool done = SpinWait.SpinUntil(() => page.Scripts.Count > 0 && page.Scripts[page.Scripts.Count - 1].Contains("'disabled', false"), 30000);
+                foreach (Controls.MessageBox box in Application.OpenForms.OfType<Controls.MessageBox>().ToList()) box.BeginInvoke(new MethodInvoker(() => box.Sure("OK"))); // an error's box
+                Assert.True(done);
+                string table = page.Scripts.Last(js => js.StartsWith("$('#tableFormula').html("));
+                Assert.Equal(110, table.Split(new[] { "datagrid-row\"" }, StringSplitOptions.None).Length - 1);
+                Assert.Contains(">0%<", table);
+            }
         }
 
         /// <summary>

@@ -872,7 +872,10 @@ namespace L.BrineLor.QUANOLOR
             }
             // The default name is numbered one past the formulas already saved for this play.
             frmFormulaName ff1 = new frmFormulaName("公式" + (pi.FormulaList.Count + 1));
-            if (ff1.ShowDialog() != DialogResult.OK)
+            DialogResult nameResult = ff1.ShowDialog();
+            // A modal dialog is not disposed by closing it; its name field stays readable.
+            ff1.Dispose();
+            if (nameResult != DialogResult.OK)
             {
                 return;
             }

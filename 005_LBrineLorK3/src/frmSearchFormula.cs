@@ -928,7 +928,10 @@ namespace L.BrineLor.K3
             // The default name is "公式" followed by the next number. For example, 2 existing
             // formulas gives 公式3.
             frmFormulaName f = new frmFormulaName("公式" + (pi.FormulaList.Count + 1));
-            if (f.ShowDialog() != DialogResult.OK)
+            DialogResult nameResult = f.ShowDialog();
+            // A modal dialog is not disposed by closing it; its name field stays readable.
+            f.Dispose();
+            if (nameResult != DialogResult.OK)
                 return;
 
             if (!Session.IsAuthorize)

@@ -588,7 +588,10 @@ namespace L.BrineLor.KL8
             }
 
             frmFormulaName frm = new frmFormulaName("公式" + (pi.FormulaList.Count + 1));
-            if (frm.ShowDialog() != DialogResult.OK)
+            DialogResult nameResult = frm.ShowDialog();
+            // 模式窗口关闭后不会自行释放；释放后名称字段仍可读取
+            frm.Dispose();
+            if (nameResult != DialogResult.OK)
             {
                 return;
             }

@@ -909,7 +909,10 @@ namespace L.BrineLor.KLSF
             // The suggested name is the number of saved formulas plus one. For example, with 3
             // saved the suggestion is "公式4".
             frmFormulaName form = new frmFormulaName("公式" + (pi.FormulaList.Count + 1));
-            if (form.ShowDialog() != DialogResult.OK)
+            DialogResult nameResult = form.ShowDialog();
+            // A modal dialog is not disposed by closing it; its name field stays readable.
+            form.Dispose();
+            if (nameResult != DialogResult.OK)
                 return;
 
             // This is checked after the dialog, so cancelling never shows the warning.

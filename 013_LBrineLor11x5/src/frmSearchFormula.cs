@@ -1288,7 +1288,10 @@ namespace L.BrineLor._11x5
             // The proposed name is based on the existing count. For example, two saved formulas
             // suggest "公式3".
             frmFormulaName frm = new frmFormulaName("公式" + (pi.FormulaList.Count + 1));
-            if (frm.ShowDialog() != DialogResult.OK)
+            DialogResult nameResult = frm.ShowDialog();
+            // A modal dialog is not disposed by closing it; its name field stays readable.
+            frm.Dispose();
+            if (nameResult != DialogResult.OK)
             {
                 return;
             }

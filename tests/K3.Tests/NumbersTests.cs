@@ -19,7 +19,7 @@ namespace L.BrineLor.K3.Tests
 
         // Each family as frmSearchFormula picks and checks it: d[0] for the single-die groups
         // (基础, 大小, 奇偶, 质合, 012路, 余数), the sum for 和大小, all three dice otherwise. A triple
-        // has no 组三/组六 pick (IsZ3Z6 wants 豹子).
+        // is 豹子, neither 组三 nor 组六.
         static readonly Dictionary<string, Func<int[], bool, bool>> Families = new Dictionary<string, Func<int[], bool, bool>>
         {
             ["基础"] = (d, h) => Check(h, () => Numbers.GetHaveNumbers(3, d[0]), () => Numbers.GetNotNumbers(3, d[0]), p => p.IndexOf(d[0].ToString()) > -1),
@@ -39,7 +39,7 @@ namespace L.BrineLor.K3.Tests
             ["大小形态"] = (d, h) => Check(h, () => Numbers.GetHaveDXXT(3, d), () => Numbers.GetNotDXXT(3, d), p => Numbers.IsDXXT(p, d)),
             ["奇偶形态"] = (d, h) => Check(h, () => Numbers.GetHaveJOXT(3, d), () => Numbers.GetNotJOXT(3, d), p => Numbers.IsJOXT(p, d)),
             ["质合形态"] = (d, h) => Check(h, () => Numbers.GetHaveZHXT(3, d), () => Numbers.GetNotZHXT(3, d), p => Numbers.IsZHXT(p, d)),
-            ["组三组六"] = (d, h) => d.Distinct().Count() == 1 ? h : Check(h, () => Numbers.GetHaveZ3Z6(d), () => Numbers.GetNotZ3Z6(d), p => Numbers.IsZ3Z6(p, d)),
+            ["组三组六"] = (d, h) => Check(h, () => Numbers.GetHaveZ3Z6(d), () => Numbers.GetNotZ3Z6(d), p => Numbers.IsZ3Z6(p, d)),
             ["定位"] = (d, h) => Check(h, () => Numbers.GetHaveArrayNumbers(3, d), () => Numbers.GetNotArrayNumbers(3, d), p => Numbers.IsDWHave(d, p)),
             // 杀码 keys check 定位 with IsDWNot, which the avoiding pick passes
             ["定位杀"] = (d, h) => Check(!h, () => Numbers.GetHaveArrayNumbers(3, d), () => Numbers.GetNotArrayNumbers(3, d), p => Numbers.IsDWNot(d, p)),

@@ -1258,9 +1258,9 @@ namespace L.BrineLor.K3.Classes
                     return false;
                 else
                 {
-                    // Replace strips every occurrence of "n," once n has matched, so that number
-                    // cannot satisfy a later check.
-                    numbers = numbers.Replace(sourceNumbers[i] + ",", "");
+                    // The first "n," is removed once n has matched, so that entry cannot satisfy a
+                    // later check while a second n in the bet still can.
+                    numbers = numbers.Remove(numbers.IndexOf(sourceNumbers[i] + ","), (sourceNumbers[i] + ",").Length);
                 }
             }
             return true;
@@ -2015,10 +2015,10 @@ namespace L.BrineLor.K3.Classes
                     rs.Add(numbers[i]);
                 }
             }
-            // With one distinct value (a triple) either group type can be returned; two distinct
-            // values give group-three and three give group-six.
+            // One distinct value (a triple) gives the triple label, the only one IsZ3Z6 matches for
+            // it; two distinct values give group-three and three give group-six.
             if (rs.Count == 1)
-                return GetRZ3Z6();
+                return "豹子";
             else
                 if (rs.Count == 2)
                     return "组三";

@@ -77,6 +77,7 @@ namespace L.BrineLor.Tests
             { "基础", F(d => Numbers.GetHaveNumbers(5, d[4]), d => Numbers.GetNotNumbers(5, d[4]), (d, r) => Numbers.IsBDWHave(new[] { d[4] }, r)) },
             { "不定位", F(d => Numbers.GetHaveNumbers(5, H3(d)[1]), d => Numbers.GetNotNumbers(5, H3(d)), (d, r) => Numbers.IsBDWHave(H3(d), r)) },
             { "定位", F(d => Numbers.GetHaveArrayNumbers(5, d), d => Numbers.GetNotArrayNumbers(5, d), (d, r) => Numbers.IsDWHave(d, r)) },
+            { "定位一码", F(d => Numbers.GetHaveArrayNumbers(1, d), d => Numbers.GetNotArrayNumbers(1, d), (d, r) => Numbers.IsDWHave(d, r)) },
             { "组选", F(d => Numbers.GetHaveNumbers(6, H3(d)), d => Numbers.GetNotNumbers(6, H3(d)), (d, r) => Numbers.IsZXHave(H3(d), r)) },
             { "大小", F(d => Numbers.GetHaveSize(d[4], 4), d => Numbers.GetNotSize(d[4], 4), (d, r) => Numbers.IsSize(d[4], 4, r)) },
             { "单双", F(d => Numbers.GetHaveDS(d[4]), d => Numbers.GetNotDS(d[4]), (d, r) => Numbers.IsDS(d[4], r)) },

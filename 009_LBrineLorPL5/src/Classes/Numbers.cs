@@ -174,7 +174,8 @@ namespace L.BrineLor.PL5.Classes
         /// </summary>
         public static bool IsZ2Z6Have(int[] sourceNumbers, string numbers)
         {
-            // The trailing comma lets the last entry be removed by the same "d," pattern.
+            // The trailing comma lets the last entry be removed by the same "d," pattern. Only the
+            // first "d," is removed, so a second d in the string still matches.
             numbers += ",";
             for (int i = 0; i < sourceNumbers.Length; i++)
             {
@@ -182,13 +183,12 @@ namespace L.BrineLor.PL5.Classes
                 {
                     return false;
                 }
-                numbers = numbers.Replace(sourceNumbers[i] + ",", "");
+                numbers = numbers.Remove(numbers.IndexOf(sourceNumbers[i] + ","), (sourceNumbers[i] + ",").Length);
             }
             return true;
         }
         /// <summary>
-        /// Builds one set per position. The forced pair is {position index, the number at that
-        /// position}, so the index itself is also forced into the set.
+        /// Builds one set per position, each forced to hold the number at that position.
         /// </summary>
         public static string GetHaveArrayNumbers(int count, params int[] number)
         {
@@ -197,7 +197,7 @@ namespace L.BrineLor.PL5.Classes
             {
                 for (int i = 0; i < number.Length; i++)
                 {
-                    sb.Append(GetHaveNumbers(count, new int[] { i, number[i] }) + " - ");
+                    sb.Append(GetHaveNumbers(count, number[i]) + " - ");
                 }
             }
             return sb.ToString().Trim().TrimEnd('-').Trim();
@@ -212,7 +212,7 @@ namespace L.BrineLor.PL5.Classes
             {
                 for (int i = 0; i < number.Length; i++)
                 {
-                    sb.Append(GetNotNumbers(count, new int[] { i, number[i] }) + " - ");
+                    sb.Append(GetNotNumbers(count, number[i]) + " - ");
                 }
             }
             return sb.ToString().Trim().TrimEnd('-').Trim();

@@ -1881,11 +1881,11 @@ namespace L.BrineLor.QUANOLOR.Classes
         /// <returns></returns>
         public static bool IsYS(string curNumbers, int cs, int number)
         {
-            // This is matched unpadded. When cs is above 10, a two-digit remainder is a substring
-            // search like any other.
+            // The remainder is matched as a whole comma-separated entry, so with cs above 10 a
+            // one-digit remainder is not found inside a two-digit one.
             int ys = number % cs;
 
-            return curNumbers.IndexOf(ys.ToString()) > -1;
+            return ("," + curNumbers + ",").IndexOf("," + ys + ",") > -1;
         }
         #endregion
 
@@ -2018,8 +2018,8 @@ namespace L.BrineLor.QUANOLOR.Classes
             }
             ys %= cs;
 
-            // This uses the same sum and divisor as the HZYS pickers.
-            return curNumbers.IndexOf(ys.ToString()) > -1;
+            // This uses the same sum and divisor as the HZYS pickers, and matches a whole entry.
+            return ("," + curNumbers + ",").IndexOf("," + ys + ",") > -1;
         }
         #endregion
 

@@ -488,8 +488,9 @@ namespace L.BrineLor.QUANOLOR
                         }
 
                         // The rate is hits over closed cycles as a percentage, rounded to 2
-                        // places. For example, 7 hits in 9 cycles gives 77.78.
-                        decimal correctRate = Math.Round((decimal)curYes / (decimal)allYes * 100, 2);
+                        // places. For example, 7 hits in 9 cycles gives 77.78. It is 0 when no
+                        // cycle has closed.
+                        decimal correctRate = allYes <= 0 ? 0 : Math.Round((decimal)curYes / (decimal)allYes * 100, 2);
                         bool yesNext = true;
                         // The filters are combined with AND. The loop stops at the first one that
                         // fails, and unknown names leave the result unchanged.
@@ -871,7 +872,10 @@ namespace L.BrineLor.QUANOLOR
             }
             // The default name is numbered one past the formulas already saved for this play.
             frmFormulaName ff1 = new frmFormulaName("公式" + (pi.FormulaList.Count + 1));
-            if (ff1.ShowDialog() != DialogResult.OK)
+            DialogResult nameResult = ff1.ShowDialog();
+            // A modal dialog is not disposed by closing it; its name field stays readable.
+            ff1.Dispose();
+            if (nameResult != DialogResult.OK)
             {
                 return;
             }

@@ -587,8 +587,8 @@ namespace L.BrineLor.KLSF
                         }
 
                         // The rate covers closed cycles only. For example, 12 hits in 16 closed
-                        // cycles gives 75.00.
-                        decimal rate = Math.Round((decimal)yesCount / (decimal)okCount * 100, 2);
+                        // cycles gives 75.00. It is 0 when no cycle has closed.
+                        decimal rate = okCount <= 0 ? 0 : Math.Round((decimal)yesCount / (decimal)okCount * 100, 2);
                         bool b1 = true;
                         if (arrayList != null)
                         {
@@ -909,7 +909,10 @@ namespace L.BrineLor.KLSF
             // The suggested name is the number of saved formulas plus one. For example, with 3
             // saved the suggestion is "公式4".
             frmFormulaName form = new frmFormulaName("公式" + (pi.FormulaList.Count + 1));
-            if (form.ShowDialog() != DialogResult.OK)
+            DialogResult nameResult = form.ShowDialog();
+            // A modal dialog is not disposed by closing it; its name field stays readable.
+            form.Dispose();
+            if (nameResult != DialogResult.OK)
                 return;
 
             // This is checked after the dialog, so cancelling never shows the warning.

@@ -717,8 +717,8 @@ namespace L.BrineLor.PL5
                         }
 
                         // Hit rate as a percentage rounded to two places. With the case above, 1 /
-                        // 2 * 100 gives 50.00.
-                        decimal mathR = Math.Round((decimal)hitCount / (decimal)count * 100, 2);
+                        // 2 * 100 gives 50.00. It is 0 when no cycle has completed.
+                        decimal mathR = count <= 0 ? 0 : Math.Round((decimal)hitCount / (decimal)count * 100, 2);
                         // isAdd stays true when there are no conditions. The loop stops at the
                         // first failed condition, so each condition sees true on entry, and an
                         // unrecognised type passes.
@@ -1061,7 +1061,10 @@ namespace L.BrineLor.PL5
             // The proposed name is based on the existing count. For example, two saved formulas
             // suggest "公式3".
             frmFormulaName frm = new frmFormulaName("公式" + (pi.FormulaList.Count + 1));
-            if (frm.ShowDialog() != DialogResult.OK)
+            DialogResult nameResult = frm.ShowDialog();
+            // A modal dialog is not disposed by closing it; its name field stays readable.
+            frm.Dispose();
+            if (nameResult != DialogResult.OK)
             {
                 return;
             }

@@ -888,8 +888,8 @@ namespace L.BrineLor._11x5
                         }
 
                         // Hit rate as a percentage rounded to two places. With the case above, 1 /
-                        // 2 * 100 gives 50.00.
-                        decimal mathR = Math.Round((decimal)hitCount / (decimal)count * 100, 2);
+                        // 2 * 100 gives 50.00. It is 0 when no cycle has completed.
+                        decimal mathR = count <= 0 ? 0 : Math.Round((decimal)hitCount / (decimal)count * 100, 2);
                         // For "任选系列" with dx 5, candidates above 80% (one-draw cycles) or above
                         // 92% (longer cycles) are dropped. They are not counted and get no
                         // progress refresh.
@@ -1288,7 +1288,10 @@ namespace L.BrineLor._11x5
             // The proposed name is based on the existing count. For example, two saved formulas
             // suggest "公式3".
             frmFormulaName frm = new frmFormulaName("公式" + (pi.FormulaList.Count + 1));
-            if (frm.ShowDialog() != DialogResult.OK)
+            DialogResult nameResult = frm.ShowDialog();
+            // A modal dialog is not disposed by closing it; its name field stays readable.
+            frm.Dispose();
+            if (nameResult != DialogResult.OK)
             {
                 return;
             }

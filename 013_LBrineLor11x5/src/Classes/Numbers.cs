@@ -2915,7 +2915,7 @@ namespace L.BrineLor._11x5.Classes
             {
                 indexs = new List<int>() { 1, 2, 3 };
             }
-            // Each selected OpenCode entry is parsed with Convert.ToInt32, and he keeps each value
+            // Each selected OpenCode entry is parsed with Convert.ToInt32, and the list keeps each value
             // once, so it holds one value only when the three positions are all the same.
             string[] nums = ld.OpenCode.Split(',');//开奖记录
             List<int> he = new List<int>();

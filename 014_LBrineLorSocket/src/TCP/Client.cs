@@ -32,40 +32,40 @@ namespace L.BrineLor.Socket.TCP
         public bool Connect(string host, int port)
         {
             Disconnect();
-            TcpClient c = new TcpClient();
+            TcpClient client = new TcpClient();
             try
             {
-                c.Connect(host, port);
+                client.Connect(host, port);
             }
             catch (SocketException)
             {
-                c.Close();
+                client.Close();
                 return false;
             }
-            NetworkStream stream = c.GetStream();
+            NetworkStream stream = client.GetStream();
             lock (this)
             {
-                tcp = c;
+                tcp = client;
                 writer = new StreamWriter(stream, new UTF8Encoding(false));
             }
-            Thread thread = new Thread(() => Receive(c, new StreamReader(stream, Encoding.UTF8)));
+            Thread thread = new Thread(() => Receive(client, new StreamReader(stream, Encoding.UTF8)));
             thread.IsBackground = true;
             thread.Start();
             return true;
         }
 
-        void Receive(TcpClient c, StreamReader reader)
+        void Receive(TcpClient client, StreamReader reader)
         {
             try
             {
                 string line;
                 while ((line = reader.ReadLine()) != null)
                 {
-                    JObject o = JObject.Parse(line);
-                    JToken data = o["Data"];
+                    JObject json = JObject.Parse(line);
+                    JToken data = json["Data"];
                     Message msg = new Message();
-                    msg.Key = (string)o["Key"];
-                    msg.Command = (CommandType)Enum.Parse(typeof(CommandType), (string)o["Command"]);
+                    msg.Key = (string)json["Key"];
+                    msg.Command = (CommandType)Enum.Parse(typeof(CommandType), (string)json["Command"]);
                     msg.Data = data == null || data.Type == JTokenType.Null ? null
                         : data.Type == JTokenType.String ? (string)data : data.ToString(Formatting.None);
                     ReceiveServerMessage?.Invoke(this, msg);
@@ -78,7 +78,7 @@ namespace L.BrineLor.Socket.TCP
             {
                 lock (this)
                 {
-                    if (tcp == c)
+                    if (tcp == client)
                     {
                         Disconnect();
                     }

@@ -20,8 +20,8 @@ namespace L.BrineLor.Runtime
                 // in a backslash.
                 string FilePath = System_WorkPath.TrimEnd('\\') + "\\Logs\\";
 
-                DirectoryInfo FileInfo = new DirectoryInfo(FilePath);
-                if (!FileInfo.Exists) FileInfo.Create();
+                DirectoryInfo DirInfo = new DirectoryInfo(FilePath);
+                if (!DirInfo.Exists) DirInfo.Create();
 
                 string FileFullPath = FilePath + DateTime.Now.ToString("yyyy-MM-dd") + ".log";
 

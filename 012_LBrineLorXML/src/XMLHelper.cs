@@ -27,8 +27,8 @@ namespace L.BrineLor.XML
                 {
                     // The runtime type is used, so members of a derived class are written too.
                     System.Type type = obj.GetType();
-                    XmlSerializer f = new XmlSerializer(type);
-                    f.Serialize(buffer, obj);
+                    XmlSerializer serializer = new XmlSerializer(type);
+                    serializer.Serialize(buffer, obj);
                     // GetBuffer returns the whole internal array, which can be longer than the
                     // data written, so decoding stops at Length to leave out the unused tail.
                     result = Encoding.UTF8.GetString(buffer.GetBuffer(), 0, (int)buffer.Length);
@@ -56,8 +56,8 @@ namespace L.BrineLor.XML
             using (FileStream buffer = new FileStream(fileName, FileMode.Create, FileAccess.ReadWrite))
             {
                 System.Type type = obj.GetType();
-                XmlSerializer f = new XmlSerializer(type);
-                f.Serialize(buffer, obj);
+                XmlSerializer serializer = new XmlSerializer(type);
+                serializer.Serialize(buffer, obj);
             }
         }
         /// <summary>
@@ -79,8 +79,8 @@ namespace L.BrineLor.XML
             using (XmlReader xmlReader = XmlReader.Create(reader, CreateSafeSettings()))
             {
                 System.Type type = typeof(T);
-                XmlSerializer cer = new XmlSerializer(type);
-                result = (T)cer.Deserialize(xmlReader);
+                XmlSerializer serializer = new XmlSerializer(type);
+                result = (T)serializer.Deserialize(xmlReader);
             }
             return result;
         }
@@ -95,8 +95,8 @@ namespace L.BrineLor.XML
                 using (XmlReader xmlReader = XmlReader.Create(reader, CreateSafeSettings()))
                 {
                     System.Type type = typeof(T);
-                    XmlSerializer cer = new XmlSerializer(type);
-                    result = (T)cer.Deserialize(xmlReader);
+                    XmlSerializer serializer = new XmlSerializer(type);
+                    result = (T)serializer.Deserialize(xmlReader);
                 }
             }
             return result;

@@ -337,7 +337,7 @@ namespace L.BrineLor.FilePackage
         {
             bool isShowPath = (_IsONE && IsBasePath);
             string xmlPath = string.Empty;
-            string temp = string.Empty;
+            string basePathSpace = string.Empty;
 
             if (isRoot)
             {
@@ -345,7 +345,7 @@ namespace L.BrineLor.FilePackage
 
                 if (isShowPath)
                 {
-                    temp = "    ";
+                    basePathSpace = "    ";
                     xmlPath += (IsZipXML ? string.Empty : parentSpace + "\r\n    ") + "<" + XmlConvert.EncodeLocalName(dicInfo.Name.ToLower()) + ">";
                 }
             }
@@ -361,7 +361,7 @@ namespace L.BrineLor.FilePackage
             {
                 if (!IsStart) break;
 
-                ChildDirectoryPackge(parentSpace + "    " + temp, false, dicArray[i], filesPath);
+                ChildDirectoryPackge(parentSpace + "    " + basePathSpace, false, dicArray[i], filesPath);
             }
 
             FileInfo[] fileArray = dicInfo.GetFiles();
@@ -401,7 +401,7 @@ namespace L.BrineLor.FilePackage
 
                         path = path.TrimStart('\\').Replace("\\", "/").Replace("&", "-");
 
-                        WriteXML((IsZipXML ? "" : parentSpace + "    " + temp) + "<File Name=\"" + fileInfo.Name.ToLower().Replace("&", "-") + "\" Index=\"" + filePos + "\" Length=\"" + fileBuffer.Length + "\"" + (IsShowPath ? ">" + path + "</File>" : " />") + (IsZipXML ? "" : "\r\n"));
+                        WriteXML((IsZipXML ? "" : parentSpace + "    " + basePathSpace) + "<File Name=\"" + fileInfo.Name.ToLower().Replace("&", "-") + "\" Index=\"" + filePos + "\" Length=\"" + fileBuffer.Length + "\"" + (IsShowPath ? ">" + path + "</File>" : " />") + (IsZipXML ? "" : "\r\n"));
                         _Count++;
                         OnPackageProgress(fileInfo.FullName, fileBuffer.Length, _FileStream.Length, _Count);
                     }

@@ -5,11 +5,6 @@ using System.Text;
 
 namespace L.BrineLor.PK10.Classes
 {
-    using System;
-    using System.Text;
-    using System.Collections.Generic;
-    using System.Linq;
-
     /// <summary>
     /// 北京赛车/幸运飞艇开奖
     /// </summary>

@@ -1780,26 +1780,24 @@ namespace L.BrineLor.PK10.Classes
         /// <returns>跨度数</returns>
         public static string GetHaveKD(int count, int[] numbers)
         {
-            int maxNumber = -1;
             int minNumber = -1;
+            int maxNumber = -1;
             for (int i = 0; i < numbers.Length; i++)
             {
-                // Despite the names, maxNumber ends as the smallest value and minNumber as the
-                // largest, so minNumber - maxNumber is the span.
-                if (maxNumber < 0 || maxNumber > numbers[i])
-                {
-                    maxNumber = numbers[i];
-                }
-
-                if (minNumber < 0 || minNumber < numbers[i])
+                if (minNumber < 0 || minNumber > numbers[i])
                 {
                     minNumber = numbers[i];
+                }
+
+                if (maxNumber < 0 || maxNumber < numbers[i])
+                {
+                    maxNumber = numbers[i];
                 }
             }
 
             // The span is the largest value minus the smallest, for example 3, 7 and 10 give 10 -
             // 3 = 7.
-            int kd = minNumber - maxNumber;
+            int kd = maxNumber - minNumber;
             List<int> array = new List<int>();
             int count2 = numbers.Length - 1;
 
@@ -1843,22 +1841,22 @@ namespace L.BrineLor.PK10.Classes
         /// <returns>跨度数</returns>
         public static string GetNotKD(int count, int[] numbers)
         {
-            int maxNumber = -1;
             int minNumber = -1;
+            int maxNumber = -1;
             for (int i = 0; i < numbers.Length; i++)
             {
-                if (maxNumber < 0 || maxNumber > numbers[i])
-                {
-                    maxNumber = numbers[i];
-                }
-
-                if (minNumber < 0 || minNumber < numbers[i])
+                if (minNumber < 0 || minNumber > numbers[i])
                 {
                     minNumber = numbers[i];
                 }
+
+                if (maxNumber < 0 || maxNumber < numbers[i])
+                {
+                    maxNumber = numbers[i];
+                }
             }
 
-            int kd = minNumber - maxNumber;
+            int kd = maxNumber - minNumber;
             List<int> array = new List<int>();
             int count2 = numbers.Length - 1;
 
@@ -1899,22 +1897,22 @@ namespace L.BrineLor.PK10.Classes
         /// <returns>搜索结果</returns>
         public static bool IsKD(string curNumbers, params int[] numbers)
         {
-            int maxNumber = -1;
             int minNumber = -1;
+            int maxNumber = -1;
             for (int i = 0; i < numbers.Length; i++)
             {
-                if (maxNumber < 0 || maxNumber > numbers[i])
-                {
-                    maxNumber = numbers[i];
-                }
-
-                if (minNumber < 0 || minNumber < numbers[i])
+                if (minNumber < 0 || minNumber > numbers[i])
                 {
                     minNumber = numbers[i];
                 }
+
+                if (maxNumber < 0 || maxNumber < numbers[i])
+                {
+                    maxNumber = numbers[i];
+                }
             }
 
-            int kd = minNumber - maxNumber;
+            int kd = maxNumber - minNumber;
 
             // Separators on both sides make this an exact match, so 1 does not match "10".
             return ("," + curNumbers + ",").IndexOf("," + kd + ",") > -1;

@@ -540,8 +540,8 @@ namespace L.BrineLor.PK10.Classes
         {
             // The commas do not guard the search, so only the padded two-digit text is matched; 1
             // counts as 质 in this list, and 10 becomes "10", which is not found.
-            string _str = ",01,02,03,05,07,";
-            if (_str.IndexOf(number.ToString().PadLeft(2, '0')) > -1)
+            string zhiNumbers = ",01,02,03,05,07,";
+            if (zhiNumbers.IndexOf(number.ToString().PadLeft(2, '0')) > -1)
             {
                 return "质";
             }
@@ -558,8 +558,8 @@ namespace L.BrineLor.PK10.Classes
         /// <returns>质合值</returns>
         public static string GetNotZhiHe(int number)
         {
-            string _str = ",01,02,03,05,07,";
-            if (_str.IndexOf(number.ToString().PadLeft(2, '0')) > -1)
+            string zhiNumbers = ",01,02,03,05,07,";
+            if (zhiNumbers.IndexOf(number.ToString().PadLeft(2, '0')) > -1)
             {
                 return "合";
             }
@@ -1799,9 +1799,9 @@ namespace L.BrineLor.PK10.Classes
             // 3 = 7.
             int kd = maxNumber - minNumber;
             List<int> array = new List<int>();
-            int count2 = numbers.Length - 1;
+            int minKD = numbers.Length - 1;
 
-            for (int i = count2; i <= 9; i++)
+            for (int i = minKD; i <= 9; i++)
             {
                 if (i != kd)
                 {
@@ -1858,9 +1858,9 @@ namespace L.BrineLor.PK10.Classes
 
             int kd = maxNumber - minNumber;
             List<int> array = new List<int>();
-            int count2 = numbers.Length - 1;
+            int minKD = numbers.Length - 1;
 
-            for (int i = count2; i <= 9; i++)
+            for (int i = minKD; i <= 9; i++)
             {
                 if (i != kd)
                 {

@@ -347,13 +347,13 @@ namespace L.BrineLor.PK10.Classes
         /// 判断[number]是否属于单双值中
         /// </summary>
         /// <param name="number">单双</param>
-        /// <param name="size">单双值</param>
+        /// <param name="mono">单双值</param>
         /// <returns>搜索结果</returns>
-        public static bool IsMono(int number, string size)
+        public static bool IsMono(int number, string mono)
         {
             string s = number % 2 == 1 ? "单" : "双";
-            // size may hold both values, for example "单双", and then every number matches.
-            return size.IndexOf(s) > -1;
+            // mono may hold both values, for example "单双", and then every number matches.
+            return mono.IndexOf(s) > -1;
         }
         #endregion
 

@@ -5,11 +5,6 @@ using System.Text;
 
 namespace L.BrineLor.PK10.Classes
 {
-    using System;
-    using System.Text;
-    using System.Collections.Generic;
-    using System.Linq;
-
     /// <summary>
     /// 北京赛车/幸运飞艇开奖
     /// </summary>
@@ -352,13 +347,13 @@ namespace L.BrineLor.PK10.Classes
         /// 判断[number]是否属于单双值中
         /// </summary>
         /// <param name="number">单双</param>
-        /// <param name="size">单双值</param>
+        /// <param name="mono">单双值</param>
         /// <returns>搜索结果</returns>
-        public static bool IsMono(int number, string size)
+        public static bool IsMono(int number, string mono)
         {
             string s = number % 2 == 1 ? "单" : "双";
-            // size may hold both values, for example "单双", and then every number matches.
-            return size.IndexOf(s) > -1;
+            // mono may hold both values, for example "单双", and then every number matches.
+            return mono.IndexOf(s) > -1;
         }
         #endregion
 
@@ -545,8 +540,8 @@ namespace L.BrineLor.PK10.Classes
         {
             // The commas do not guard the search, so only the padded two-digit text is matched; 1
             // counts as 质 in this list, and 10 becomes "10", which is not found.
-            string _str = ",01,02,03,05,07,";
-            if (_str.IndexOf(number.ToString().PadLeft(2, '0')) > -1)
+            string zhiNumbers = ",01,02,03,05,07,";
+            if (zhiNumbers.IndexOf(number.ToString().PadLeft(2, '0')) > -1)
             {
                 return "质";
             }
@@ -563,8 +558,8 @@ namespace L.BrineLor.PK10.Classes
         /// <returns>质合值</returns>
         public static string GetNotZhiHe(int number)
         {
-            string _str = ",01,02,03,05,07,";
-            if (_str.IndexOf(number.ToString().PadLeft(2, '0')) > -1)
+            string zhiNumbers = ",01,02,03,05,07,";
+            if (zhiNumbers.IndexOf(number.ToString().PadLeft(2, '0')) > -1)
             {
                 return "合";
             }
@@ -1785,30 +1780,28 @@ namespace L.BrineLor.PK10.Classes
         /// <returns>跨度数</returns>
         public static string GetHaveKD(int count, int[] numbers)
         {
-            int maxNumber = -1;
             int minNumber = -1;
+            int maxNumber = -1;
             for (int i = 0; i < numbers.Length; i++)
             {
-                // Despite the names, maxNumber ends as the smallest value and minNumber as the
-                // largest, so minNumber - maxNumber is the span.
-                if (maxNumber < 0 || maxNumber > numbers[i])
-                {
-                    maxNumber = numbers[i];
-                }
-
-                if (minNumber < 0 || minNumber < numbers[i])
+                if (minNumber < 0 || minNumber > numbers[i])
                 {
                     minNumber = numbers[i];
+                }
+
+                if (maxNumber < 0 || maxNumber < numbers[i])
+                {
+                    maxNumber = numbers[i];
                 }
             }
 
             // The span is the largest value minus the smallest, for example 3, 7 and 10 give 10 -
             // 3 = 7.
-            int kd = minNumber - maxNumber;
+            int kd = maxNumber - minNumber;
             List<int> array = new List<int>();
-            int count2 = numbers.Length - 1;
+            int minKD = numbers.Length - 1;
 
-            for (int i = count2; i <= 9; i++)
+            for (int i = minKD; i <= 9; i++)
             {
                 if (i != kd)
                 {
@@ -1848,26 +1841,26 @@ namespace L.BrineLor.PK10.Classes
         /// <returns>跨度数</returns>
         public static string GetNotKD(int count, int[] numbers)
         {
-            int maxNumber = -1;
             int minNumber = -1;
+            int maxNumber = -1;
             for (int i = 0; i < numbers.Length; i++)
             {
-                if (maxNumber < 0 || maxNumber > numbers[i])
-                {
-                    maxNumber = numbers[i];
-                }
-
-                if (minNumber < 0 || minNumber < numbers[i])
+                if (minNumber < 0 || minNumber > numbers[i])
                 {
                     minNumber = numbers[i];
                 }
+
+                if (maxNumber < 0 || maxNumber < numbers[i])
+                {
+                    maxNumber = numbers[i];
+                }
             }
 
-            int kd = minNumber - maxNumber;
+            int kd = maxNumber - minNumber;
             List<int> array = new List<int>();
-            int count2 = numbers.Length - 1;
+            int minKD = numbers.Length - 1;
 
-            for (int i = count2; i <= 9; i++)
+            for (int i = minKD; i <= 9; i++)
             {
                 if (i != kd)
                 {
@@ -1904,22 +1897,22 @@ namespace L.BrineLor.PK10.Classes
         /// <returns>搜索结果</returns>
         public static bool IsKD(string curNumbers, params int[] numbers)
         {
-            int maxNumber = -1;
             int minNumber = -1;
+            int maxNumber = -1;
             for (int i = 0; i < numbers.Length; i++)
             {
-                if (maxNumber < 0 || maxNumber > numbers[i])
-                {
-                    maxNumber = numbers[i];
-                }
-
-                if (minNumber < 0 || minNumber < numbers[i])
+                if (minNumber < 0 || minNumber > numbers[i])
                 {
                     minNumber = numbers[i];
                 }
+
+                if (maxNumber < 0 || maxNumber < numbers[i])
+                {
+                    maxNumber = numbers[i];
+                }
             }
 
-            int kd = minNumber - maxNumber;
+            int kd = maxNumber - minNumber;
 
             // Separators on both sides make this an exact match, so 1 does not match "10".
             return ("," + curNumbers + ",").IndexOf("," + kd + ",") > -1;

@@ -2,27 +2,6 @@ using System.Collections.Generic;
 
 namespace L.BrineLor._3DPL3.Classes {
     /// <summary>
-    /// Holds the indicator items, the excluded conditions and the resulting numbers of one formula,
-    /// in XML-serializable form.
-    /// </summary>
-    public class LotteryFormulaMin {
-        /// <summary>
-        /// 指标项集合
-        /// </summary>
-        public XmlDictionary<string, string> LotteryItem { get; set; }
-        /// <summary>
-        /// 排除的条件
-        /// </summary>
-        public XmlDictionary<string, string> ExceptNumbers { get; set; }
-        /// <summary>
-        /// 各个指标执行实操作的结果
-        /// </summary>
-        public string CurNumbers { get; set; }
-
-        public LotteryFormulaMin() { 
-        }
-    }
-    /// <summary>
     /// SelectKey is expected to be a key of GroupNumberPlanList; frmGroupNumberName checks new
     /// names against that dictionary.
     /// </summary>

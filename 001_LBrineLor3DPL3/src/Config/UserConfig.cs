@@ -328,7 +328,7 @@ namespace L.BrineLor._3DPL3.Config
                     List<LotteryData> list = Session.UserConfig.LotteryDataList.OrderBy(p => { return p.Expect; }).Distinct(new LotteryDataComparer()).ToList();
                     Session.UserConfig.LotteryDataList.Clear();
                     Session.UserConfig.LotteryDataList.AddRange(list);
-                    int overCount = Session.UserConfig.LotteryDataList.Count - 1000;
+                    int overCount = Session.UserConfig.LotteryDataList.Count - SystemConfig.LotteryMaxCount;
                     if (overCount > 0)
                     {
                         Session.UserConfig.LotteryDataList.RemoveRange(0, overCount);

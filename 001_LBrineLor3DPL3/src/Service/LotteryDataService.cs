@@ -91,7 +91,7 @@ namespace L.BrineLor._3DPL3.Service
                                 System.Windows.Forms.Application.Restart();
                                 break;
                             }
-                            if (Session.MessageProcess.Client.Connect("lottery-server.example", 54264))
+                            if (Session.MessageProcess.Client.Connect(Config.SystemConfig.ServerHost, Config.SystemConfig.ServerPort))
                             {
                                 Socket.Message msg = Session.MessageProcess.UserLogin(Session.User.LoginName, Session.User.LoginPassword, Config.SystemConfig.Product.ProductKey);
 
@@ -126,7 +126,7 @@ namespace L.BrineLor._3DPL3.Service
                     catch (Exception)
                     {
                     }
-                    Thread.Sleep(60 * 1000);
+                    Thread.Sleep(Config.SystemConfig.RefLotteryDataSecond * 1000);
                 }
             }));
             RefThread.IsBackground = true;

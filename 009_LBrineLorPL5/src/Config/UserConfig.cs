@@ -131,8 +131,8 @@ namespace L.BrineLor.PL5.Config
             {
                 XMLHelper.Serialize(GroupNumberPlanPath, GroupNumberPlan);
             }
-            catch (SocketException ip) { throw ip; }
-            catch (ThreadAbortException ip) { throw ip; }
+            catch (SocketException ex) { throw ex; }
+            catch (ThreadAbortException ex) { throw ex; }
             catch (Exception ex)
             {
                 Log.Save("保存组号方案时出错：" + ex.Message + "\r\n位置：L.BrineLor.PL5.Config.UserConfig 函数：SaveGroupNumberPlan()");
@@ -150,8 +150,8 @@ namespace L.BrineLor.PL5.Config
             {
                 GroupNumberPlan = XMLHelper.Deserialize<GroupNumberPlan>(GroupNumberPlanPath);
             }
-            catch (SocketException ip) { throw ip; }
-            catch (ThreadAbortException ip) { throw ip; }
+            catch (SocketException ex) { throw ex; }
+            catch (ThreadAbortException ex) { throw ex; }
             catch (Exception ex)
             {
                 Log.Save("读取组号方案时出错：" + ex.Message + "\r\n位置：L.BrineLor.PL5.Config.UserConfig 函数：ReadGroupNumberPlan()");
@@ -179,8 +179,8 @@ namespace L.BrineLor.PL5.Config
             {
                 XMLHelper.Serialize(ImportPath, Import);
             }
-            catch (SocketException ip) { throw ip; }
-            catch (ThreadAbortException ip) { throw ip; }
+            catch (SocketException ex) { throw ex; }
+            catch (ThreadAbortException ex) { throw ex; }
             catch (Exception ex)
             {
                 Log.Save("保存导入设置时出错：" + ex.Message + "\r\n位置：L.BrineLor.PL5.Config.UserConfig 函数：SaveImport()");
@@ -195,8 +195,8 @@ namespace L.BrineLor.PL5.Config
             {
                 Import = XMLHelper.Deserialize<DataPort>(ImportPath);
             }
-            catch (SocketException ip) { throw ip; }
-            catch (ThreadAbortException ip) { throw ip; }
+            catch (SocketException ex) { throw ex; }
+            catch (ThreadAbortException ex) { throw ex; }
             catch (Exception ex)
             {
                 Log.Save("读取导入设置时出错：" + ex.Message + "\r\n位置：L.BrineLor.PL5.Config.UserConfig 函数：ReadImport()");
@@ -223,8 +223,8 @@ namespace L.BrineLor.PL5.Config
             {
                 XMLHelper.Serialize(ExportPath, Export);
             }
-            catch (SocketException ip) { throw ip; }
-            catch (ThreadAbortException ip) { throw ip; }
+            catch (SocketException ex) { throw ex; }
+            catch (ThreadAbortException ex) { throw ex; }
             catch (Exception ex)
             {
                 Log.Save("保存导出设置时出错：" + ex.Message + "\r\n位置：L.BrineLor.PL5.Config.UserConfig 函数：SaveExport()");
@@ -239,8 +239,8 @@ namespace L.BrineLor.PL5.Config
             {
                 Export = XMLHelper.Deserialize<DataPort>(ExportPath);
             }
-            catch (SocketException ip) { throw ip; }
-            catch (ThreadAbortException ip) { throw ip; }
+            catch (SocketException ex) { throw ex; }
+            catch (ThreadAbortException ex) { throw ex; }
             catch (Exception ex)
             {
                 Log.Save("读取导出设置时出错：" + ex.Message + "\r\n位置：L.BrineLor.PL5.Config.UserConfig 函数：ReadExport()");
@@ -267,8 +267,8 @@ namespace L.BrineLor.PL5.Config
             {
                 XMLHelper.Serialize(LotteryDataPath, LotteryDataList);
             }
-            catch (SocketException ip) { throw ip; }
-            catch (ThreadAbortException ip) { throw ip; }
+            catch (SocketException ex) { throw ex; }
+            catch (ThreadAbortException ex) { throw ex; }
             catch (Exception ex)
             {
                 Log.Save("保存开奖数据时出错：" + ex.Message + "\r\n位置：L.BrineLor.PL5.Config.UserConfig 函数：SaveLotteryData()");
@@ -283,8 +283,8 @@ namespace L.BrineLor.PL5.Config
             {
                 LotteryDataList = XMLHelper.Deserialize<List<LotteryData>>(LotteryDataPath);
             }
-            catch (SocketException ip) { throw ip; }
-            catch (ThreadAbortException ip) { throw ip; }
+            catch (SocketException ex) { throw ex; }
+            catch (ThreadAbortException ex) { throw ex; }
             catch (Exception ex)
             {
                 Log.Save("读取开奖数据时出错：" + ex.Message + "\r\n位置：L.BrineLor.PL5.Config.UserConfig 函数：ReadLotteryData()");
@@ -307,9 +307,9 @@ namespace L.BrineLor.PL5.Config
                     var list = Session.UserConfig.LotteryDataList.OrderBy(p => p.Expect).Distinct(new LotteryDataComparer()).ToList();
                     Session.UserConfig.LotteryDataList.Clear();
                     Session.UserConfig.LotteryDataList.AddRange(list);
-                    var c = Session.UserConfig.LotteryDataList.Count - SystemConfig.LotteryMaxCount;//去除
-                    if (c > 0)
-                        Session.UserConfig.LotteryDataList.RemoveRange(0, c);
+                    var overCount = Session.UserConfig.LotteryDataList.Count - SystemConfig.LotteryMaxCount;//去除
+                    if (overCount > 0)
+                        Session.UserConfig.LotteryDataList.RemoveRange(0, overCount);
                     Session.UserConfig.SaveLotteryData();
                 }
             }
@@ -325,13 +325,13 @@ namespace L.BrineLor.PL5.Config
             try
             {
                 if(PlayInfoList!=null)
-                    foreach(var key in PlayInfoList)
+                    foreach(var item in PlayInfoList)
                     {
-                        XMLHelper.Serialize(PlayInfoDirectory + key.Key + ".xml", key.Value);
+                        XMLHelper.Serialize(PlayInfoDirectory + item.Key + ".xml", item.Value);
                     }
             }
-            catch (SocketException ip) { throw ip; }
-            catch (ThreadAbortException ip) { throw ip; }
+            catch (SocketException ex) { throw ex; }
+            catch (ThreadAbortException ex) { throw ex; }
             catch (Exception ex)
             {
                 Log.Save("保存所有玩法信息时出错：" + ex.Message + "\r\n位置：L.BrineLor.PL5.Config.UserConfig 函数：SavePlayInfo()");
@@ -350,8 +350,8 @@ namespace L.BrineLor.PL5.Config
                         XMLHelper.Serialize(PlayInfoDirectory + key + ".xml", PlayInfoList[key]);
                 }
             }
-            catch (SocketException ip) { throw ip; }
-            catch (ThreadAbortException ip) { throw ip; }
+            catch (SocketException ex) { throw ex; }
+            catch (ThreadAbortException ex) { throw ex; }
             catch (Exception ex)
             {
                 Log.Save("保存单个玩法信息时出错：" + ex.Message + "\r\n位置：L.BrineLor.PL5.Config.UserConfig 函数：SavePlayInfo(string key)");
@@ -368,8 +368,8 @@ namespace L.BrineLor.PL5.Config
             {
                 XMLHelper.Serialize(PlayInfoDirectory + key + ".xml", play);
             }
-            catch (SocketException ip) { throw ip; }
-            catch (ThreadAbortException ip) { throw ip; }
+            catch (SocketException ex) { throw ex; }
+            catch (ThreadAbortException ex) { throw ex; }
             catch (Exception ex)
             {
                 Log.Save("保存单个玩法信息时出错：" + ex.Message + "\r\n位置：L.BrineLor.PL5.Config.UserConfig 函数：SavePlayInfo(string key, PlayInfo play)");
@@ -389,14 +389,14 @@ namespace L.BrineLor.PL5.Config
                     FileInfo[] files = dir.GetFiles("*.xml");
                     for (var i = 0; i < files.Length; i++)
                     {
-                        var config = XMLHelper.Deserialize<PlayInfo>(files[i].FullName);
-                        if(config != null)
-                        PlayInfoList.Add(Path.GetFileNameWithoutExtension(files[i].FullName), config);
+                        var play = XMLHelper.Deserialize<PlayInfo>(files[i].FullName);
+                        if(play != null)
+                        PlayInfoList.Add(Path.GetFileNameWithoutExtension(files[i].FullName), play);
                     }
                 }
             }
-            catch (SocketException ip) { throw ip; }
-            catch (ThreadAbortException ip) { throw ip; }
+            catch (SocketException ex) { throw ex; }
+            catch (ThreadAbortException ex) { throw ex; }
             catch (Exception ex)
             {
                 Log.Save("读取玩法信息时出错：" + ex.Message + "\r\n位置：L.BrineLor.PL5.Config.UserConfig 函数：ReadPlayInfo()");
@@ -417,8 +417,8 @@ namespace L.BrineLor.PL5.Config
             {
                 XMLHelper.Serialize(ConfigPath, this.Config);
             }
-            catch (SocketException ip) { throw ip; }
-            catch (ThreadAbortException ip) { throw ip; }
+            catch (SocketException ex) { throw ex; }
+            catch (ThreadAbortException ex) { throw ex; }
             catch (Exception ex)
             {
                 Log.Save("保存其他配置信息时出错：" + ex.Message + "\r\n位置：L.BrineLor.PL5.Config.UserConfig 函数：SaveConfig()");
@@ -433,8 +433,8 @@ namespace L.BrineLor.PL5.Config
             {
                 this.Config = XMLHelper.Deserialize<Classes.Config>(ConfigPath);
             }
-            catch (SocketException ip) { throw ip; }
-            catch (ThreadAbortException ip) { throw ip; }
+            catch (SocketException ex) { throw ex; }
+            catch (ThreadAbortException ex) { throw ex; }
             catch (Exception ex)
             {
                 Log.Save("读取开奖数据时出错：" + ex.Message + "\r\n位置：L.BrineLor.PL5.Config.UserConfig 函数：ReadConfig()");
@@ -461,8 +461,8 @@ namespace L.BrineLor.PL5.Config
                 XMLHelper.Serialize(QQConfigPath, this.QQConfig);
                 TXTHelper.SaveFileString(QQContentPath, QQContent);
             }
-            catch (SocketException ip) { throw ip; }
-            catch (ThreadAbortException ip) { throw ip; }
+            catch (SocketException ex) { throw ex; }
+            catch (ThreadAbortException ex) { throw ex; }
             catch (Exception ex)
             {
                 Log.Save("保存QQ群发配置时出错：" + ex.Message + "\r\n位置：L.BrineLor.PL5.Config.UserConfig 函数：SaveQQConfig()");
@@ -487,8 +487,8 @@ namespace L.BrineLor.PL5.Config
                 }
                 QQConfig = XMLHelper.Deserialize<QQConfig>(QQConfigPath);
             }
-            catch (SocketException ip) { throw ip; }
-            catch (ThreadAbortException ip) { throw ip; }
+            catch (SocketException ex) { throw ex; }
+            catch (ThreadAbortException ex) { throw ex; }
             catch (Exception ex)
             {
                 Log.Save("读取QQ群发配置时出错：" + ex.Message + "\r\n位置：L.BrineLor.PL5.Config.UserConfig 函数：ReadQQConfig()");
@@ -562,8 +562,8 @@ namespace L.BrineLor.PL5.Config
                 }
                 XMLHelper.Serialize(LoginUsersPath, list);
             }
-            catch (SocketException ip) { throw ip; }
-            catch (ThreadAbortException ip) { throw ip; }
+            catch (SocketException ex) { throw ex; }
+            catch (ThreadAbortException ex) { throw ex; }
             catch (Exception ex)
             {
                 Log.Save("保存登录用户配置文件时出错：" + ex.Message + "\r\n位置：L.BrineLor.PL5.Config.UserConfig 函数：SaveLoginUsers(List<User> loginUsers)");
@@ -586,13 +586,13 @@ namespace L.BrineLor.PL5.Config
                     {
                         loginUsers[i].LoginPassword = DESC.Decrypt(loginUsers[i].LoginPassword);
                     }
-                    catch (SocketException ip) { throw ip; }
-                    catch (ThreadAbortException ip) { throw ip; }
+                    catch (SocketException ex) { throw ex; }
+                    catch (ThreadAbortException ex) { throw ex; }
                     catch (Exception) { }
                 }
             }
-            catch (SocketException ip) { throw ip; }
-            catch (ThreadAbortException ip) { throw ip; }
+            catch (SocketException ex) { throw ex; }
+            catch (ThreadAbortException ex) { throw ex; }
             catch (Exception ex)
             {
                 Log.Save("读取登录用户配置文件时出错：" + ex.Message + "\r\n位置：L.BrineLor.PL5.Config.UserConfig 函数：ReadLoginUsers()");

@@ -62,14 +62,14 @@ namespace L.BrineLor._3DPL3.Config
         /// <summary>
         /// 构造函数
         /// </summary>
-        /// <param name="t">产品</param>
+        /// <param name="ticket">产品</param>
         /// <param name="loginName">登录名</param>
-        public UserConfig(Ticket t, string loginName)
+        public UserConfig(Ticket ticket, string loginName)
         {
-            SystemConfig.Product = t;
+            SystemConfig.Product = ticket;
 
             //用户主目录
-            UserPath = SystemConfig.BaseDocumentDirectory + t.ProductName + "\\" + loginName + "\\";
+            UserPath = SystemConfig.BaseDocumentDirectory + ticket.ProductName + "\\" + loginName + "\\";
 
             //玩法信息 目录
             PlayInfoDirectory = UserPath + "PlayInfo\\";

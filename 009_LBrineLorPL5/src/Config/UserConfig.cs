@@ -26,12 +26,12 @@ namespace L.BrineLor.PL5.Config
         /// <summary>
         /// 创建用户配置
         /// </summary>
-        /// <param name="t">彩种</param>
+        /// <param name="ticket">彩种</param>
         /// <param name="loginName">登录名</param>
-        public UserConfig(Ticket t, string loginName)
+        public UserConfig(Ticket ticket, string loginName)
         {
-            SystemConfig.Product = t;
-            UserPath = SystemConfig.BaseDocumentDirectory + t.ProductName + @"\" + loginName + @"\";
+            SystemConfig.Product = ticket;
+            UserPath = SystemConfig.BaseDocumentDirectory + ticket.ProductName + @"\" + loginName + @"\";
             PlayInfoDirectory = UserPath + @"PlayInfo\";
             GroupNumberPlanPath = UserPath + "GroupNumberPlan.xml";
             ImportPath = UserPath + "Import.xml";

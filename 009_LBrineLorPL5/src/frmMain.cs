@@ -252,9 +252,9 @@ namespace L.BrineLor.PL5
                 if (Session.UserConfig.LotteryDataList.Count > 0)
                 {
                     var data = Session.UserConfig.LotteryDataList.Last();
-                    var array = data.OpenCode.Split(',');
+                    var codes = data.OpenCode.Split(',');
 
-                    ExJs("$('#div_numbers').html(" + JsonConvert.SerializeObject("<span>" + WebUtility.HtmlEncode(array[0]) + "</span><span>" + WebUtility.HtmlEncode(array[1]) + "</span><span>" + WebUtility.HtmlEncode(array[2]) + "</span><span>" + WebUtility.HtmlEncode(array[3]) + "</span><span>" + WebUtility.HtmlEncode(array[4]) + "</span>") + ");");
+                    ExJs("$('#div_numbers').html(" + JsonConvert.SerializeObject("<span>" + WebUtility.HtmlEncode(codes[0]) + "</span><span>" + WebUtility.HtmlEncode(codes[1]) + "</span><span>" + WebUtility.HtmlEncode(codes[2]) + "</span><span>" + WebUtility.HtmlEncode(codes[3]) + "</span><span>" + WebUtility.HtmlEncode(codes[4]) + "</span>") + ");");
                     var numCount = SystemConfig.Product.NumCount;
                     if (data.Expect.Length >= numCount)
                     {

@@ -180,7 +180,7 @@ namespace L.BrineLor.PL5
 
                     // Time of the last progress refresh; it limits how often rows are pushed to
                     // the page.
-                    DateTime ses = DateTime.Now;
+                    DateTime lastRefresh = DateTime.Now;
 
                     LotteryFormula lf = null;
                     // Shown numbers are joined with a space.
@@ -190,42 +190,42 @@ namespace L.BrineLor.PL5
 
                     // Index into a draw's comma-separated codes for groups that score a single
                     // position; -1 means no single code is read.
-                    int wlk = -1;
+                    int codeIndex = -1;
                     // Indexes of the draw codes gathered into the numbers array for each draw;
                     // null for groups that score a single position.
                     List<int> conditions = null;
 
-                    string ctk = this.Key;
+                    string key = this.Key;
                     // Whether the key ends in "DM". This selects which builder of each Have/Not
                     // pair runs and inverts how most checks are read, so every formula group
                     // depends on it.
-                    bool isDM = ctk.Substring(ctk.Length - 2) == "DM";
+                    bool isDM = key.Substring(key.Length - 2) == "DM";
                     #region 查找参数
 
                     // For these single-position groups, the first letter of the key picks the code
                     // index: G gives 4, S gives 3, B gives 2, Q gives 1 and W gives 0. Any other
-                    // letter leaves wlk at -1, and then code stays -1 for every draw.
+                    // letter leaves codeIndex at -1, and then code stays -1 for every draw.
                     if (this.Group == "基础系列" || this.Group == "大小系列" || this.Group == "单双系列" || this.Group == "012路系列" || this.Group == "质合系列")
                     {
-                        if (ctk[0].ToString() == "G")
+                        if (key[0].ToString() == "G")
                         {
-                            wlk = 4;
+                            codeIndex = 4;
                         }
-                        else if (ctk[0].ToString() == "S")
+                        else if (key[0].ToString() == "S")
                         {
-                            wlk = 3;
+                            codeIndex = 3;
                         }
-                        else if (ctk[0].ToString() == "B")
+                        else if (key[0].ToString() == "B")
                         {
-                            wlk = 2;
+                            codeIndex = 2;
                         }
-                        else if (ctk[0].ToString() == "Q")
+                        else if (key[0].ToString() == "Q")
                         {
-                            wlk = 1;
+                            codeIndex = 1;
                         }
-                        else if (ctk[0].ToString() == "W")
+                        else if (key[0].ToString() == "W")
                         {
-                            wlk = 0;
+                            codeIndex = 0;
                         }
                     }
                     else if (this.Group == "不定位系列" || this.Group == "定位(直选)系列" || this.Group == "组选系列" ||
@@ -234,45 +234,45 @@ namespace L.BrineLor.PL5
                         // The first two characters of the key select the code indexes. H takes the
                         // trailing 2, 3 or 4 indexes, Q the leading 2, 3 or 4, Z indexes 1 to 3,
                         // and W all five. An unmatched digit after H or Q leaves conditions null.
-                        if (ctk[0].ToString() == "H")
+                        if (key[0].ToString() == "H")
                         {
                             #region 和
 
-                            if (ctk[1].ToString() == "2")
+                            if (key[1].ToString() == "2")
                             {
                                 conditions = new List<int> { 3, 4 };
                             }
-                            else if (ctk[1].ToString() == "3")
+                            else if (key[1].ToString() == "3")
                             {
                                 conditions = new List<int> { 2, 3, 4 };
                             }
-                            else if (ctk[1].ToString() == "4")
+                            else if (key[1].ToString() == "4")
                             {
                                 conditions = new List<int> { 1, 2, 3, 4 };
                             }
 
                             #endregion
                         }
-                        else if (ctk[0].ToString() == "Q")
+                        else if (key[0].ToString() == "Q")
                         {
                             #region 前
 
-                            if (ctk[1].ToString() == "2")
+                            if (key[1].ToString() == "2")
                             {
                                 conditions = new List<int> { 0, 1 };
                             }
-                            else if (ctk[1].ToString() == "3")
+                            else if (key[1].ToString() == "3")
                             {
                                 conditions = new List<int> { 0, 1, 2 };
                             }
-                            else if (ctk[1].ToString() == "4")
+                            else if (key[1].ToString() == "4")
                             {
                                 conditions = new List<int> { 0, 1, 2, 3 };
                             }
 
                             #endregion
                         }
-                        else if (ctk[0].ToString() == "Z")
+                        else if (key[0].ToString() == "Z")
                         {
                             #region 中
 
@@ -280,7 +280,7 @@ namespace L.BrineLor.PL5
 
                             #endregion
                         }
-                        else if (ctk[0].ToString() == "W")
+                        else if (key[0].ToString() == "W")
                         {
                             #region 后
 
@@ -399,9 +399,9 @@ namespace L.BrineLor.PL5
                                 string[] codes = ld.OpenCode.Split(',');
                                 int code = -1;//数字
 
-                                if (wlk > -1)
+                                if (codeIndex > -1)
                                 {
-                                    code = Convert.ToInt32(codes[wlk]);
+                                    code = Convert.ToInt32(codes[codeIndex]);
                                 }
 
                                 int[] numbers = null;//数字数组
@@ -421,33 +421,33 @@ namespace L.BrineLor.PL5
                                 // cycle clears it.
                                 if (string.IsNullOrEmpty(result))
                                 {
-                                    // gb stays -1 unless one of the key lists below applies. 1
-                                    // forces the state branch, any other non -1 value forces the
-                                    // else branch, and -1 leaves the choice to the random
-                                    // character.
-                                    int gb = -1;
+                                    // forcedState stays -1 unless one of the key lists below
+                                    // applies. 1 forces the state branch, any other non -1 value
+                                    // forces the else branch, and -1 leaves the choice to the
+                                    // random character.
+                                    int forcedState = -1;
                                     try
                                     { 
                                         // Key lists are wrapped in commas and the key is wrapped
                                         // too, so only whole keys match.
                                         if (",LONGDM,".IndexOf("," + this.Key + ",") > -1)
                                         {
-                                            gb = Numbers.IsSerarchLong(ld);
+                                            forcedState = Numbers.IsSerarchLong(ld);
                                         }
                                         else if (",ZHUANGXIANDM,".IndexOf("," + this.Key + ",") > -1)
                                         {
-                                            gb = Numbers.IsSerarchZhuangXian(ld);
+                                            forcedState = Numbers.IsSerarchZhuangXian(ld);
                                         }
                                         else if (",H3Z3Z6DM,Z3Z3Z6DM,Q3Z3Z6DM,".IndexOf("," + this.Key + ",") > -1)
                                         {
-                                            gb = Numbers.IsSearchXT(this.Key, ld);
+                                            forcedState = Numbers.IsSearchXT(this.Key, ld);
                                         }
                                     }
                                     catch (Exception) { }
-                                    // With gb -1 a random position in the current probability
-                                    // string is read and '1' means true; otherwise the rule's
-                                    // result decides.
-                                    bool state = gb == -1 ? search_1_9_1_0_String[r.Next(0, search_1_9_1_0_String.Length)] == '1' : gb == 1;
+                                    // With forcedState -1 a random position in the current
+                                    // probability string is read and '1' means true; otherwise the
+                                    // rule's result decides.
+                                    bool state = forcedState == -1 ? search_1_9_1_0_String[r.Next(0, search_1_9_1_0_String.Length)] == '1' : forcedState == 1;
 
                                     // Both branches build the prediction from this same draw's
                                     // codes. state chooses which builder of each Have/Not pair is
@@ -509,7 +509,7 @@ namespace L.BrineLor.PL5
                                         else if (this.Group == "极值系列")
                                         {
                                             result = isDM ?
-                                                Numbers.GetHaveJiZhi(this.FixedCode, ctk.Substring(2, 3) == "ZDZ", numbers) : Numbers.GetNotJiZhi(this.FixedCode, ctk.Substring(2, 3) == "ZDZ", numbers);
+                                                Numbers.GetHaveJiZhi(this.FixedCode, key.Substring(2, 3) == "ZDZ", numbers) : Numbers.GetNotJiZhi(this.FixedCode, key.Substring(2, 3) == "ZDZ", numbers);
                                         }
                                         else if (this.Group == "和值系列")
                                         {
@@ -582,7 +582,7 @@ namespace L.BrineLor.PL5
                                         else if (this.Group == "极值系列")
                                         {
                                             result = isDM ?
-                                                Numbers.GetNotJiZhi(this.FixedCode, ctk.Substring(2, 3) == "ZDZ", numbers) : Numbers.GetHaveJiZhi(this.FixedCode, ctk.Substring(2, 3) == "ZDZ", numbers);
+                                                Numbers.GetNotJiZhi(this.FixedCode, key.Substring(2, 3) == "ZDZ", numbers) : Numbers.GetHaveJiZhi(this.FixedCode, key.Substring(2, 3) == "ZDZ", numbers);
                                         }
                                         else if (this.Group == "和值系列")
                                         {
@@ -631,7 +631,7 @@ namespace L.BrineLor.PL5
                                 {
                                     // Keys containing "ZX" use one check and other keys use
                                     // IsZ2Z6Have; isDM has no effect here.
-                                    logState = ctk.IndexOf("ZX") > -1 ? Numbers.IsZXHave(numbers, result) : Numbers.IsZ2Z6Have(numbers, result);
+                                    logState = key.IndexOf("ZX") > -1 ? Numbers.IsZXHave(numbers, result) : Numbers.IsZ2Z6Have(numbers, result);
                                 }
                                 else if (this.Group == "大小系列")
                                 {
@@ -659,7 +659,7 @@ namespace L.BrineLor.PL5
                                 }
                                 else if (this.Group == "极值系列")
                                 {
-                                    logState = Numbers.IsJiZhi(result, ctk.Substring(2, 3) == "ZDZ", numbers) ? isDM : !isDM;
+                                    logState = Numbers.IsJiZhi(result, key.Substring(2, 3) == "ZDZ", numbers) ? isDM : !isDM;
                                 }
                                 else if (this.Group == "和值系列")
                                 {
@@ -732,10 +732,10 @@ namespace L.BrineLor.PL5
                                 // exactly. For example, "ZQL,1,70" requires a hit rate of at least
                                 // 70. A malformed entry throws and ends the run through the outer
                                 // catch.
-                                string[] d = arrayList[i].Split(',');
-                                string whereType = d[0];
-                                int intWhere = Convert.ToInt32(d[1]);
-                                int number = Convert.ToInt32(d[2]);
+                                string[] parts = arrayList[i].Split(',');
+                                string whereType = parts[0];
+                                int intWhere = Convert.ToInt32(parts[1]);
+                                int number = Convert.ToInt32(parts[2]);
 
                                 // Targets by type: ZQL is the hit rate, WCZQ the count of ended
                                 // cycles, DQSYZQ the draws into the open cycle, DQLC the current
@@ -818,7 +818,7 @@ namespace L.BrineLor.PL5
                         {
                             // Uses the Seconds component of the elapsed time, so a refresh happens
                             // once that component passes 2.
-                            if ((DateTime.Now - ses).Seconds > 2)
+                            if ((DateTime.Now - lastRefresh).Seconds > 2)
                             {
                                 html.Remove(0, html.Length);
 
@@ -851,7 +851,7 @@ namespace L.BrineLor.PL5
                                 // appends only newer ones.
                                 updataHTMLFCount = this.FormulaList.Count;
 
-                                ses = DateTime.Now;
+                                lastRefresh = DateTime.Now;
                             }
                         }
                         else
@@ -976,7 +976,7 @@ namespace L.BrineLor.PL5
 
                 }
                 catch (ThreadAbortException) { }
-                catch (Exception exj) { this.Error("错误：" + exj.Message); }
+                catch (Exception ex) { this.Error("错误：" + ex.Message); }
                 finally
                 {
                     // Runs after success, failure or abort, so the loading tip always closes and
@@ -1134,9 +1134,9 @@ namespace L.BrineLor.PL5
                         this.MsgOK("公式添加成功！");
                     }
                 }
-                catch (Exception exj)
+                catch (Exception ex)
                 {
-                    this.Error("添加出错：" + exj.Message);
+                    this.Error("添加出错：" + ex.Message);
                 }
             });
         }

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 namespace L.BrineLor.PL5.Classes {
     /// <summary>
     /// Holds the indicator items, the excluded conditions and the resulting numbers of one formula,

@@ -115,8 +115,8 @@ namespace L.BrineLor.PL5
         /// 搜索
         /// </summary>
         /// <param name="sCount">搜索允错公式数量</param>
-        /// <param name="array">搜索条件</param>
-        public void Search(int sCount, string array)
+        /// <param name="conditionText">搜索条件</param>
+        public void Search(int sCount, string conditionText)
         {
             // Both early exits re-enable the Search, select-all and add buttons and disable Stop
             // through script, so the page never stays in its searching state when no worker was
@@ -141,9 +141,9 @@ namespace L.BrineLor.PL5
 
             // The conditions arrive as "type,direction,number" entries joined by '|'. Outer pipes
             // are trimmed so that, for example, "|ZQL,1,70|" yields one entry; an empty string
-            // leaves arrayList null, which means no conditions apply.
-            array = array.Trim().Trim('|');
-            string[] arrayList = array == "" ? null : array.Split('|');
+            // leaves conditionList null, which means no conditions apply.
+            conditionText = conditionText.Trim().Trim('|');
+            string[] conditionList = conditionText == "" ? null : conditionText.Split('|');
 
             // Clears results from any earlier run right away so AddFormula cannot pick rows from a
             // previous search; the worker clears the list again when it starts.
@@ -161,7 +161,7 @@ namespace L.BrineLor.PL5
                     this.FormulaList.Clear();
 
                     StringBuilder html = new StringBuilder();
-                    Random r = new Random();
+                    Random random = new Random();
                     // Number of candidates that use one probability string before stepping to the
                     // next. For example, sCount 110 gives 10 candidates per step. With sCount
                     // below 11 the value is 0, so the string steps on every candidate.
@@ -193,7 +193,7 @@ namespace L.BrineLor.PL5
                     int codeIndex = -1;
                     // Indexes of the draw codes gathered into the numbers array for each draw;
                     // null for groups that score a single position.
-                    List<int> conditions = null;
+                    List<int> codeIndexes = null;
 
                     string key = this.Key;
                     // Whether the key ends in "DM". This selects which builder of each Have/Not
@@ -233,22 +233,22 @@ namespace L.BrineLor.PL5
                     {
                         // The first two characters of the key select the code indexes. H takes the
                         // trailing 2, 3 or 4 indexes, Q the leading 2, 3 or 4, Z indexes 1 to 3,
-                        // and W all five. An unmatched digit after H or Q leaves conditions null.
+                        // and W all five. An unmatched digit after H or Q leaves codeIndexes null.
                         if (key[0].ToString() == "H")
                         {
                             #region 和
 
                             if (key[1].ToString() == "2")
                             {
-                                conditions = new List<int> { 3, 4 };
+                                codeIndexes = new List<int> { 3, 4 };
                             }
                             else if (key[1].ToString() == "3")
                             {
-                                conditions = new List<int> { 2, 3, 4 };
+                                codeIndexes = new List<int> { 2, 3, 4 };
                             }
                             else if (key[1].ToString() == "4")
                             {
-                                conditions = new List<int> { 1, 2, 3, 4 };
+                                codeIndexes = new List<int> { 1, 2, 3, 4 };
                             }
 
                             #endregion
@@ -259,15 +259,15 @@ namespace L.BrineLor.PL5
 
                             if (key[1].ToString() == "2")
                             {
-                                conditions = new List<int> { 0, 1 };
+                                codeIndexes = new List<int> { 0, 1 };
                             }
                             else if (key[1].ToString() == "3")
                             {
-                                conditions = new List<int> { 0, 1, 2 };
+                                codeIndexes = new List<int> { 0, 1, 2 };
                             }
                             else if (key[1].ToString() == "4")
                             {
-                                conditions = new List<int> { 0, 1, 2, 3 };
+                                codeIndexes = new List<int> { 0, 1, 2, 3 };
                             }
 
                             #endregion
@@ -276,7 +276,7 @@ namespace L.BrineLor.PL5
                         {
                             #region 中
 
-                            conditions = new List<int> { 1, 2, 3 };
+                            codeIndexes = new List<int> { 1, 2, 3 };
 
                             #endregion
                         }
@@ -284,7 +284,7 @@ namespace L.BrineLor.PL5
                         {
                             #region 后
 
-                            conditions = new List<int> { 0, 1, 2, 3, 4 };
+                            codeIndexes = new List<int> { 0, 1, 2, 3, 4 };
 
                             #endregion
                         }
@@ -292,7 +292,7 @@ namespace L.BrineLor.PL5
                     else if (this.Group == "龙虎系列" || this.Group == "庄闲系列")
                     {
                         // Both groups compare the first and the last code of each draw.
-                        conditions = new List<int> { 0, 4 };
+                        codeIndexes = new List<int> { 0, 4 };
                     }
                     #endregion
 
@@ -357,15 +357,15 @@ namespace L.BrineLor.PL5
                         // Counts this candidate toward the current step.
                         search_SearchState++;
 
-                        // These tallies start fresh for each candidate. cSearftCount counts the
+                        // These tallies start fresh for each candidate. cycleDraws counts the
                         // draws since the last cycle ended, and count counts the cycles that have
                         // ended, hit or missed.
-                        int cSearftCount = 0;//当前搜索次数
+                        int cycleDraws = 0;//当前搜索次数
                         int count = 0;//完成周期数
-                        int currMLeft = 0;//当前命中连续
-                        int hisMaxMLeft = 0;//历史最大命中连续
-                        int hitsMaxZURight = 0;//历史最大中断连续
-                        int currZURight = 0;//当前中断连续
+                        int currentLinkYes = 0;//当前命中连续
+                        int historyMaxLinkYes = 0;//历史最大命中连续
+                        int historyMaxLinkNo = 0;//历史最大中断连续
+                        int currentLinkNo = 0;//当前中断连续
                         int hitCount = 0;//命中次数
 
                         // The current cycle's prediction. Null means no prediction is open, so one
@@ -392,7 +392,7 @@ namespace L.BrineLor.PL5
                             {
                                 // Incremented before scoring, so after a reset to 0 the next draw
                                 // counts as draw 1 of the new cycle.
-                                cSearftCount++;
+                                cycleDraws++;
                                 LotteryData ld = Session.UserConfig.LotteryDataList[i];
                                 // OpenCode is split on commas, and the indexes chosen above pick
                                 // single codes or a subset from it.
@@ -405,13 +405,13 @@ namespace L.BrineLor.PL5
                                 }
 
                                 int[] numbers = null;//数字数组
-                                // Copies the selected codes in conditions order. For example,
-                                // conditions {0, 4} take the first and the last code.
-                                if (conditions != null)
+                                // Copies the selected codes in codeIndexes order. For example,
+                                // codeIndexes {0, 4} take the first and the last code.
+                                if (codeIndexes != null)
                                 {
-                                    numbers = new int[conditions.Count];
-                                    for (int s = 0; s < conditions.Count; s++)
-                                        numbers[s] = Convert.ToInt32(codes[conditions[s]]);
+                                    numbers = new int[codeIndexes.Count];
+                                    for (int s = 0; s < codeIndexes.Count; s++)
+                                        numbers[s] = Convert.ToInt32(codes[codeIndexes[s]]);
                                 }
 
                                 #region 生成的方案
@@ -447,7 +447,7 @@ namespace L.BrineLor.PL5
                                     // With forcedState -1 a random position in the current
                                     // probability string is read and '1' means true; otherwise the
                                     // rule's result decides.
-                                    bool state = forcedState == -1 ? search_1_9_1_0_String[r.Next(0, search_1_9_1_0_String.Length)] == '1' : forcedState == 1;
+                                    bool state = forcedState == -1 ? search_1_9_1_0_String[random.Next(0, search_1_9_1_0_String.Length)] == '1' : forcedState == 1;
 
                                     // Both branches build the prediction from this same draw's
                                     // codes. state chooses which builder of each Have/Not pair is
@@ -465,7 +465,7 @@ namespace L.BrineLor.PL5
                                             // the selected codes; otherwise the whole set is
                                             // passed.
                                             result = isDM ?
-                                                Numbers.GetHaveNumbers(this.FixedCode, numbers[r.Next(0, numbers.Length)]) : Numbers.GetNotNumbers(this.FixedCode, numbers);
+                                                Numbers.GetHaveNumbers(this.FixedCode, numbers[random.Next(0, numbers.Length)]) : Numbers.GetNotNumbers(this.FixedCode, numbers);
                                         }
                                         else if (this.Group == "定位(直选)系列")
                                         {
@@ -538,7 +538,7 @@ namespace L.BrineLor.PL5
                                         else if (this.Group == "不定位系列")
                                         {
                                             result = isDM ?
-                                                Numbers.GetNotNumbers(this.FixedCode, numbers) : Numbers.GetHaveNumbers(this.FixedCode, numbers[r.Next(0, numbers.Length)]);
+                                                Numbers.GetNotNumbers(this.FixedCode, numbers) : Numbers.GetHaveNumbers(this.FixedCode, numbers[random.Next(0, numbers.Length)]);
                                         }
                                         else if (this.Group == "定位(直选)系列")
                                         {
@@ -682,15 +682,15 @@ namespace L.BrineLor.PL5
                                 if (logState)
                                 {
                                     result = null;
-                                    cSearftCount = 0;
+                                    cycleDraws = 0;
                                     hitCount++;
                                     count++;
-                                    currMLeft++;
-                                    if (currMLeft > hisMaxMLeft)
+                                    currentLinkYes++;
+                                    if (currentLinkYes > historyMaxLinkYes)
                                     {
-                                        hisMaxMLeft = currMLeft;
+                                        historyMaxLinkYes = currentLinkYes;
                                     }
-                                    currZURight = 0;
+                                    currentLinkNo = 0;
                                 }
                                 else
                                 {
@@ -698,18 +698,18 @@ namespace L.BrineLor.PL5
                                     // with PlanCycel 3 and outcomes miss, hit, miss, miss, miss:
                                     // the hit on draw 2 ends cycle 1; draws 3 to 5 fill cycle 2,
                                     // which ends as a miss. The result is hitCount 1 and count 2.
-                                    if (cSearftCount == this.PlanCycel)
+                                    if (cycleDraws == this.PlanCycel)
                                     {
                                         result = null;
-                                        cSearftCount = 0;
+                                        cycleDraws = 0;
                                         count++;
-                                        currZURight++;
-                                        if (currZURight > hitsMaxZURight)
+                                        currentLinkNo++;
+                                        if (currentLinkNo > historyMaxLinkNo)
                                         {
-                                            hitsMaxZURight = currZURight;
+                                            historyMaxLinkNo = currentLinkNo;
                                         }
 
-                                        currMLeft = 0;
+                                        currentLinkYes = 0;
                                     }
                                 }
                                 #endregion
@@ -718,21 +718,21 @@ namespace L.BrineLor.PL5
 
                         // Hit rate as a percentage rounded to two places. With the case above, 1 /
                         // 2 * 100 gives 50.00. It is 0 when no cycle has completed.
-                        decimal mathR = count <= 0 ? 0 : Math.Round((decimal)hitCount / (decimal)count * 100, 2);
+                        decimal correctRate = count <= 0 ? 0 : Math.Round((decimal)hitCount / (decimal)count * 100, 2);
                         // isAdd stays true when there are no conditions. The loop stops at the
                         // first failed condition, so each condition sees true on entry, and an
                         // unrecognised type passes.
                         bool isAdd = true;
-                        if (arrayList != null)
+                        if (conditionList != null)
                         {
-                            for (int i = 0; i < arrayList.Length; i++)
+                            for (int i = 0; i < conditionList.Length; i++)
                             {
                                 // Each condition reads "type,direction,number": a negative
                                 // direction means at most, positive means at least, and zero means
                                 // exactly. For example, "ZQL,1,70" requires a hit rate of at least
                                 // 70. A malformed entry throws and ends the run through the outer
                                 // catch.
-                                string[] parts = arrayList[i].Split(',');
+                                string[] parts = conditionList[i].Split(',');
                                 string whereType = parts[0];
                                 int intWhere = Convert.ToInt32(parts[1]);
                                 int number = Convert.ToInt32(parts[2]);
@@ -744,11 +744,11 @@ namespace L.BrineLor.PL5
                                 if (whereType == "ZQL")
                                 {
                                     if (intWhere < 0)
-                                        isAdd = mathR <= number;
+                                        isAdd = correctRate <= number;
                                     else if (intWhere > 0)
-                                        isAdd = mathR >= number;
+                                        isAdd = correctRate >= number;
                                     else
-                                        isAdd = mathR == number;
+                                        isAdd = correctRate == number;
                                 }
                                 else if (whereType == "WCZQ")
                                 {
@@ -762,47 +762,47 @@ namespace L.BrineLor.PL5
                                 else if (whereType == "DQSYZQ")
                                 {
                                     if (intWhere < 0)
-                                        isAdd = cSearftCount <= number;
+                                        isAdd = cycleDraws <= number;
                                     else if (intWhere > 0)
-                                        isAdd = cSearftCount >= number;
+                                        isAdd = cycleDraws >= number;
                                     else
-                                        isAdd = cSearftCount == number;
+                                        isAdd = cycleDraws == number;
                                 }
                                 else if (whereType == "DQLC")
                                 {
                                     if (intWhere < 0)
-                                        isAdd = currZURight <= number;
+                                        isAdd = currentLinkNo <= number;
                                     else if (intWhere > 0)
-                                        isAdd = currZURight >= number;
+                                        isAdd = currentLinkNo >= number;
                                     else
-                                        isAdd = currZURight == number;
+                                        isAdd = currentLinkNo == number;
                                 }
                                 else if (whereType == "DQLD")
                                 {
                                     if (intWhere < 0)
-                                        isAdd = currMLeft <= number;
+                                        isAdd = currentLinkYes <= number;
                                     else if (intWhere > 0)
-                                        isAdd = currMLeft >= number;
+                                        isAdd = currentLinkYes >= number;
                                     else
-                                        isAdd = currMLeft == number;
+                                        isAdd = currentLinkYes == number;
                                 }
                                 else if (whereType == "LSZDLC")
                                 {
                                     if (intWhere < 0)
-                                        isAdd = hitsMaxZURight <= number;
+                                        isAdd = historyMaxLinkNo <= number;
                                     else if (intWhere > 0)
-                                        isAdd = hitsMaxZURight >= number;
+                                        isAdd = historyMaxLinkNo >= number;
                                     else
-                                        isAdd = hitsMaxZURight == number;
+                                        isAdd = historyMaxLinkNo == number;
                                 }
                                 else if (whereType == "LSZDLD")
                                 {
                                     if (intWhere < 0)
-                                        isAdd = hisMaxMLeft <= number;
+                                        isAdd = historyMaxLinkYes <= number;
                                     else if (intWhere > 0)
-                                        isAdd = hisMaxMLeft >= number;
+                                        isAdd = historyMaxLinkYes >= number;
                                     else
-                                        isAdd = hisMaxMLeft == number;
+                                        isAdd = historyMaxLinkYes == number;
                                 }
 
                                 if (!isAdd)
@@ -922,15 +922,15 @@ namespace L.BrineLor.PL5
                             }
                             // Random unique key for each formula, with no hyphens.
                             lf.Key = Guid.NewGuid().ToString("N");
-                            lf.CorrectRate = mathR;
+                            lf.CorrectRate = correctRate;
                             lf.OKCycle = count;
                             // Draws left in the open cycle. For example, PlanCycel 3 with one draw
                             // into the cycle gives 2; a cycle that just ended gives the full 3.
-                            lf.LastPeriod = this.PlanCycel - cSearftCount;
-                            lf.CurrentLinkYes = currMLeft;
-                            lf.CurrentLinkNo = currZURight;
-                            lf.HistoryMaxLinkYes = hisMaxMLeft;
-                            lf.HistoryMaxLinkNo = hitsMaxZURight;
+                            lf.LastPeriod = this.PlanCycel - cycleDraws;
+                            lf.CurrentLinkYes = currentLinkYes;
+                            lf.CurrentLinkNo = currentLinkNo;
+                            lf.HistoryMaxLinkYes = historyMaxLinkYes;
+                            lf.HistoryMaxLinkNo = historyMaxLinkNo;
                             // The same dictionary is stored on the formula; it is created fresh
                             // for each candidate.
                             lf.ExceptNumbers = excNumbersList;
@@ -1099,24 +1099,24 @@ namespace L.BrineLor.PL5
                             // catch below.
                             LotteryFormula lf = this.FormulaList[Convert.ToInt32(indexsArray[i])];
 
-                            XmlDictionary<int, LotteryFormulaMin> mList = new XmlDictionary<int, LotteryFormulaMin>();
-                            LotteryFormulaMin m = new LotteryFormulaMin();
-                            m.ExceptNumbers = lf.ExceptNumbers;
-                            m.CurNumbers = lf.CurNumbers;
+                            XmlDictionary<int, LotteryFormulaMin> formula = new XmlDictionary<int, LotteryFormulaMin>();
+                            LotteryFormulaMin lfm = new LotteryFormulaMin();
+                            lfm.ExceptNumbers = lf.ExceptNumbers;
+                            lfm.CurNumbers = lf.CurNumbers;
                             // The saved entry keeps the starting prediction of each cycle and the
                             // current prediction, keyed by FixedCode; the statistics are not
                             // saved.
-                            mList.Add(this.FixedCode, m);
+                            formula.Add(this.FixedCode, lfm);
 
                             // Replaces the whole dictionary for an existing name, so any other
                             // entries under that name are dropped.
                             if (pi.FormulaList.ContainsKey(name))
                             {
-                                pi.FormulaList[name] = mList;
+                                pi.FormulaList[name] = formula;
                             }
                             else
                             {
-                                pi.FormulaList.Add(name, mList);
+                                pi.FormulaList.Add(name, formula);
                             }
 
                             if (string.IsNullOrEmpty(this.AddFirst))

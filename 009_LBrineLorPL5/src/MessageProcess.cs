@@ -6,35 +6,35 @@ namespace L.BrineLor.PL5
 {
     public class MessageProcess
     {
-        private MessageProcessHander dt;
+        private MessageProcessHander loginOffline;
 
         public event MessageProcessHander LoginOffline
         {
             [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             add
             {
-                this.dt += value;
+                this.loginOffline += value;
             }
             [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             remove
             {
-                this.dt -= value;
+                this.loginOffline -= value;
             }
         }
 
         public void OnLoginOffline( string message)
         {
-            if (this.dt != null)
+            if (this.loginOffline != null)
             {
-                System.ComponentModel.ISynchronizeInvoke syncInvoke = this.dt.Target as System.ComponentModel.ISynchronizeInvoke;
+                System.ComponentModel.ISynchronizeInvoke syncInvoke = this.loginOffline.Target as System.ComponentModel.ISynchronizeInvoke;
                 if (syncInvoke != null && syncInvoke.InvokeRequired)
                 {
                     object[] param = new object[] { this, message };
-                    syncInvoke.BeginInvoke(this.dt, param);
+                    syncInvoke.BeginInvoke(this.loginOffline, param);
                 }
                 else
                 {
-                    this.dt(this, message);
+                    this.loginOffline(this, message);
                 }
             }
         }
@@ -119,7 +119,7 @@ namespace L.BrineLor.PL5
             dic.Add("PCode", pCode);
             dic.Add("VerKey", Config.SystemConfig.VerKey);//验证码
             dic.Add("VerName", Config.SystemConfig.VerName);//验证码
-            dic.Add("SoftVer", 5.3);//软件版本;
+            dic.Add("SoftVer", Config.SystemConfig.SoftVer);//软件版本;
 
             Socket.Message msg = new Socket.Message();
             msg.Command = Socket.CommandType.UserLogin;
@@ -137,7 +137,7 @@ namespace L.BrineLor.PL5
         {
             Dictionary<string, object> dic = new Dictionary<string, object>();
             dic.Add("Key", Config.SystemConfig.Product.ProductKey);
-            dic.Add("Count", 1000);
+            dic.Add("Count", Config.SystemConfig.LotteryMaxCount);
             dic.Add("Expect", expect);
 
             Socket.Message msg = new Socket.Message();

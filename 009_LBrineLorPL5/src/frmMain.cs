@@ -234,8 +234,8 @@ namespace L.BrineLor.PL5
             }
             else
             {
-                lfkey = "默认";
-                list.Add(new ComboxItem { text = "默认", value = "默认" });
+                lfkey = SystemConfig.DefaultLFKey;
+                list.Add(new ComboxItem { text = SystemConfig.DefaultLFKey, value = SystemConfig.DefaultLFKey });
             }
             this.ExJs("$('#selectLF" + key + "').combobox('clear').combobox('loadData', " + JsonConvert.SerializeObject(list) + ").combobox('select', " + JsonConvert.SerializeObject(lfkey) + ");");
             return lfkey;
@@ -252,9 +252,9 @@ namespace L.BrineLor.PL5
                 if (Session.UserConfig.LotteryDataList.Count > 0)
                 {
                     var data = Session.UserConfig.LotteryDataList.Last();
-                    var array = data.OpenCode.Split(',');
+                    var codes = data.OpenCode.Split(',');
 
-                    ExJs("$('#div_numbers').html(" + JsonConvert.SerializeObject("<span>" + WebUtility.HtmlEncode(array[0]) + "</span><span>" + WebUtility.HtmlEncode(array[1]) + "</span><span>" + WebUtility.HtmlEncode(array[2]) + "</span><span>" + WebUtility.HtmlEncode(array[3]) + "</span><span>" + WebUtility.HtmlEncode(array[4]) + "</span>") + ");");
+                    ExJs("$('#div_numbers').html(" + JsonConvert.SerializeObject("<span>" + WebUtility.HtmlEncode(codes[0]) + "</span><span>" + WebUtility.HtmlEncode(codes[1]) + "</span><span>" + WebUtility.HtmlEncode(codes[2]) + "</span><span>" + WebUtility.HtmlEncode(codes[3]) + "</span><span>" + WebUtility.HtmlEncode(codes[4]) + "</span>") + ");");
                     var numCount = SystemConfig.Product.NumCount;
                     if (data.Expect.Length >= numCount)
                     {

@@ -62,14 +62,14 @@ namespace L.BrineLor._3DPL3.Config
         /// <summary>
         /// 构造函数
         /// </summary>
-        /// <param name="t">产品</param>
+        /// <param name="ticket">产品</param>
         /// <param name="loginName">登录名</param>
-        public UserConfig(Ticket t, string loginName)
+        public UserConfig(Ticket ticket, string loginName)
         {
-            SystemConfig.Product = t;
+            SystemConfig.Product = ticket;
 
             //用户主目录
-            UserPath = SystemConfig.BaseDocumentDirectory + t.ProductName + "\\" + loginName + "\\";
+            UserPath = SystemConfig.BaseDocumentDirectory + ticket.ProductName + "\\" + loginName + "\\";
 
             //玩法信息 目录
             PlayInfoDirectory = UserPath + "PlayInfo\\";
@@ -176,7 +176,7 @@ namespace L.BrineLor._3DPL3.Config
             if (GroupNumberPlan == null)
             {
                 GroupNumberPlan = new GroupNumberPlan();
-                GroupNumberPlan.SelectKey = "默认";
+                GroupNumberPlan.SelectKey = SystemConfig.DefaultLFKey;
                 GroupNumberPlan.GroupNumberPlanList = new XmlDictionary<string, List<GroupCondition>>();
                 GroupNumberPlan.GroupNumberPlanList.Add(GroupNumberPlan.SelectKey, new List<GroupCondition>());
             }
@@ -328,7 +328,7 @@ namespace L.BrineLor._3DPL3.Config
                     List<LotteryData> list = Session.UserConfig.LotteryDataList.OrderBy(p => { return p.Expect; }).Distinct(new LotteryDataComparer()).ToList();
                     Session.UserConfig.LotteryDataList.Clear();
                     Session.UserConfig.LotteryDataList.AddRange(list);
-                    int overCount = Session.UserConfig.LotteryDataList.Count - 1000;
+                    int overCount = Session.UserConfig.LotteryDataList.Count - SystemConfig.LotteryMaxCount;
                     if (overCount > 0)
                     {
                         Session.UserConfig.LotteryDataList.RemoveRange(0, overCount);

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 namespace L.BrineLor.PL5.Classes {
     /// <summary>
     /// Holds the indicator items, the excluded conditions and the resulting numbers of one formula,
@@ -20,22 +18,6 @@ namespace L.BrineLor.PL5.Classes {
         public string CurNumbers { get; set; }
 
         public LotteryFormulaMin() { 
-        }
-    }
-    /// <summary>
-    /// SelectKey is expected to be a key of GroupNumberPlanList.
-    /// </summary>
-    public class GroupNumberPlan {
-        /// <summary>
-        /// 当前选择的方案
-        /// </summary>
-        public string SelectKey { get; set; }
-        /// <summary>
-        /// 所有方案
-        /// </summary>
-        public XmlDictionary<string, List<GroupCondition>> GroupNumberPlanList { get; set; }
-
-        public GroupNumberPlan() {
         }
     }
 }

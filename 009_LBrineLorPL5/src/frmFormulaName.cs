@@ -1,11 +1,6 @@
-using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
-using L.BrineLor.XML;
-using L.BrineLor.PL5.Classes;
-using L.BrineLor.FilePackage;
-using L.BrineLor.PL5.Config;
 
 namespace L.BrineLor.PL5 {
     [ComVisible(true)]
@@ -49,35 +44,6 @@ namespace L.BrineLor.PL5 {
             // Returns OK with the trimmed name; unlike group plan names, uniqueness is not checked
             // here.
             DialogResult = DialogResult.OK;
-        }
-    }
-}
-
-namespace L.BrineLor.PL5 {
-    [ComVisible(true)]
-    public class frmAbout : ProjectWebForm {
-        public frmAbout() {
-            Text = "关于";
-            Size = new Size(300, 180);
-            MinimizeBox = false;
-            MaximizeBox = false;
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterScreen;
-            LoadUrl = @"Html\frmAbout.html";
-        }
-
-        public void HTMLInitCompleted() {
-            SetEscClose();
-
-            ExJs("$('#spanSoftName').html('" + SystemConfig.SoftName.Replace("'", "\\'") + "').select();");
-            // The displayed version is a fixed literal, not read from Config.VerTool.
-            ExJs("$('#spanSoftVer').html('" + 5.3.ToString().Replace("'","\\'")+ "').select();");
-            ExJs("$('#spanSite').html('" + "http://site.example/".Replace("'", "\\'") + "').select();");
-        }
-
-        public void OpenSite() {
-            // Opens the address in the system's default handler for the URL, usually the browser.
-            System.Diagnostics.Process.Start("http://site.example/");
         }
     }
 }

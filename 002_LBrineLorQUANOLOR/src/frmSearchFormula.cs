@@ -771,7 +771,7 @@ namespace L.BrineLor.QUANOLOR
                     // The list is re-sorted by rate, highest first. The Index attributes below
                     // refer to this sorted order, and AddFormula looks formulas up by those
                     // indexes.
-                    FormulaList = Enumerable.ToList(from p in FormulaList orderby p.CorrectRate descending select p);
+                    FormulaList = FormulaList.OrderByDescending(p => p.CorrectRate).ToList();
                     for (int i = 0; i < FormulaList.Count; i++)
                     {
                         lf = FormulaList[i];
@@ -871,10 +871,10 @@ namespace L.BrineLor.QUANOLOR
                 pi.FormulaList = new XmlDictionary<string, XmlDictionary<int, LotteryFormulaMin>>();
             }
             // The default name is numbered one past the formulas already saved for this play.
-            frmFormulaName ff1 = new frmFormulaName("公式" + (pi.FormulaList.Count + 1));
-            DialogResult nameResult = ff1.ShowDialog();
+            frmFormulaName frm = new frmFormulaName("公式" + (pi.FormulaList.Count + 1));
+            DialogResult nameResult = frm.ShowDialog();
             // A modal dialog is not disposed by closing it; its name field stays readable.
-            ff1.Dispose();
+            frm.Dispose();
             if (nameResult != DialogResult.OK)
             {
                 return;
@@ -886,7 +886,7 @@ namespace L.BrineLor.QUANOLOR
                 Warning("未授权！");
                 return;
             }
-            formulaName = ff1.FormulaName;
+            formulaName = frm.FormulaName;
             ExThread(() =>
             {
                 try

@@ -903,20 +903,20 @@ namespace L.BrineLor.QUANOLOR
                         if (!pi.FormulaList.ContainsKey(key) || MsgYesNo("系统提示", "公式名称【" + key + "】已存在，是否覆盖保存？"))
                         {
                             LotteryFormula lf = FormulaList[Convert.ToInt32(ss[i])];
-                            XmlDictionary<int, LotteryFormulaMin> d = new XmlDictionary<int, LotteryFormulaMin>();
+                            XmlDictionary<int, LotteryFormulaMin> formula = new XmlDictionary<int, LotteryFormulaMin>();
                             LotteryFormulaMin lfm = new LotteryFormulaMin();
                             lfm.ExceptNumbers = lf.ExceptNumbers;
                             lfm.CurNumbers = lf.CurNumbers;
                             // Each saved entry maps FixedCode to the per-draw predictions and the
                             // current open prediction.
-                            d.Add(FixedCode, lfm);
+                            formula.Add(FixedCode, lfm);
                             if (pi.FormulaList.ContainsKey(key))
                             {
-                                pi.FormulaList[key] = d;
+                                pi.FormulaList[key] = formula;
                             }
                             else
                             {
-                                pi.FormulaList.Add(key, d);
+                                pi.FormulaList.Add(key, formula);
                             }
                             if (String.IsNullOrEmpty(AddFirst))
                             {

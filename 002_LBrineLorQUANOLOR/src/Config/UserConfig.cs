@@ -24,14 +24,14 @@ namespace L.BrineLor.QUANOLOR.Config
         /// document directory rather than under a user folder.
         /// </summary>
         public static readonly string LoginUsersPath = SystemConfig.BaseDocumentDirectory + "LoginUsers.xml";
-        public UserConfig(Ticket t, string loginName)
+        public UserConfig(Ticket ticket, string loginName)
         {
             //附初值
-            SystemConfig.Product = t;
+            SystemConfig.Product = ticket;
             // Each product and login name gets its own folder, so the same login name keeps
             // separate files per product. Setting SystemConfig.Product here makes the last
             // constructed UserConfig decide the current product for the whole process.
-            UserPath = SystemConfig.BaseDocumentDirectory + t.ProductName + "\\" + loginName + "\\";
+            UserPath = SystemConfig.BaseDocumentDirectory + ticket.ProductName + "\\" + loginName + "\\";
             PlayInfoDirectory = UserPath + "PlayInfo\\";
             GroupNumberPlanPath = UserPath + "GroupNumberPlan.xml";
             ImportPath = UserPath + "Import.xml";
@@ -330,7 +330,7 @@ namespace L.BrineLor.QUANOLOR.Config
             if (GroupNumberPlan == null)
             {
                 GroupNumberPlan = new GroupNumberPlan();
-                GroupNumberPlan.SelectKey = "默认";
+                GroupNumberPlan.SelectKey = SystemConfig.DefaultLFKey;
                 GroupNumberPlan.GroupNumberPlanList = new XmlDictionary<string, List<GroupCondition>>();
                 GroupNumberPlan.GroupNumberPlanList.Add(GroupNumberPlan.SelectKey, new List<GroupCondition>());
             }
@@ -433,7 +433,7 @@ namespace L.BrineLor.QUANOLOR.Config
                     Session.UserConfig.LotteryDataList.Clear();
                     Session.UserConfig.LotteryDataList.AddRange(list);
                     //保存最新1000条
-                    int count = Session.UserConfig.LotteryDataList.Count - 1000;
+                    int count = Session.UserConfig.LotteryDataList.Count - SystemConfig.LotteryMaxCount;
                     // Sorting comes first, so this removes the oldest issues from the front. For
                     // example, 1200 distinct rows give count 200, and rows 0 to 199 are dropped,
                     // leaving the newest 1000.

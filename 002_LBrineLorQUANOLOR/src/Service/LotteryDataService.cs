@@ -13,35 +13,35 @@ namespace L.BrineLor.QUANOLOR.Service
 
     public class LotteryDataService
     {
-        private LotteryDataServiceHander dr;
+        private LotteryDataServiceHander newLotteryData;
 
         public event LotteryDataServiceHander NewLotteryData
         {
             [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             add
             {
-                this.dr += value;
+                this.newLotteryData += value;
             }
             [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             remove
             {
-                this.dr -= value;
+                this.newLotteryData -= value;
             }
         }
 
         public void OnNewLotteryData()
         {
-            if (this.dr != null)
+            if (this.newLotteryData != null)
             {
-                System.ComponentModel.ISynchronizeInvoke syncInvoke = this.dr.Target as System.ComponentModel.ISynchronizeInvoke;
+                System.ComponentModel.ISynchronizeInvoke syncInvoke = this.newLotteryData.Target as System.ComponentModel.ISynchronizeInvoke;
                 if (syncInvoke != null && syncInvoke.InvokeRequired)
                 {
                     object[] param = new object[] { this };
-                    syncInvoke.BeginInvoke(this.dr, param);
+                    syncInvoke.BeginInvoke(this.newLotteryData, param);
                 }
                 else
                 {
-                    this.dr(this);
+                    this.newLotteryData(this);
                 }
             }
         }
@@ -73,14 +73,13 @@ namespace L.BrineLor.QUANOLOR.Service
                             //超过5分钟断开连接，就提示重新登录
                             if ((DateTime.Now - StartTime).TotalMinutes > 5)
                             {
-                                System.Windows.Forms.MethodInvoker vsFormDispose = null;
+                                System.Windows.Forms.MethodInvoker showDisconnectWarning = null;
                                 frmMain frm = Classes.BrineLorForm.SearchForm<frmMain>();
                                 if (frm != null)
                                 {
-                                    frmMain frm2 = frm;
-                                    if (vsFormDispose == null)
+                                    if (showDisconnectWarning == null)
                                     {
-                                        vsFormDispose = delegate ()
+                                        showDisconnectWarning = delegate ()
                                         {
                                             for (int i = 0; i < System.Windows.Forms.Application.OpenForms.Count; i++)
                                             {
@@ -92,7 +91,7 @@ namespace L.BrineLor.QUANOLOR.Service
                                             box.ShowDialog(frm);
                                         };
                                     }
-                                    frm2.Invoke(vsFormDispose);
+                                    frm.Invoke(showDisconnectWarning);
                                 }
                                 System.Windows.Forms.Application.Restart();
                                 break;

@@ -433,7 +433,7 @@ namespace L.BrineLor.K3.Config
                     Session.UserConfig.LotteryDataList.Clear();
                     Session.UserConfig.LotteryDataList.AddRange(list);
                     //保存最新1000条
-                    int count = Session.UserConfig.LotteryDataList.Count - 1000;
+                    int count = Session.UserConfig.LotteryDataList.Count - SystemConfig.LotteryMaxCount;
                     // Sorting comes first, so this removes the oldest issues from the front. For
                     // example, 1200 distinct rows give count 200, and rows 0 to 199 are dropped,
                     // leaving the newest 1000.

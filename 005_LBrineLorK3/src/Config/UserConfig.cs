@@ -24,14 +24,14 @@ namespace L.BrineLor.K3.Config
         /// document directory rather than under a user folder.
         /// </summary>
         public static readonly string LoginUsersPath = SystemConfig.BaseDocumentDirectory + "LoginUsers.xml";
-        public UserConfig(Ticket t, string loginName)
+        public UserConfig(Ticket ticket, string loginName)
         {
             //附初值
-            SystemConfig.Product = t;
+            SystemConfig.Product = ticket;
             // Each product and login name gets its own folder, so the same login name keeps
             // separate files per product. Setting SystemConfig.Product here makes the last
             // constructed UserConfig decide the current product for the whole process.
-            UserPath = SystemConfig.BaseDocumentDirectory + t.ProductName + "\\" + loginName + "\\";
+            UserPath = SystemConfig.BaseDocumentDirectory + ticket.ProductName + "\\" + loginName + "\\";
             PlayInfoDirectory = UserPath + "PlayInfo\\";
             GroupNumberPlanPath = UserPath + "GroupNumberPlan.xml";
             ImportPath = UserPath + "Import.xml";

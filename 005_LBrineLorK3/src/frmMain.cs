@@ -275,8 +275,8 @@ namespace L.BrineLor.K3
             }
             else
             {
-                lfkey = "默认";
-                list.Add(new ComboxItem { text = "默认", value = "默认" });
+                lfkey = SystemConfig.DefaultLFKey;
+                list.Add(new ComboxItem { text = SystemConfig.DefaultLFKey, value = SystemConfig.DefaultLFKey });
             }
             this.ExJs("$('#selectLF" + key + "').combobox('clear').combobox('loadData', " + JsonConvert.SerializeObject(list) + ").combobox('select', " + JsonConvert.SerializeObject(lfkey) + ");");
             return lfkey;

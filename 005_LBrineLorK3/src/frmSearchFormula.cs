@@ -76,7 +76,7 @@ namespace L.BrineLor.K3
         #region 搜索
 
         //搜索
-        public void Search(int sCount, string array)
+        public void Search(int sCount, string conditionText)
         {
             // Both early exits re-enable the search buttons. The page is expected to disable them
             // before it calls Search.
@@ -98,8 +98,8 @@ namespace L.BrineLor.K3
 
             // Conditions arrive as "key,type,number" entries joined by '|'. Outer blanks and stray
             // separators are stripped, and an empty result means no filtering.
-            array = array.Trim().Trim('|');
-            var arrayList = array == "" ? null : array.Split('|');
+            conditionText = conditionText.Trim().Trim('|');
+            var conditionList = conditionText == "" ? null : conditionText.Split('|');
 
             // Results from any earlier search are dropped. Row indices shown in the grid and used
             // by AddFormula refer only to this list.
@@ -111,7 +111,7 @@ namespace L.BrineLor.K3
                     FormulaList.Clear();
 
                     StringBuilder js = new StringBuilder();
-                    System.Random r = new Random();
+                    System.Random random = new Random();
 
                     // Candidate generation runs in eleven stages of sCount / 11 attempts each. For
                     // example, sCount = 110 gives 10 attempts per stage. Attempts include rejected
@@ -299,7 +299,7 @@ namespace L.BrineLor.K3
                                     int isSelectArray = -1;
                                     // isSelectArray is fixed at -1, so the choice always comes
                                     // from a random character of planArrayStr.
-                                    bool isSelect = isSelectArray == -1 ? planArrayStr[r.Next(0, planArrayStr.Length)] == '1' : (isSelectArray == 1) ? true : false;
+                                    bool isSelect = isSelectArray == -1 ? planArrayStr[random.Next(0, planArrayStr.Length)] == '1' : (isSelectArray == 1) ? true : false;
                                     // A selected pick follows the key's mode; otherwise the
                                     // opposite generator is used.
                                     bool isHave = isSelect ? isHaveMode : !isHaveMode;
@@ -330,7 +330,7 @@ namespace L.BrineLor.K3
                                     {
                                         // In have-mode the pick is built from one randomly chosen
                                         // digit of the draw; not-mode uses all the digits.
-                                        firstIndexList = isHave ? Numbers.GetHaveNumbers(FixedCode, weiNumbers[r.Next(0, weiNumbers.Length)]) : Numbers.GetNotNumbers(FixedCode, weiNumbers);
+                                        firstIndexList = isHave ? Numbers.GetHaveNumbers(FixedCode, weiNumbers[random.Next(0, weiNumbers.Length)]) : Numbers.GetNotNumbers(FixedCode, weiNumbers);
                                     }
                                     else if (Group == "组选系列")
                                     {
@@ -576,14 +576,14 @@ namespace L.BrineLor.K3
                         // candidate. type < 0 means "at most", type > 0 means "at least", and 0
                         // means "exactly". Each entry must have three comma-separated fields with
                         // integer type and number.
-                        if (arrayList != null)
+                        if (conditionList != null)
                         {
-                            for (int i = 0; i < arrayList.Length; i++)
+                            for (int i = 0; i < conditionList.Length; i++)
                             {
-                                string[] tempArray = arrayList[i].Split(',');
-                                string key = tempArray[0];
-                                int type = Convert.ToInt32(tempArray[1]);
-                                int number = Convert.ToInt32(tempArray[2]);
+                                string[] parts = conditionList[i].Split(',');
+                                string key = parts[0];
+                                int type = Convert.ToInt32(parts[1]);
+                                int number = Convert.ToInt32(parts[2]);
 
                                 // Condition keys map as follows: ZQL is hit rate, WCZQ is finished
                                 // cycles, DQSYZQ is draws into the current cycle, DQLC/DQLD are

@@ -144,26 +144,26 @@ namespace L.BrineLor.K3
 
                     // The first character selects the position or variant and the second the
                     // sub-variant. The last character is also read as a number for 任选系列.
-                    string HLN = Key[0].ToString();
-                    string _1H = Key[1].ToString();
-                    string _SM = Key[Key.Length - 1].ToString();
+                    string keyFirst = Key[0].ToString();
+                    string keySecond = Key[1].ToString();
+                    string keyLast = Key[Key.Length - 1].ToString();
 
                     // These groups test a single position (weiIndex 0 to 2). "Z" instead tests the
                     // sum of all digits, with sizeIndex 10 in place of 3.
                     if (Group == "基础系列" || Group == "大小系列" || Group == "奇偶系列" || Group == "质合系列" || Group == "012路系列" || Group == "余数系列")
                     {
                         sizeIndex = 3;
-                        if (HLN == "1") weiIndex = 0;
-                        else if (HLN == "2") weiIndex = 1;
-                        else if (HLN == "3") weiIndex = 2;
-                        else if (HLN == "Z") sizeIndex = 10;
+                        if (keyFirst == "1") weiIndex = 0;
+                        else if (keyFirst == "2") weiIndex = 1;
+                        else if (keyFirst == "3") weiIndex = 2;
+                        else if (keyFirst == "Z") sizeIndex = 10;
                     }
                     else if (Group == "常规系列" || Group == "任选系列" || Group == "和值余数系列" || Group == "形态系列")
                     {
                         // For 任选系列 the last key character must be a digit, or Convert.ToInt32
                         // throws.
                         if (Group == "任选系列")
-                            selectZero = Convert.ToInt32(_SM);
+                            selectZero = Convert.ToInt32(keyLast);
                         weis = new List<int>();
                         weis.Add(0); weis.Add(1); weis.Add(2);
                     }
@@ -172,23 +172,23 @@ namespace L.BrineLor.K3
                         // Keys other than those listed leave weis null. Code below that reads
                         // weiNumbers or weis.Count relies on the key matching one of these
                         // branches.
-                        if (HLN == "H")
+                        if (keyFirst == "H")
                         {
-                            if (_1H == "2")
+                            if (keySecond == "2")
                             {
                                 weis = new List<int>();
                                 weis.Add(1); weis.Add(2);
                             }
                         }
-                        else if (HLN == "Q")
+                        else if (keyFirst == "Q")
                         {
-                            if (_1H == "2")
+                            if (keySecond == "2")
                             {
                                 weis = new List<int>();
                                 weis.Add(0); weis.Add(1);
                             }
                         }
-                        else if (HLN == "S")
+                        else if (keyFirst == "S")
                         {
                             weis = new List<int>();
                             weis.Add(0); weis.Add(1); weis.Add(2);
@@ -281,7 +281,7 @@ namespace L.BrineLor.K3
                                 {
                                     // For the sum variant of the size and odd/even groups, wei
                                     // becomes the digit sum instead of one position.
-                                    if (HLN == "Z")
+                                    if (keyFirst == "Z")
                                     {
                                         wei = 0;
                                         for (int i = 0; i < arrayNumber.Length; i++)
@@ -310,10 +310,10 @@ namespace L.BrineLor.K3
                                     }
                                     else if (Group == "常规系列")
                                     {
-                                        switch (HLN)
+                                        switch (keyFirst)
                                         {
                                             case "H":
-                                                if (_1H == "Z")
+                                                if (keySecond == "Z")
                                                     firstIndexList = isHave ? Numbers.GetHaveHZ(FixedCode, weiNumbers) : Numbers.GetNotHZ(FixedCode, weiNumbers);
                                                 else
                                                     firstIndexList = isHave ? Numbers.GetHaveHW(FixedCode, weiNumbers) : Numbers.GetNotHW(FixedCode, weiNumbers);
@@ -323,7 +323,7 @@ namespace L.BrineLor.K3
                                             case "K": firstIndexList = isHave ? Numbers.GetHaveKD(FixedCode, weiNumbers) : Numbers.GetNotKD(FixedCode, weiNumbers); break;
                                             case "L": firstIndexList = isHave ? Numbers.GetHaveLHGS(FixedCode, weiNumbers) : Numbers.GetNotLHGS(FixedCode, weiNumbers); break;
                                             case "J": firstIndexList = isHave ? Numbers.GetHaveJSGS(FixedCode, weiNumbers) : Numbers.GetNotJSGS(FixedCode, weiNumbers); break;
-                                            case "Z": firstIndexList = isHave ? Numbers.GetHaveJiZhi(FixedCode, _1H == "D", weiNumbers) : Numbers.GetNotJiZhi(FixedCode, _1H == "D", weiNumbers); break;
+                                            case "Z": firstIndexList = isHave ? Numbers.GetHaveJiZhi(FixedCode, keySecond == "D", weiNumbers) : Numbers.GetNotJiZhi(FixedCode, keySecond == "D", weiNumbers); break;
                                         }
                                     }
                                     else if (Group == "不定位系列")
@@ -342,11 +342,11 @@ namespace L.BrineLor.K3
                                     }
                                     else if (Group == "和值余数系列")
                                     {
-                                        firstIndexList = isHave ? Numbers.GetHaveHZYS(FixedCode, Convert.ToInt32(HLN), weiNumbers) : Numbers.GetNotHZYS(FixedCode, Convert.ToInt32(HLN), weiNumbers);
+                                        firstIndexList = isHave ? Numbers.GetHaveHZYS(FixedCode, Convert.ToInt32(keyFirst), weiNumbers) : Numbers.GetNotHZYS(FixedCode, Convert.ToInt32(keyFirst), weiNumbers);
                                     }
                                     else if (Group == "形态系列")
                                     {
-                                        switch (HLN + _1H)
+                                        switch (keyFirst + keySecond)
                                         {
                                             case "DX": firstIndexList = isHave ? Numbers.GetHaveDXXT(FixedCode, weiNumbers) : Numbers.GetNotDXXT(FixedCode, weiNumbers); break;
                                             case "JO": firstIndexList = isHave ? Numbers.GetHaveJOXT(FixedCode, weiNumbers) : Numbers.GetNotJOXT(FixedCode, weiNumbers); break;
@@ -400,7 +400,7 @@ namespace L.BrineLor.K3
                                     }
                                     else if (Group == "余数系列")
                                     {
-                                        firstIndexList = isHave ? Numbers.GetHaveYS(FixedCode, Convert.ToInt32(_1H), wei) : Numbers.GetNotYS(FixedCode, Convert.ToInt32(_1H), wei);
+                                        firstIndexList = isHave ? Numbers.GetHaveYS(FixedCode, Convert.ToInt32(keySecond), wei) : Numbers.GetNotYS(FixedCode, Convert.ToInt32(keySecond), wei);
                                     }
                                     // Each new pick is recorded under the draw number it was made
                                     // at. A duplicate draw number in history would make this Add
@@ -421,10 +421,10 @@ namespace L.BrineLor.K3
                                 }
                                 else if (Group == "常规系列")
                                 {
-                                    switch (HLN)
+                                    switch (keyFirst)
                                     {
                                         case "H":
-                                            if (_1H == "Z")
+                                            if (keySecond == "Z")
                                                 isOK = Numbers.IsHZ(firstIndexList, weiNumbers) ? isHaveMode : !isHaveMode;
                                             else
                                                 isOK = Numbers.IsHW(firstIndexList, weiNumbers) ? isHaveMode : !isHaveMode;
@@ -434,7 +434,7 @@ namespace L.BrineLor.K3
                                         case "K": isOK = Numbers.IsKD(firstIndexList, weiNumbers) ? isHaveMode : !isHaveMode; break;
                                         case "L": isOK = Numbers.IsLHGS(firstIndexList, weiNumbers) ? isHaveMode : !isHaveMode; break;
                                         case "J": isOK = Numbers.IsJSGS(firstIndexList, weiNumbers) ? isHaveMode : !isHaveMode; break;
-                                        case "Z": isOK = Numbers.IsJiZhi(firstIndexList, _1H == "D", weiNumbers) ? isHaveMode : !isHaveMode; break;
+                                        case "Z": isOK = Numbers.IsJiZhi(firstIndexList, keySecond == "D", weiNumbers) ? isHaveMode : !isHaveMode; break;
                                     }
                                 }
                                 else if (Group == "不定位系列")
@@ -453,11 +453,11 @@ namespace L.BrineLor.K3
                                 }
                                 else if (Group == "和值余数系列")
                                 {
-                                    isOK = Numbers.IsHZYS(firstIndexList, Convert.ToInt32(HLN), weiNumbers) ? isHaveMode : !isHaveMode;
+                                    isOK = Numbers.IsHZYS(firstIndexList, Convert.ToInt32(keyFirst), weiNumbers) ? isHaveMode : !isHaveMode;
                                 }
                                 else if (Group == "形态系列")
                                 {
-                                    switch (HLN + _1H)
+                                    switch (keyFirst + keySecond)
                                     {
                                         case "DX": isOK = Numbers.IsDXXT(firstIndexList, weiNumbers) ? isHaveMode : !isHaveMode; break;
                                         case "JO": isOK = Numbers.IsJOXT(firstIndexList, weiNumbers) ? isHaveMode : !isHaveMode; break;
@@ -513,7 +513,7 @@ namespace L.BrineLor.K3
                                 }
                                 else if (Group == "余数系列")
                                 {
-                                    isOK = Numbers.IsYS(firstIndexList, Convert.ToInt32(_1H), wei) ? isHaveMode : !isHaveMode;
+                                    isOK = Numbers.IsYS(firstIndexList, Convert.ToInt32(keySecond), wei) ? isHaveMode : !isHaveMode;
                                 }
                                 #endregion
 
@@ -714,9 +714,9 @@ namespace L.BrineLor.K3
                                 }
                                 else if (Group == "常规系列")
                                 {
-                                    switch (HLN)
+                                    switch (keyFirst)
                                     {
-                                        case "H": firstIndexList = _1H == "Z" ? Numbers.GetRHZ(FixedCode) : Numbers.GetRHW(FixedCode); break;
+                                        case "H": firstIndexList = keySecond == "Z" ? Numbers.GetRHZ(FixedCode) : Numbers.GetRHW(FixedCode); break;
                                         // weis.Count here depends on the key having filled weis
                                         // earlier. The same is true for the other generators below
                                         // that take weis.Count.
@@ -725,16 +725,16 @@ namespace L.BrineLor.K3
                                         case "K": firstIndexList = Numbers.GetRKD(FixedCode); break;
                                         case "L": firstIndexList = Numbers.GetRLHGS(FixedCode, weis.Count); break;
                                         case "J": firstIndexList = Numbers.GetRJSGS(FixedCode, weis.Count); break;
-                                        case "Z": firstIndexList = Numbers.GetRJiZhi(FixedCode, _1H == "D"); break;
+                                        case "Z": firstIndexList = Numbers.GetRJiZhi(FixedCode, keySecond == "D"); break;
                                     }
                                 }
                                 else if (Group == "和值余数系列")
                                 {
-                                    firstIndexList = Numbers.GetRHZYS(FixedCode, Convert.ToInt32(HLN));
+                                    firstIndexList = Numbers.GetRHZYS(FixedCode, Convert.ToInt32(keyFirst));
                                 }
                                 else if (Group == "形态系列")
                                 {
-                                    switch (HLN + _1H)
+                                    switch (keyFirst + keySecond)
                                     {
                                         case "DX": firstIndexList = Numbers.GetRDXXT(FixedCode, weis.Count); break;
                                         case "JO": firstIndexList = Numbers.GetRJOXT(FixedCode, weis.Count); break;
@@ -788,7 +788,7 @@ namespace L.BrineLor.K3
                                 }
                                 else if (Group == "余数系列")
                                 {
-                                    firstIndexList = Numbers.GetRYS(FixedCode, Convert.ToInt32(_1H));
+                                    firstIndexList = Numbers.GetRYS(FixedCode, Convert.ToInt32(keySecond));
                                 }
                                 formula.CurNumbers = firstIndexList;
                             }

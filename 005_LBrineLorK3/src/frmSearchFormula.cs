@@ -927,10 +927,10 @@ namespace L.BrineLor.K3
 
             // The default name is "公式" followed by the next number. For example, 2 existing
             // formulas gives 公式3.
-            frmFormulaName f = new frmFormulaName("公式" + (pi.FormulaList.Count + 1));
-            DialogResult nameResult = f.ShowDialog();
+            frmFormulaName frm = new frmFormulaName("公式" + (pi.FormulaList.Count + 1));
+            DialogResult nameResult = frm.ShowDialog();
             // A modal dialog is not disposed by closing it; its name field stays readable.
-            f.Dispose();
+            frm.Dispose();
             if (nameResult != DialogResult.OK)
                 return;
 
@@ -940,25 +940,25 @@ namespace L.BrineLor.K3
                 return;
             }
 
-            formulaName = f.FormulaName;
+            formulaName = frm.FormulaName;
 
             ExThread(delegate
             {
                 try
                 {
-                    string[] tempArray = indexs.Split('|');
+                    string[] indexsArray = indexs.Split('|');
                     int addCorrect = 0;
-                    for (int j = 0; j < tempArray.Length; j++)
+                    for (int j = 0; j < indexsArray.Length; j++)
                     {
                         // When several rows are added, names get a suffix from 1 upward. For
                         // example, name_1 and name_2.
-                        string fName = tempArray.Length == 1 ? formulaName : formulaName + "_" + (j + 1);
+                        string fName = indexsArray.Length == 1 ? formulaName : formulaName + "_" + (j + 1);
 
                         // An existing name is overwritten only after the user confirms it.
                         // Declined entries are skipped and not counted.
                         if (pi.FormulaList.ContainsKey(fName) && !MsgYesNo("系统提示", "公式名称【" + fName + "】已存在，是否覆盖保存？")) continue;
 
-                        LotteryFormula fi = FormulaList[Convert.ToInt32(tempArray[j])];
+                        LotteryFormula fi = FormulaList[Convert.ToInt32(indexsArray[j])];
 
                         XmlDictionary<int, LotteryFormulaMin> formulaMin = new XmlDictionary<int, LotteryFormulaMin>();
                         LotteryFormulaMin formula = new LotteryFormulaMin();

@@ -2474,9 +2474,9 @@ namespace L.BrineLor.K3.Classes
             return number % 2 <= 0 ? "奇" : "偶";
         }
 
-        public static bool IsJO(int number, string size)
+        public static bool IsJO(int number, string jo)
         {
-            return size.IndexOf(number % 2 > 0 ? "奇" : "偶") > -1;
+            return jo.IndexOf(number % 2 > 0 ? "奇" : "偶") > -1;
         }
 
         /// <summary>
@@ -2499,9 +2499,9 @@ namespace L.BrineLor.K3.Classes
             return "1,2,3,5".IndexOf(number.ToString()) <= -1 ? "质" : "合";
         }
 
-        public static bool IsZH(int number, string size)
+        public static bool IsZH(int number, string zh)
         {
-            return size.IndexOf("1,2,3,5".IndexOf(number.ToString()) > -1 ? "质" : "合") > -1;
+            return zh.IndexOf("1,2,3,5".IndexOf(number.ToString()) > -1 ? "质" : "合") > -1;
         }
 
         public static string GetR012(int count)

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using L.BrineLor.XML;
 
 namespace L.BrineLor.K3
 {

@@ -1,13 +1,9 @@
 using System;
 using System.IO;
 using System.Net;
-using System.Threading;
 using System.Windows.Forms;
 using System.Diagnostics;
-using System.Security.Authentication;
 using L.BrineLor.K3.Config;
-using L.BrineLor.K3.Classes;
-using Newtonsoft.Json;
 using Microsoft.Win32;
 
 namespace L.BrineLor.K3

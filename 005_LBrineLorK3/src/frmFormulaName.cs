@@ -1,11 +1,6 @@
-using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
-using L.BrineLor.XML;
-using L.BrineLor.K3.Classes;
-using L.BrineLor.FilePackage;
-using L.BrineLor.K3.Config;
 
 namespace L.BrineLor.K3 {
     [ComVisible(true)]

@@ -1,10 +1,7 @@
-using L.BrineLor.Controls;
 using L.BrineLor.K3.Classes;
-using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Security.Principal;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;

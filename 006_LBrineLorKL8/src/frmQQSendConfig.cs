@@ -1,45 +1,7 @@
-using System;
 using System.Drawing;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using L.BrineLor.XML;
-using L.BrineLor.KL8.Classes;
-using L.BrineLor.KL8;
-using L.BrineLor.FilePackage;
+using System.Runtime.InteropServices;
 using L.BrineLor.KL8.Config;
-
-namespace L.BrineLor.KL8.Classes {
-    /// <summary>
-    /// 配置信息
-    /// </summary>
-	public class Config {
-		public Config(){
-			// Automatic data lookup is on by default; every other flag defaults to false.
-			IsAutoLotteryData = true;
-		}
-		/// <summary>
-		/// 是否自动查询期数
-		/// </summary>	
-		public bool IsAutoLotteryData { get; set; }
-		/// <summary>
-		/// 是否自动QQ群发
-		/// </summary>
-		public bool IsAutoQQSend { get; set; }
-		/// <summary>
-		/// 最后一次比对的期数
-		/// </summary>
-		public string LastExcept { get; set; }
-		/// <summary>
-		/// 是否具有提示声
-		/// </summary>
-		public bool IsSound { get; set; }
-		/// <summary>
-		/// 预测工具的版本
-		/// </summary>
-		public double VerTool { get; set; }
-	}
-
-}
 
 namespace L.BrineLor.KL8 {
     [ComVisible(true)]
@@ -112,58 +74,6 @@ namespace L.BrineLor.KL8 {
             ExJs("$('#txtOK').val('中');");
             ExJs("$('#txtNO').val('挂');");
             ExJs("$('#txtQQContent').val('" + SystemConfig.DefaultQQContent.Replace("'", "\\'").Replace("\r\n", "\\r\\n") + "');");
-        }
-    }
-}
-
-namespace L.BrineLor.KL8 {
-    [ComVisible(true)]
-    public class frmGroupNumberName : ProjectWebForm {
-        public frmGroupNumberName() {
-            GroupNumberName = "";
-            Text = "请输入方案名称";
-            Size = new Size(250, 120);
-            MinimizeBox = false;
-            MaximizeBox = false;
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterScreen;
-            LoadUrl = @"Html\frmGroupNumberName.html";
-        }
-
-        /// <summary>
-        /// 得到的名称
-        /// </summary>
-        public string GroupNumberName;
-
-        public void HTMLInitCompleted() {
-            SetEscClose();
-
-            // Pre-fills any name the caller set before showing the dialog and selects it for
-            // overwriting.
-            ExJs("$('#txtName').val('" + GroupNumberName.Replace("'", "\\'") + "').select();");
-        }
-
-        public void Sure() {
-            GroupNumberName = ExJsGet("$('#txtName').val();").ToString().Trim();
-
-            // The name is trimmed first, so whitespace-only input counts as empty.
-            if (GroupNumberName == "") {
-                Msg("方案名称不能为空！");
-                ExJs("$('#txtName').focus();");
-                return;
-            }
-
-            // Names are dictionary keys, so a duplicate is rejected rather than overwriting an
-            // existing plan.
-            if (Session.UserConfig.GroupNumberPlan.GroupNumberPlanList.ContainsKey(GroupNumberName)) {
-                Msg("方案名称【" + GroupNumberName + "】已存在！");
-                ExJs("$('#txtName').select();");
-                return;
-            }
-
-            // Setting DialogResult closes a modal dialog; the caller reads GroupNumberName only
-            // when the result is OK.
-            DialogResult = DialogResult.OK;
         }
     }
 }

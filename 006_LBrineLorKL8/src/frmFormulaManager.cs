@@ -76,113 +76,113 @@ namespace L.BrineLor.KL8
             // call. A null or empty array shows every formula.
             ShowTipLoading("加载中");
             ExThread(() => {
-                frmMain frme = (frmMain)Owner;
+                frmMain mainForm = (frmMain)Owner;
                 StringBuilder html = new StringBuilder();
                 int rowindex = 0;
-                foreach (var xd in Session.UserConfig.PlayInfoList[_Key].FormulaList)
+                foreach (var formula in Session.UserConfig.PlayInfoList[_Key].FormulaList)
                 {
-                    string str2 = frme.GetInfo(_Group, _Key, _Name, false, null, -1, true, xd.Key);
-                    string[] strv = null;
-                    int tdld = 0;
-                    int tddq = 0;
-                    int tdid = 0;
-                    int tdtd = 0;
-                    int tdlid = 0;
-                    int tdztd = 0;
-                    if (!string.IsNullOrEmpty(str2))
+                    string info = mainForm.GetInfo(_Group, _Key, _Name, false, null, -1, true, formula.Key);
+                    string[] infoParts = null;
+                    int okCycle = 0;
+                    int lastPeriod = 0;
+                    int currentLinkNo = 0;
+                    int currentLinkYes = 0;
+                    int historyMaxLinkNo = 0;
+                    int historyMaxLinkYes = 0;
+                    if (!string.IsNullOrEmpty(info))
                     {
                         // The info string is split on '|': 0 is the hit rate in percent, 1 to 6
                         // are whole-number statistics and 7 is the text shown in the last column.
                         // Fewer than eight parts makes the row fail.
-                        strv = str2.Split('|');
-                        tddq = Convert.ToInt32(strv[2]);
-                        tdld = Convert.ToInt32(strv[1]);
-                        tdztd = Convert.ToInt32(strv[5]);
-                        tdtd = Convert.ToInt32(strv[3]);
-                        tdlid = Convert.ToInt32(strv[6]);
-                        tdid = Convert.ToInt32(strv[4]);
-                        bool flag = true;
+                        infoParts = info.Split('|');
+                        lastPeriod = Convert.ToInt32(infoParts[2]);
+                        okCycle = Convert.ToInt32(infoParts[1]);
+                        historyMaxLinkYes = Convert.ToInt32(infoParts[5]);
+                        currentLinkYes = Convert.ToInt32(infoParts[3]);
+                        historyMaxLinkNo = Convert.ToInt32(infoParts[6]);
+                        currentLinkNo = Convert.ToInt32(infoParts[4]);
+                        bool isShow = true;
                         if (!string.IsNullOrEmpty(array))
                         {
                             // Each criterion in array is "key,type,value" and criteria are
                             // separated by '|'. A negative type means at most, a positive type
                             // means at least and zero means equal. For example,
-                            // "ZQL,1,60|DQLC,-1,3" keeps rows with a rate of 60 or more and a tdid
-                            // of 3 or less.
-                            decimal zql = Convert.ToDecimal(strv[0]);
-                            foreach (string farr in array.Split('|'))
+                            // "ZQL,1,60|DQLC,-1,3" keeps rows with a rate of 60 or more and a
+                            // currentLinkNo of 3 or less.
+                            decimal correctRate = Convert.ToDecimal(infoParts[0]);
+                            foreach (string filter in array.Split('|'))
                             {
-                                string[] farrv = farr.Split(',');
-                                string key = farrv[0];
-                                int type = Convert.ToInt32(farrv[1]);
-                                int val = Convert.ToInt32(farrv[2]);
+                                string[] filterParts = filter.Split(',');
+                                string key = filterParts[0];
+                                int type = Convert.ToInt32(filterParts[1]);
+                                int val = Convert.ToInt32(filterParts[2]);
                                 if (key == "ZQL")
                                 {
-                                    if (type < 0) flag = zql <= val;
-                                    else if (type > 0) flag = zql >= val;
-                                    else flag = zql == val;
+                                    if (type < 0) isShow = correctRate <= val;
+                                    else if (type > 0) isShow = correctRate >= val;
+                                    else isShow = correctRate == val;
                                 }
                                 else if (key == "WCZQ")
                                 {
-                                    if (type < 0) flag = tdld <= val;
-                                    else if (type > 0) flag = tdld >= val;
-                                    else flag = tdld == val;
+                                    if (type < 0) isShow = okCycle <= val;
+                                    else if (type > 0) isShow = okCycle >= val;
+                                    else isShow = okCycle == val;
                                 }
                                 else if (key == "DQSYZQ")
                                 {
-                                    if (type < 0) flag = tddq <= val;
-                                    else if (type > 0) flag = tddq >= val;
-                                    else flag = tddq == val;
+                                    if (type < 0) isShow = lastPeriod <= val;
+                                    else if (type > 0) isShow = lastPeriod >= val;
+                                    else isShow = lastPeriod == val;
                                 }
                                 else if (key == "DQLC")
                                 {
-                                    if (type < 0) flag = tdid <= val;
-                                    else if (type > 0) flag = tdid >= val;
-                                    else flag = tdid == val;
+                                    if (type < 0) isShow = currentLinkNo <= val;
+                                    else if (type > 0) isShow = currentLinkNo >= val;
+                                    else isShow = currentLinkNo == val;
                                 }
                                 else if (key == "DQLD")
                                 {
-                                    if (type < 0) flag = tdtd <= val;
-                                    else if (type > 0) flag = tdtd >= val;
-                                    else flag = tdtd == val;
+                                    if (type < 0) isShow = currentLinkYes <= val;
+                                    else if (type > 0) isShow = currentLinkYes >= val;
+                                    else isShow = currentLinkYes == val;
                                 }
                                 else if (key == "LSZDLC")
                                 {
-                                    if (type < 0) flag = tdlid <= val;
-                                    else if (type > 0) flag = tdlid >= val;
-                                    else flag = tdlid == val;
+                                    if (type < 0) isShow = historyMaxLinkNo <= val;
+                                    else if (type > 0) isShow = historyMaxLinkNo >= val;
+                                    else isShow = historyMaxLinkNo == val;
                                 }
                                 else if (key == "LSZDLD")
                                 {
-                                    if (type < 0) flag = tdztd <= val;
-                                    else if (type > 0) flag = tdztd >= val;
-                                    else flag = tdztd == val;
+                                    if (type < 0) isShow = historyMaxLinkYes <= val;
+                                    else if (type > 0) isShow = historyMaxLinkYes >= val;
+                                    else isShow = historyMaxLinkYes == val;
                                 }
                                 // Criteria are combined with AND, so the first failing one drops
-                                // the row. An unknown key leaves flag unchanged and filters
+                                // the row. An unknown key leaves isShow unchanged and filters
                                 // nothing.
-                                if (!flag) break;
+                                if (!isShow) break;
                             }
                         }
                         // Formulas with no info string skip filtering entirely, so they are always
                         // listed, with empty cells.
-                        if (!flag) continue;
+                        if (!isShow) continue;
                     }
                     html.Append("<tr class=\"datagrid-row\" onmousedown=\"EasyGridRowMouseDown(this);\" onmousemove=\"EasyGridRowMouseMove(this);\" onmouseup=\"EasyGridRowMouseUp(this);\" Index=\"" + rowindex + "\">");
                     // Only the first row carries the width of the row-number column, which sets it
                     // for the grid.
                     html.Append("<td class=\"datagrid-td-rownumber\" style=\"" + (rowindex == 0 ? "width:38px;" : "") + "text-align:center;\">" + (rowindex + 1) + "</td>");
-                    html.Append("<td style=\"width:68px;text-align:center;\">" + WebUtility.HtmlEncode(xd.Key) + "</td>");
-                    html.Append("<td style=\"width:58px;text-align:center;\">" + (strv == null ? "" : strv[0]) + "%</td>");
-                    html.Append("<td style=\"width:68px;text-align:center;\">" + (strv == null ? "" : strv[1]) + "</td>");
-                    html.Append("<td style=\"width:68px;text-align:center;\">" + (strv == null ? "" : strv[2]) + "</td>");
-                    html.Append("<td style=\"width:68px;text-align:center;\">" + (strv == null ? "" : strv[3]) + "</td>");
-                    html.Append("<td style=\"width:68px;text-align:center;\">" + (strv == null ? "" : strv[4]) + "</td>");
-                    html.Append("<td style=\"width:68px;text-align:center;\">" + (strv == null ? "" : strv[5]) + "</td>");
-                    html.Append("<td style=\"width:68px;text-align:center;\">" + (strv == null ? "" : strv[6]) + "</td>");
+                    html.Append("<td style=\"width:68px;text-align:center;\">" + WebUtility.HtmlEncode(formula.Key) + "</td>");
+                    html.Append("<td style=\"width:58px;text-align:center;\">" + (infoParts == null ? "" : infoParts[0]) + "%</td>");
+                    html.Append("<td style=\"width:68px;text-align:center;\">" + (infoParts == null ? "" : infoParts[1]) + "</td>");
+                    html.Append("<td style=\"width:68px;text-align:center;\">" + (infoParts == null ? "" : infoParts[2]) + "</td>");
+                    html.Append("<td style=\"width:68px;text-align:center;\">" + (infoParts == null ? "" : infoParts[3]) + "</td>");
+                    html.Append("<td style=\"width:68px;text-align:center;\">" + (infoParts == null ? "" : infoParts[4]) + "</td>");
+                    html.Append("<td style=\"width:68px;text-align:center;\">" + (infoParts == null ? "" : infoParts[5]) + "</td>");
+                    html.Append("<td style=\"width:68px;text-align:center;\">" + (infoParts == null ? "" : infoParts[6]) + "</td>");
                     // Without authorization the formula text is replaced by a red placeholder, and
                     // only the statistics stay visible.
-                    html.Append("<td style=\"text-align:left;border-right:0px;\"><input style=\"width:100%;border:0px;padding-left:8px;padding-right:8px;color:" + (Session.IsAuthorize ? "black" : "red") + ";\" readonly=\"readonly\" ContextMenu=\"false\" type=\"text\" value=\"" + (Session.IsAuthorize ? (strv == null ? "" : WebUtility.HtmlEncode(strv[7])) : "[未授权]") + "\" /></td>");
+                    html.Append("<td style=\"text-align:left;border-right:0px;\"><input style=\"width:100%;border:0px;padding-left:8px;padding-right:8px;color:" + (Session.IsAuthorize ? "black" : "red") + ";\" readonly=\"readonly\" ContextMenu=\"false\" type=\"text\" value=\"" + (Session.IsAuthorize ? (infoParts == null ? "" : WebUtility.HtmlEncode(infoParts[7])) : "[未授权]") + "\" /></td>");
                     html.Append("</tr>");
                     // rowindex counts rows actually shown, so Index and the row number stay
                     // consecutive after filtering.

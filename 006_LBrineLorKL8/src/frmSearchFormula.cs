@@ -22,11 +22,6 @@ namespace L.BrineLor.KL8
     [System.Runtime.InteropServices.ComVisibleAttribute(true)]
     public class frmSearchFormula : ProjectWebForm
     {
-        /// <summary>
-        /// 快乐8每期开出的号码个数
-        /// </summary>
-        public const int DrawCount = 20;
-
         private int LotteryDataCount;
         private int FixedCode;
         private int PlanCycel;
@@ -240,11 +235,11 @@ namespace L.BrineLor.KL8
                 case "和尾系列":
                     return Numbers.GetRHW(fixedCode);
                 case "连号个数系列":
-                    return Numbers.GetRLHGS(fixedCode, DrawCount);
+                    return Numbers.GetRLHGS(fixedCode, SystemConfig.NumberCount);
                 case "大小个数系列":
-                    return Numbers.GetRDXGS(fixedCode, DrawCount);
+                    return Numbers.GetRDXGS(fixedCode, SystemConfig.NumberCount);
                 case "单双个数系列":
-                    return Numbers.GetRDSGS(fixedCode, DrawCount);
+                    return Numbers.GetRDSGS(fixedCode, SystemConfig.NumberCount);
             }
             return null;
         }

@@ -170,12 +170,12 @@ namespace L.BrineLor.KL8.Classes
                     allNumbers.Add(index);
                 }
             }
-            // The filler comes from 1..80 (0x51 is 81, which is exclusive) and skips values
+            // The filler comes from 1..80 (the bound 81 is exclusive) and skips values
             // already chosen. It can still land on other draw numbers, so the pick may share more
             // than rxCount numbers with the draw.
             while (numbers.Count < count)
             {
-                int item = R.Next(1, 0x51);
+                int item = R.Next(1, 81);
                 if (!numbers.Contains(item))
                 {
                     numbers.Add(item);
@@ -200,7 +200,7 @@ namespace L.BrineLor.KL8.Classes
             List<int> numberMaps = number.ToList<int>();
             while (numbers.Count < count)
             {
-                int item = R.Next(1, 0x51);
+                int item = R.Next(1, 81);
                 if (!numbers.Contains(item))
                 {
                     if (numberMaps.Contains(item))
@@ -886,7 +886,7 @@ namespace L.BrineLor.KL8.Classes
             int value = max - min;
             // Wrapping both sides in commas matches whole items only, so a span of 5 does not
             // match "45". Spans here are compared unpadded, while the pickers pad to two digits.
-            return (("," + curNumbers + ",").IndexOf(",".ToString() + value.ToString() + ",")) > -1;
+            return (("," + curNumbers + ",").IndexOf("," + value.ToString() + ",")) > -1;
         }
 
         /// <summary>

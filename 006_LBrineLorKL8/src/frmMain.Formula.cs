@@ -233,7 +233,7 @@ namespace L.BrineLor.KL8
                         ret = "";
                     }
                 }
-                var qqESb = new StringBuilder();
+                var qqRows = new StringBuilder();
 
                 if (Session.UserConfig.LotteryDataList.Count > 0)
                     lock (Session.UserConfig.LotteryDataList)
@@ -297,26 +297,26 @@ namespace L.BrineLor.KL8
                                 if (playInfo.PlanCycel > 1)
                                 {
                                     // 周期结束的期数：在列表中直接取，否则由最后一期往后推算
-                                    var index3 = forCount + cycel;
+                                    var endIndex = forCount + cycel;
                                     string pde = null;
-                                    if (index3 < Session.UserConfig.LotteryDataList.Count)
+                                    if (endIndex < Session.UserConfig.LotteryDataList.Count)
                                     {
-                                        pde = ShortExpect(Session.UserConfig.LotteryDataList[index3].Expect, compareNum);
+                                        pde = ShortExpect(Session.UserConfig.LotteryDataList[endIndex].Expect, compareNum);
                                     }
                                     else
                                     {
                                         var last = Session.UserConfig.LotteryDataList.Last().Expect;
-                                        var ovrerVal = Convert.ToInt32(last.Length >= compareNum ? last.Substring(last.Length - compareNum) : last) + (index3 + 1) - Session.UserConfig.LotteryDataList.Count;
-                                        for (; ovrerVal > SystemConfig.Product.ExceptCount; ovrerVal -= SystemConfig.Product.ExceptCount) ;
-                                        pde = ovrerVal.ToString().PadLeft(SystemConfig.Product.NumCount, '0');
+                                        var endNumber = Convert.ToInt32(last.Length >= compareNum ? last.Substring(last.Length - compareNum) : last) + (endIndex + 1) - Session.UserConfig.LotteryDataList.Count;
+                                        for (; endNumber > SystemConfig.Product.ExceptCount; endNumber -= SystemConfig.Product.ExceptCount) ;
+                                        pde = endNumber.ToString().PadLeft(SystemConfig.Product.NumCount, '0');
                                     }
                                     pds += " - " + pde;
                                 }
                                 pds += " 期";
 
-                                var pde2 = ShortExpect(lotteryData.Expect, compareNum);
+                                var hitPeriod = ShortExpect(lotteryData.Expect, compareNum);
                                 var on = forCount - startIndex + 1;
-                                pdl = "第" + on + "期 - " + pde2 + "期 - " + lotteryData.OpenCode.Replace(",", " ");
+                                pdl = "第" + on + "期 - " + hitPeriod + "期 - " + lotteryData.OpenCode.Replace(",", " ");
 
                                 if (statistics.ContainsKey(on))
                                     statistics[on]++;
@@ -325,7 +325,7 @@ namespace L.BrineLor.KL8
 
                                 if (isQQSend)
                                 {
-                                    qqESb.Append(FillRow(content, number + 1, count, pds, on, pde2, lotteryData.OpenCode, strs.Replace(",", fpStr), Session.UserConfig.QQConfig.OK));
+                                    qqRows.Append(FillRow(content, number + 1, count, pds, on, hitPeriod, lotteryData.OpenCode, strs.Replace(",", fpStr), Session.UserConfig.QQConfig.OK));
                                 }
                                 else if (!getInfo)
                                 {
@@ -356,7 +356,7 @@ namespace L.BrineLor.KL8
 
                                 if (isQQSend)
                                 {
-                                    qqESb.Append(FillRow(content, number + 1, count, pds, on, pde, lotteryData.OpenCode, strs.Replace(",", fpStr), Session.UserConfig.QQConfig.NO));
+                                    qqRows.Append(FillRow(content, number + 1, count, pds, on, pde, lotteryData.OpenCode, strs.Replace(",", fpStr), Session.UserConfig.QQConfig.NO));
                                 }
                                 else if (!getInfo)
                                 {
@@ -377,10 +377,10 @@ namespace L.BrineLor.KL8
                         }
 
                         // 下一期的期数(超过每天期数时从1开始)
-                        var ln = lotteryData.Expect.Length >= compareNum ? lotteryData.Expect.Substring(lotteryData.Expect.Length - compareNum) : lotteryData.Expect;
-                        var pan = Convert.ToInt32(ln) + 1;
-                        for (; pan > SystemConfig.Product.ExceptCount; pan -= SystemConfig.Product.ExceptCount) ;
-                        exceptNumber = pan.ToString().PadLeft(SystemConfig.Product.NumCount, '0');
+                        var lastPeriod = lotteryData.Expect.Length >= compareNum ? lotteryData.Expect.Substring(lotteryData.Expect.Length - compareNum) : lotteryData.Expect;
+                        var periodNumber = Convert.ToInt32(lastPeriod) + 1;
+                        for (; periodNumber > SystemConfig.Product.ExceptCount; periodNumber -= SystemConfig.Product.ExceptCount) ;
+                        exceptNumber = periodNumber.ToString().PadLeft(SystemConfig.Product.NumCount, '0');
 
                         if (startIndex < 0)
                         {
@@ -393,9 +393,9 @@ namespace L.BrineLor.KL8
                         }
                         if (playInfo.PlanCycel > 1)
                         {
-                            pan = Convert.ToInt32(ln) + playInfo.PlanCycel - curNumber;
-                            for (; pan > SystemConfig.Product.ExceptCount; pan -= SystemConfig.Product.ExceptCount) ;
-                            pds += " - " + pan.ToString().PadLeft(SystemConfig.Product.NumCount, '0');
+                            periodNumber = Convert.ToInt32(lastPeriod) + playInfo.PlanCycel - curNumber;
+                            for (; periodNumber > SystemConfig.Product.ExceptCount; periodNumber -= SystemConfig.Product.ExceptCount) ;
+                            pds += " - " + periodNumber.ToString().PadLeft(SystemConfig.Product.NumCount, '0');
                         }
                         pds += " 期";
 
@@ -438,13 +438,13 @@ namespace L.BrineLor.KL8
 
                         if (isQQSend)
                         {
-                            qqESb.Append(FillRow(ret, number + 1, count, pds, on2, exceptNumber, "等开", strs.Replace(",", fpStr), " - "));
+                            qqRows.Append(FillRow(ret, number + 1, count, pds, on2, exceptNumber, "等开", strs.Replace(",", fpStr), " - "));
                             if (strBegin != -1 && strEnd != -1)
                             {
-                                var str6 = qqContent.Substring(strEnd + "[LOTTERY:END]".Length);
-                                if (str6.IndexOf("\r\n") == 0)
-                                    str6 = str6.Substring(2);
-                                qqContent = qqContent.Substring(0, strBegin) + qqESb + str6;
+                                var tail = qqContent.Substring(strEnd + "[LOTTERY:END]".Length);
+                                if (tail.IndexOf("\r\n") == 0)
+                                    tail = tail.Substring(2);
+                                qqContent = qqContent.Substring(0, strBegin) + qqRows + tail;
                             }
                         }
                         else if (!getInfo)

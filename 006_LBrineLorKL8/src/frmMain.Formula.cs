@@ -123,7 +123,7 @@ namespace L.BrineLor.KL8
         public string GetInfo(string group, string key, string name, bool isFirst, string qqContent, int count, bool getInfo, string lfKey)
         {
             // QQ发送时为每期一行的模板；只取统计时为返回的结果
-            var ret = (string)null;
+            string ret = null;
             var isQQSend = !string.IsNullOrEmpty(qqContent);
             try
             {
@@ -140,7 +140,7 @@ namespace L.BrineLor.KL8
                     lfKey = isFirst ? "" : ExJsGet("$('#selectLF" + key + "').combobox('getText');").ToString();
 
                 var random = new Random();
-                var playInfo = (PlayInfo)null;
+                PlayInfo playInfo = null;
                 if (Session.UserConfig.PlayInfoList.ContainsKey(key) && Session.UserConfig.PlayInfoList[key] != null)
                 {
                     playInfo = Session.UserConfig.PlayInfoList[key];
@@ -244,8 +244,8 @@ namespace L.BrineLor.KL8
                         if (forCount < 0) forCount = 0;
                         var number = 0;
                         var startIndex = -1;
-                        var lotteryData = (LotteryData)null;
-                        var content = (string)null;
+                        LotteryData lotteryData = null;
+                        string content = null;
 
                         // 统计范围之前已保存的预测原样保留
                         for (var i = 0; i < forCount; i++)

@@ -249,8 +249,8 @@ namespace L.BrineLor.KL8
         /// 搜索
         /// </summary>
         /// <param name="sCount">搜索公式数量</param>
-        /// <param name="array">搜索条件："类型,比较(负≤ 正≥ 0=),数值"以|分隔</param>
-        public void Search(int sCount, string array)
+        /// <param name="conditionText">搜索条件："类型,比较(负≤ 正≥ 0=),数值"以|分隔</param>
+        public void Search(int sCount, string conditionText)
         {
             if (Session.UserConfig.LotteryDataList.Count <= 0)
             {
@@ -267,8 +267,8 @@ namespace L.BrineLor.KL8
 
             this.ShowTipLoading("【如果长时间未搜索到，请停止搜索，降低条件再试】正在搜索公式");
 
-            array = array.Trim().Trim('|');
-            string[] arrayList = array == "" ? null : array.Split('|');
+            conditionText = conditionText.Trim().Trim('|');
+            string[] conditionList = conditionText == "" ? null : conditionText.Split('|');
 
             this.FormulaList.Clear();
 
@@ -281,7 +281,7 @@ namespace L.BrineLor.KL8
                     this.FormulaList.Clear();
 
                     StringBuilder html = new StringBuilder();
-                    Random r = new Random();
+                    Random random = new Random();
                     // 每search_Interval个候选换一次0/1串，'1'越少"有"的预测越少
                     int search_Interval = sCount / 11;
                     int search_SearchState = 0;
@@ -289,7 +289,7 @@ namespace L.BrineLor.KL8
                     string search_1_9_1_0_String = SystemConfig.SearchKeys100;
                     int searchFCount = 0;
                     int updataHTMLFCount = 0;
-                    DateTime ses = DateTime.Now;
+                    DateTime lastRefresh = DateTime.Now;
                     LotteryFormula lf = null;
                     string sep = " ";
                     bool isDM = IsDM(this.Key);
@@ -370,7 +370,7 @@ namespace L.BrineLor.KL8
                                 // 没有进行中的预测时，用本期开奖做"有"或"无"的预测，整个周期不变
                                 if (string.IsNullOrEmpty(result))
                                 {
-                                    bool state = search_1_9_1_0_String[r.Next(0, search_1_9_1_0_String.Length)] == '1';
+                                    bool state = search_1_9_1_0_String[random.Next(0, search_1_9_1_0_String.Length)] == '1';
                                     result = GetNumbers(this.Group, this.Key, state == isDM, this.FixedCode, code, numbers);
                                     excNumbersList.Add(ld.Expect, result);
                                 }
@@ -403,19 +403,19 @@ namespace L.BrineLor.KL8
                             }
                         }
 
-                        decimal mathR = count <= 0 ? 0 : Math.Round((decimal)hitCount / (decimal)count * 100, 2);
+                        decimal correctRate = count <= 0 ? 0 : Math.Round((decimal)hitCount / (decimal)count * 100, 2);
                         bool isAdd = true;
-                        if (arrayList != null)
+                        if (conditionList != null)
                         {
-                            for (int i = 0; i < arrayList.Length; i++)
+                            for (int i = 0; i < conditionList.Length; i++)
                             {
-                                string[] d = arrayList[i].Split(',');
-                                string whereType = d[0];
-                                int intWhere = Convert.ToInt32(d[1]);
-                                int number = Convert.ToInt32(d[2]);
+                                string[] parts = conditionList[i].Split(',');
+                                string whereType = parts[0];
+                                int intWhere = Convert.ToInt32(parts[1]);
+                                int number = Convert.ToInt32(parts[2]);
                                 decimal value;
                                 if (whereType == "ZQL")
-                                    value = mathR;
+                                    value = correctRate;
                                 else if (whereType == "WCZQ")
                                     value = count;
                                 else if (whereType == "DQSYZQ")
@@ -446,7 +446,7 @@ namespace L.BrineLor.KL8
                         if (!isAdd)
                         {
                             // 未通过的候选经过时，每隔几秒把新保留的公式追加到页面
-                            if ((DateTime.Now - ses).Seconds > 2)
+                            if ((DateTime.Now - lastRefresh).Seconds > 2)
                             {
                                 html.Remove(0, html.Length);
                                 for (int i = updataHTMLFCount; i < this.FormulaList.Count; i++)
@@ -455,7 +455,7 @@ namespace L.BrineLor.KL8
                                 }
                                 this.ExJs("$('#tableFormula').append('" + html.ToString() + "');");
                                 updataHTMLFCount = this.FormulaList.Count;
-                                ses = DateTime.Now;
+                                lastRefresh = DateTime.Now;
                             }
                         }
                         else
@@ -476,7 +476,7 @@ namespace L.BrineLor.KL8
                                 lf.ShowNumbers = "[未授权]";
                             }
                             lf.Key = Guid.NewGuid().ToString("N");
-                            lf.CorrectRate = mathR;
+                            lf.CorrectRate = correctRate;
                             lf.OKCycle = count;
                             lf.LastPeriod = this.PlanCycel - cSearftCount;
                             lf.CurrentLinkYes = currMLeft;
@@ -503,7 +503,7 @@ namespace L.BrineLor.KL8
                     this.ExJs("$('#tableFormula').html('" + html.ToString() + "');");
                 }
                 catch (ThreadAbortException) { }
-                catch (Exception exj) { this.Error("错误：" + exj.Message); }
+                catch (Exception ex) { this.Error("错误：" + ex.Message); }
                 finally
                 {
                     this.CloseLoading();
@@ -635,9 +635,9 @@ namespace L.BrineLor.KL8
                         this.MsgOK("公式添加成功！");
                     }
                 }
-                catch (Exception exj)
+                catch (Exception ex)
                 {
-                    this.Error("添加出错：" + exj.Message);
+                    this.Error("添加出错：" + ex.Message);
                 }
             });
         }

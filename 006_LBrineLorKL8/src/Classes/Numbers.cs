@@ -495,10 +495,10 @@ namespace L.BrineLor.KL8.Classes
             return "单";
         }
 
-        public static bool IsMono(int number, string size)
+        public static bool IsMono(int number, string mono)
         {
             string param = (number % 2) == 1 ? "单" : "双";
-            return size.IndexOf(param) > -1;
+            return mono.IndexOf(param) > -1;
         }
 
         /// <summary>

@@ -26,13 +26,13 @@ namespace L.BrineLor.KL8.Config
         /// UserConfig switches the product for all code. The login name becomes a folder name, so
         /// it must be valid in a Windows path.
         /// </summary>
-        public UserConfig(Ticket t, string loginName)
+        public UserConfig(Ticket ticket, string loginName)
         {
-            SystemConfig.Product = t;
+            SystemConfig.Product = ticket;
 
             // Every path below hangs off this folder and ends with a backslash, so file names are
             // simply appended.
-            UserPath = SystemConfig.BaseDocumentDirectory + t.ProductName + "\\" + loginName + "\\";
+            UserPath = SystemConfig.BaseDocumentDirectory + ticket.ProductName + "\\" + loginName + "\\";
             PlayInfoDirectory = UserPath + "PlayInfo\\";
             GroupNumberPlanPath = UserPath + "GroupNumberPlan.xml";
             ImportPath = UserPath + "Import.xml";
@@ -115,7 +115,7 @@ namespace L.BrineLor.KL8.Config
             if (GroupNumberPlan == null)
             {
                 GroupNumberPlan = new GroupNumberPlan();
-                GroupNumberPlan.SelectKey = "默认";
+                GroupNumberPlan.SelectKey = SystemConfig.DefaultLFKey;
                 GroupNumberPlan.GroupNumberPlanList = new XmlDictionary<string, List<GroupCondition>>();
                 GroupNumberPlan.GroupNumberPlanList.Add(GroupNumberPlan.SelectKey, new List<GroupCondition>());
             }
@@ -243,7 +243,7 @@ namespace L.BrineLor.KL8.Config
                     Session.UserConfig.LotteryDataList.AddRange(list);
 
                     // With 1200 draws, count is 200, so the first 200 are removed and 1000 remain.
-                    int count = Session.UserConfig.LotteryDataList.Count - 1000;
+                    int count = Session.UserConfig.LotteryDataList.Count - SystemConfig.LotteryMaxCount;
 
                     if (count > 0)
                     {

@@ -22,20 +22,4 @@ namespace L.BrineLor.KLSF.Classes {
         public LotteryFormulaMin() { 
         }
     }
-    /// <summary>
-    /// SelectKey is expected to be a key of GroupNumberPlanList.
-    /// </summary>
-    public class GroupNumberPlan {
-        /// <summary>
-        /// 当前选择的方案
-        /// </summary>
-        public string SelectKey { get; set; }
-        /// <summary>
-        /// 所有方案
-        /// </summary>
-        public XmlDictionary<string, List<GroupCondition>> GroupNumberPlanList { get; set; }
-
-        public GroupNumberPlan() {
-        }
-    }
 }

@@ -314,7 +314,7 @@ namespace L.BrineLor.KLSF.Config
                     List<LotteryData> list = Session.UserConfig.LotteryDataList.OrderBy(p => p.Expect).Distinct(new LotteryDataComparer()).ToList();
                     Session.UserConfig.LotteryDataList.Clear();
                     Session.UserConfig.LotteryDataList.AddRange(list);
-                    int count = Session.UserConfig.LotteryDataList.Count - 1000;
+                    int count = Session.UserConfig.LotteryDataList.Count - SystemConfig.LotteryMaxCount;
                     if (count > 0)
                     {
                         Session.UserConfig.LotteryDataList.RemoveRange(0, count);

@@ -167,7 +167,7 @@ namespace L.BrineLor.KLSF.Config
             if (this.GroupNumberPlan == null)
             {
                 this.GroupNumberPlan = new GroupNumberPlan();
-                this.GroupNumberPlan.SelectKey = "默认";
+                this.GroupNumberPlan.SelectKey = SystemConfig.DefaultLFKey;
                 this.GroupNumberPlan.GroupNumberPlanList = new XmlDictionary<string, List<GroupCondition>>();
                 this.GroupNumberPlan.GroupNumberPlanList.Add(this.GroupNumberPlan.SelectKey, new List<GroupCondition>());
             }

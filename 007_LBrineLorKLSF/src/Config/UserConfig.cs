@@ -71,10 +71,10 @@ namespace L.BrineLor.KLSF.Config
         /// <summary>
         /// 构造函数
         /// </summary>
-        public UserConfig(Ticket t, string loginName)
+        public UserConfig(Ticket ticket, string loginName)
         {
-            SystemConfig.Product = t;
-            this.UserPath = SystemConfig.BaseDocumentDirectory + t.ProductName + "\\" + loginName + "\\";
+            SystemConfig.Product = ticket;
+            this.UserPath = SystemConfig.BaseDocumentDirectory + ticket.ProductName + "\\" + loginName + "\\";
             this.PlayInfoDirectory = this.UserPath + "PlayInfo\\";
             this.GroupNumberPlanPath = this.UserPath + "GroupNumberPlan.xml";
             this.ImportPath = this.UserPath + "Import.xml";

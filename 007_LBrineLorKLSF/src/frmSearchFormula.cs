@@ -1,6 +1,7 @@
 using L.BrineLor.Controls;
 using L.BrineLor.Controls.Common;
 using L.BrineLor.KLSF.Classes;
+using L.BrineLor.KLSF.Config;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -121,7 +122,7 @@ namespace L.BrineLor.KLSF
                     // prediction uses the "Have" rule rather than the "Not" rule. One character is
                     // picked at random for each new prediction. The first band uses 98 ones out of
                     // 100.
-                    string rState = "1111111111111111111111111111111111111111111111111111111111111111111111111111111111111111111111111100";
+                    string rState = SystemConfig.SearchKeys100;
                     int count = 0, showCount = 0;
                     LotteryFormula model = null;
                     DateTime time = DateTime.Now;
@@ -211,37 +212,37 @@ namespace L.BrineLor.KLSF
                             switch (--rMax)
                             {
                                 case 10:
-                                    rState = "1111111111111111111111111111111111111111111111111111111111111111111111111111111111111111111111111100";
+                                    rState = SystemConfig.SearchKeys100;
                                     break;
                                 case 9:
-                                    rState = "1111111111111111111111111111111111111111111111111111111111111111111100000000000000000000000000000000";
+                                    rState = SystemConfig.SearchKeys90;
                                     break;
                                 case 8:
-                                    rState = "1111111111111111111111111111111111111111111111111111111100000000000000000000000000000000000000000000";
+                                    rState = SystemConfig.SearchKeys80;
                                     break;
                                 case 7:
-                                    rState = "1111111111111111111111111111111111111111111100000000000000000000000000000000000000000000000000000000";
+                                    rState = SystemConfig.SearchKeys70;
                                     break;
                                 case 6:
-                                    rState = "1111111111111111111111111111111111110000000000000000000000000000000000000000000000000000000000000000";
+                                    rState = SystemConfig.SearchKeys60;
                                     break;
                                 case 5:
-                                    rState = "1111111111111111111111111111000000000000000000000000000000000000000000000000000000000000000000000000";
+                                    rState = SystemConfig.SearchKeys50;
                                     break;
                                 case 4:
-                                    rState = "1111111111111111111111100000000000000000000000000000000000000000000000000000000000000000000000000000";
+                                    rState = SystemConfig.SearchKeys40;
                                     break;
                                 case 3:
-                                    rState = "1111111111111111000000000000000000000000000000000000000000000000000000000000000000000000000000000000";
+                                    rState = SystemConfig.SearchKeys30;
                                     break;
                                 case 2:
-                                    rState = "1111111111100000000000000000000000000000000000000000000000000000000000000000000000000000000000000000";
+                                    rState = SystemConfig.SearchKeys20;
                                     break;
                                 case 1:
-                                    rState = "1111110000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000";
+                                    rState = SystemConfig.SearchKeys10;
                                     break;
                                 default:
-                                    rState = "1110000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000";
+                                    rState = SystemConfig.SearchKeys0;
                                     break;
                             }
                             // When --rMax drops from 0 to -1, the default pattern is used a second

@@ -74,10 +74,10 @@ namespace L.BrineLor.KLSF
         }
 
         /// <summary>
-        /// This starts a background search for sCount formulas that pass the filters. array holds
-        /// the filters as "NAME,op,value" entries joined by '|'.
+        /// This starts a background search for sCount formulas that pass the filters.
+        /// conditionText holds the filters as "NAME,op,value" entries joined by '|'.
         /// </summary>
-        public void Search(int sCount, string array)
+        public void Search(int sCount, string conditionText)
         {
             // With no draw history there is nothing to test against. The page's buttons are reset
             // here because the page has already switched them into the searching state.
@@ -98,8 +98,8 @@ namespace L.BrineLor.KLSF
 
             // Leading and trailing '|' are removed so that Split yields no empty filter entries.
             // An empty string means no filters, and then every candidate is accepted.
-            array = array.Trim().Trim('|');
-            string[] arrayList = array == "" ? null : array.Split('|');
+            conditionText = conditionText.Trim().Trim('|');
+            string[] conditionList = conditionText == "" ? null : conditionText.Split('|');
 
             // The list is cleared here as well as inside the thread, so an old result set is not
             // used between the click and the moment the thread starts.
@@ -112,7 +112,7 @@ namespace L.BrineLor.KLSF
                     FormulaList.Clear();
 
                     StringBuilder sb = new StringBuilder();
-                    Random r = new Random();
+                    Random random = new Random();
                     // Candidates are generated in 11 bands. Each band lasts rCount attempts,
                     // counting rejected ones too. For example, sCount = 110 gives rCount = 10.
                     // When sCount is below 11, rCount is 0 and the band changes on every attempt.
@@ -260,8 +260,8 @@ namespace L.BrineLor.KLSF
                         // tested window.
                         int lNoCount = 0, okCount = 0, yesCount = 0, linkYes = 0, linkNo = 0, linkNoMax = 0, linkYesMax = 0;
 
-                        string flag = null;
-                        XmlDictionary<string, string> nums = new XmlDictionary<string, string>();
+                        string result = null;
+                        XmlDictionary<string, string> exceptNumbers = new XmlDictionary<string, string>();
                         // The lock keeps the shared draw list from changing while a candidate is
                         // scored against it.
                         lock (Session.UserConfig.LotteryDataList)
@@ -311,8 +311,8 @@ namespace L.BrineLor.KLSF
                                             curNumber = curNumber % 10;
                                         else if (Key.IndexOf("HS") > -1)
                                         {
-                                            string temp = curNumber.ToString().PadLeft(2, '0');
-                                            curNumber = Convert.ToInt32(temp[0].ToString()) + Convert.ToInt32(temp[1].ToString());
+                                            string twoDigits = curNumber.ToString().PadLeft(2, '0');
+                                            curNumber = Convert.ToInt32(twoDigits[0].ToString()) + Convert.ToInt32(twoDigits[1].ToString());
                                         }
                                     }
                                 }
@@ -320,92 +320,92 @@ namespace L.BrineLor.KLSF
                                 // A new prediction is made only when none is open. It then stays
                                 // in place across draws until it hits or PlanCycel draws have
                                 // passed.
-                                if (string.IsNullOrEmpty(flag))
+                                if (string.IsNullOrEmpty(result))
                                 {
                                     int state = -1;
                                     // state is fixed at -1, so the choice always comes from the
                                     // random draw against rState.
-                                    bool b = state == -1 ? rState[r.Next(0, rState.Length)] == '1' : state == 1;
-                                    if (b)
+                                    bool useHave = state == -1 ? rState[random.Next(0, rState.Length)] == '1' : state == 1;
+                                    if (useHave)
                                     {
                                         switch (Group)
                                         {
                                             case "快乐任选系列":
-                                                flag = Numbers.GetHaveRX(FixedCode, haveLen, curNumerArry);
+                                                result = Numbers.GetHaveRX(FixedCode, haveLen, curNumerArry);
                                                 break;
                                             case "基础系列":
-                                                flag = !haveShow ? Numbers.GetNotNumbers(FixedCode, curNumber) : Numbers.GetHaveNumbers(FixedCode, curNumber);
+                                                result = !haveShow ? Numbers.GetNotNumbers(FixedCode, curNumber) : Numbers.GetHaveNumbers(FixedCode, curNumber);
                                                 break;
                                             case "不定位系列":
                                                 // In the Have form a single number is taken from a
                                                 // randomly chosen position of the draw, while the
                                                 // Not form uses all the positions.
-                                                flag = !haveShow ? Numbers.GetNotNumbers(FixedCode, curNumerArry) : Numbers.GetHaveNumbers(FixedCode, curNumerArry[r.Next(0, curNumerArry.Length)]);
+                                                result = !haveShow ? Numbers.GetNotNumbers(FixedCode, curNumerArry) : Numbers.GetHaveNumbers(FixedCode, curNumerArry[random.Next(0, curNumerArry.Length)]);
                                                 break;
                                             case "中发白系列":
-                                                flag = haveShow ? Numbers.GetHaveZFB(FixedCode, curNumber) : Numbers.GetNotZFB(FixedCode, curNumber);
+                                                result = haveShow ? Numbers.GetHaveZFB(FixedCode, curNumber) : Numbers.GetNotZFB(FixedCode, curNumber);
                                                 break;
                                             case "定位(直选)系列":
-                                                flag = haveShow ? Numbers.GetHaveArrayNumbers(FixedCode, curNumerArry) : Numbers.GetNotArrayNumbers(FixedCode, curNumerArry);
+                                                result = haveShow ? Numbers.GetHaveArrayNumbers(FixedCode, curNumerArry) : Numbers.GetNotArrayNumbers(FixedCode, curNumerArry);
                                                 break;
                                             case "组选系列":
-                                                flag = Numbers.GetHaveNumbers(FixedCode, curNumerArry);
+                                                result = Numbers.GetHaveNumbers(FixedCode, curNumerArry);
                                                 break;
                                             case "大小系列":
-                                                flag = haveShow ? Numbers.GetHaveSize(curNumber, typeSize) : Numbers.GetNotSize(curNumber, typeSize);
+                                                result = haveShow ? Numbers.GetHaveSize(curNumber, typeSize) : Numbers.GetNotSize(curNumber, typeSize);
                                                 break;
                                             case "单双系列":
-                                                flag = haveShow ? Numbers.GetHaveMono(curNumber) : Numbers.GetNotMono(curNumber);
+                                                result = haveShow ? Numbers.GetHaveMono(curNumber) : Numbers.GetNotMono(curNumber);
                                                 break;
                                             case "龙虎系列":
-                                                flag = haveShow ? Numbers.GetHaveLong(curNumerArry) : Numbers.GetNotLong(curNumerArry);
+                                                result = haveShow ? Numbers.GetHaveLong(curNumerArry) : Numbers.GetNotLong(curNumerArry);
                                                 break;
                                             case "庄闲系列":
-                                                flag = haveShow ? Numbers.GetHaveZhuangXian(curNumerArry) : Numbers.GetNotZhuangXian(curNumerArry);
+                                                result = haveShow ? Numbers.GetHaveZhuangXian(curNumerArry) : Numbers.GetNotZhuangXian(curNumerArry);
                                                 break;
                                             case "方位系列":
-                                                flag = haveShow ? Numbers.GetHaveFangWei(FixedCode, curNumber) : Numbers.GetNotFangWei(FixedCode, curNumber);
+                                                result = haveShow ? Numbers.GetHaveFangWei(FixedCode, curNumber) : Numbers.GetNotFangWei(FixedCode, curNumber);
                                                 break;
                                             case "质合系列":
-                                                flag = haveShow ? Numbers.GetHaveZhiHe(curNumber) : Numbers.GetNotZhiHe(curNumber);
+                                                result = haveShow ? Numbers.GetHaveZhiHe(curNumber) : Numbers.GetNotZhiHe(curNumber);
                                                 break;
                                             case "012路系列":
-                                                flag = haveShow ? Numbers.GetHave012(FixedCode, curNumber) : Numbers.GetNot012(FixedCode, curNumber);
+                                                result = haveShow ? Numbers.GetHave012(FixedCode, curNumber) : Numbers.GetNot012(FixedCode, curNumber);
                                                 break;
                                             case "和值余数系列":
-                                                flag = haveShow ? Numbers.GetHaveHZYS(FixedCode, Convert.ToInt32(key1), curNumerArry) : Numbers.GetNotHZYS(FixedCode, Convert.ToInt32(key1), curNumerArry);
+                                                result = haveShow ? Numbers.GetHaveHZYS(FixedCode, Convert.ToInt32(key1), curNumerArry) : Numbers.GetNotHZYS(FixedCode, Convert.ToInt32(key1), curNumerArry);
                                                 break;
                                             case "扩展系列1":
                                                 if (Key.IndexOf("KD") == 0)
-                                                    flag = haveShow ? Numbers.GetHaveKD(FixedCode, curNumerArry) : Numbers.GetNotKD(FixedCode, curNumerArry);
+                                                    result = haveShow ? Numbers.GetHaveKD(FixedCode, curNumerArry) : Numbers.GetNotKD(FixedCode, curNumerArry);
                                                 else
-                                                    flag = haveShow ? Numbers.GetHaveJiZhi(FixedCode, Key.Substring(0, 3) == "ZDZ", curNumerArry) : Numbers.GetNotJiZhi(FixedCode, Key.Substring(0, 3) == "ZDZ", curNumerArry);
+                                                    result = haveShow ? Numbers.GetHaveJiZhi(FixedCode, Key.Substring(0, 3) == "ZDZ", curNumerArry) : Numbers.GetNotJiZhi(FixedCode, Key.Substring(0, 3) == "ZDZ", curNumerArry);
                                                 break;
                                             case "扩展系列2":
                                                 switch (key1)
                                                 {
                                                     case "H":
-                                                        flag = haveShow ? Numbers.GetHaveHW(FixedCode, curNumerArry) : Numbers.GetNotHW(FixedCode, curNumerArry);
+                                                        result = haveShow ? Numbers.GetHaveHW(FixedCode, curNumerArry) : Numbers.GetNotHW(FixedCode, curNumerArry);
                                                         break;
                                                     case "L":
-                                                        flag = haveShow ? Numbers.GetHaveLHGS(FixedCode, curNumerArry) : Numbers.GetNotLHGS(FixedCode, curNumerArry);
+                                                        result = haveShow ? Numbers.GetHaveLHGS(FixedCode, curNumerArry) : Numbers.GetNotLHGS(FixedCode, curNumerArry);
                                                         break;
                                                     case "D":
-                                                        flag = haveShow ? Numbers.GetHaveDXGS(FixedCode, true, curNumerArry) : Numbers.GetNotDXGS(FixedCode, true, curNumerArry);
+                                                        result = haveShow ? Numbers.GetHaveDXGS(FixedCode, true, curNumerArry) : Numbers.GetNotDXGS(FixedCode, true, curNumerArry);
                                                         break;
                                                     case "X":
-                                                        flag = haveShow ? Numbers.GetHaveDXGS(FixedCode, false, curNumerArry) : Numbers.GetNotDXGS(FixedCode, false, curNumerArry);
+                                                        result = haveShow ? Numbers.GetHaveDXGS(FixedCode, false, curNumerArry) : Numbers.GetNotDXGS(FixedCode, false, curNumerArry);
                                                         break;
                                                     case "O":
-                                                        flag = haveShow ? Numbers.GetHaveDSGS(FixedCode, true, curNumerArry) : Numbers.GetNotDSGS(FixedCode, true, curNumerArry);
+                                                        result = haveShow ? Numbers.GetHaveDSGS(FixedCode, true, curNumerArry) : Numbers.GetNotDSGS(FixedCode, true, curNumerArry);
                                                         break;
                                                     case "T":
-                                                        flag = haveShow ? Numbers.GetHaveDSGS(FixedCode, false, curNumerArry) : Numbers.GetNotDSGS(FixedCode, false, curNumerArry);
+                                                        result = haveShow ? Numbers.GetHaveDSGS(FixedCode, false, curNumerArry) : Numbers.GetNotDSGS(FixedCode, false, curNumerArry);
                                                         break;
                                                 }
                                                 break;
                                             case "余数系列":
-                                                flag = haveShow ? Numbers.GetHaveYS(FixedCode, Convert.ToInt32(key2), curNumber) : Numbers.GetNotYS(FixedCode, Convert.ToInt32(key2), curNumber);
+                                                result = haveShow ? Numbers.GetHaveYS(FixedCode, Convert.ToInt32(key2), curNumber) : Numbers.GetNotYS(FixedCode, Convert.ToInt32(key2), curNumber);
                                                 break;
                                         }
                                     }
@@ -414,156 +414,156 @@ namespace L.BrineLor.KLSF
                                         switch (Group)
                                         {
                                             case "快乐任选系列":
-                                                flag = Numbers.GetNotRX(FixedCode, haveLen, curNumerArry);
+                                                result = Numbers.GetNotRX(FixedCode, haveLen, curNumerArry);
                                                 break;
                                             case "基础系列":
-                                                flag = !haveShow ? Numbers.GetHaveNumbers(FixedCode, curNumber) : Numbers.GetNotNumbers(FixedCode, curNumber);
+                                                result = !haveShow ? Numbers.GetHaveNumbers(FixedCode, curNumber) : Numbers.GetNotNumbers(FixedCode, curNumber);
                                                 break;
                                             case "不定位系列":
-                                                flag = !haveShow ? Numbers.GetHaveNumbers(FixedCode, curNumerArry[r.Next(0, curNumerArry.Length)]) : Numbers.GetNotNumbers(FixedCode, curNumerArry);
+                                                result = !haveShow ? Numbers.GetHaveNumbers(FixedCode, curNumerArry[random.Next(0, curNumerArry.Length)]) : Numbers.GetNotNumbers(FixedCode, curNumerArry);
                                                 break;
                                             case "中发白系列":
-                                                flag = haveShow ? Numbers.GetNotZFB(FixedCode, curNumber) : Numbers.GetHaveZFB(FixedCode, curNumber);
+                                                result = haveShow ? Numbers.GetNotZFB(FixedCode, curNumber) : Numbers.GetHaveZFB(FixedCode, curNumber);
                                                 break;
                                             case "定位(直选)系列":
-                                                flag = haveShow ? Numbers.GetNotArrayNumbers(FixedCode, curNumerArry) : Numbers.GetHaveArrayNumbers(FixedCode, curNumerArry);
+                                                result = haveShow ? Numbers.GetNotArrayNumbers(FixedCode, curNumerArry) : Numbers.GetHaveArrayNumbers(FixedCode, curNumerArry);
                                                 break;
                                             case "组选系列":
-                                                flag = Numbers.GetNotNumbers(FixedCode, curNumerArry);
+                                                result = Numbers.GetNotNumbers(FixedCode, curNumerArry);
                                                 break;
                                             case "大小系列":
-                                                flag = haveShow ? Numbers.GetNotSize(curNumber, typeSize) : Numbers.GetHaveSize(curNumber, typeSize);
+                                                result = haveShow ? Numbers.GetNotSize(curNumber, typeSize) : Numbers.GetHaveSize(curNumber, typeSize);
                                                 break;
                                             case "单双系列":
-                                                flag = haveShow ? Numbers.GetNotMono(curNumber) : Numbers.GetHaveMono(curNumber);
+                                                result = haveShow ? Numbers.GetNotMono(curNumber) : Numbers.GetHaveMono(curNumber);
                                                 break;
                                             case "龙虎系列":
-                                                flag = haveShow ? Numbers.GetNotLong(curNumerArry) : Numbers.GetHaveLong(curNumerArry);
+                                                result = haveShow ? Numbers.GetNotLong(curNumerArry) : Numbers.GetHaveLong(curNumerArry);
                                                 break;
                                             case "庄闲系列":
-                                                flag = haveShow ? Numbers.GetNotZhuangXian(curNumerArry) : Numbers.GetHaveZhuangXian(curNumerArry);
+                                                result = haveShow ? Numbers.GetNotZhuangXian(curNumerArry) : Numbers.GetHaveZhuangXian(curNumerArry);
                                                 break;
                                             case "方位系列":
-                                                flag = haveShow ? Numbers.GetNotFangWei(FixedCode, curNumber) : Numbers.GetHaveFangWei(FixedCode, curNumber);
+                                                result = haveShow ? Numbers.GetNotFangWei(FixedCode, curNumber) : Numbers.GetHaveFangWei(FixedCode, curNumber);
                                                 break;
                                             case "质合系列":
-                                                flag = haveShow ? Numbers.GetNotZhiHe(curNumber) : Numbers.GetHaveZhiHe(curNumber);
+                                                result = haveShow ? Numbers.GetNotZhiHe(curNumber) : Numbers.GetHaveZhiHe(curNumber);
                                                 break;
                                             case "012路系列":
-                                                flag = haveShow ? Numbers.GetNot012(FixedCode, curNumber) : Numbers.GetHave012(FixedCode, curNumber);
+                                                result = haveShow ? Numbers.GetNot012(FixedCode, curNumber) : Numbers.GetHave012(FixedCode, curNumber);
                                                 break;
                                             case "和值余数系列":
-                                                flag = haveShow ? Numbers.GetNotHZYS(FixedCode, Convert.ToInt32(key1), curNumerArry) : Numbers.GetHaveHZYS(FixedCode, Convert.ToInt32(key1), curNumerArry);
+                                                result = haveShow ? Numbers.GetNotHZYS(FixedCode, Convert.ToInt32(key1), curNumerArry) : Numbers.GetHaveHZYS(FixedCode, Convert.ToInt32(key1), curNumerArry);
                                                 break;
                                             case "扩展系列1":
                                                 if (Key.IndexOf("KD") == 0)
-                                                    flag = haveShow ? Numbers.GetNotKD(FixedCode, curNumerArry) : Numbers.GetHaveKD(FixedCode, curNumerArry);
+                                                    result = haveShow ? Numbers.GetNotKD(FixedCode, curNumerArry) : Numbers.GetHaveKD(FixedCode, curNumerArry);
                                                 else
-                                                    flag = haveShow ? Numbers.GetNotJiZhi(FixedCode, Key.Substring(0, 3) == "ZDZ", curNumerArry) : Numbers.GetHaveJiZhi(FixedCode, Key.Substring(0, 3) == "ZDZ", curNumerArry);
+                                                    result = haveShow ? Numbers.GetNotJiZhi(FixedCode, Key.Substring(0, 3) == "ZDZ", curNumerArry) : Numbers.GetHaveJiZhi(FixedCode, Key.Substring(0, 3) == "ZDZ", curNumerArry);
                                                 break;
                                             case "扩展系列2":
                                                 switch (key1)
                                                 {
                                                     case "H":
-                                                        flag = haveShow ? Numbers.GetNotHW(FixedCode, curNumerArry) : Numbers.GetHaveHW(FixedCode, curNumerArry);
+                                                        result = haveShow ? Numbers.GetNotHW(FixedCode, curNumerArry) : Numbers.GetHaveHW(FixedCode, curNumerArry);
                                                         break;
                                                     case "L":
-                                                        flag = haveShow ? Numbers.GetNotLHGS(FixedCode, curNumerArry) : Numbers.GetHaveLHGS(FixedCode, curNumerArry);
+                                                        result = haveShow ? Numbers.GetNotLHGS(FixedCode, curNumerArry) : Numbers.GetHaveLHGS(FixedCode, curNumerArry);
                                                         break;
                                                     case "D":
-                                                        flag = haveShow ? Numbers.GetNotDXGS(FixedCode, true, curNumerArry) : Numbers.GetHaveDXGS(FixedCode, true, curNumerArry);
+                                                        result = haveShow ? Numbers.GetNotDXGS(FixedCode, true, curNumerArry) : Numbers.GetHaveDXGS(FixedCode, true, curNumerArry);
                                                         break;
                                                     case "X":
-                                                        flag = haveShow ? Numbers.GetNotDXGS(FixedCode, false, curNumerArry) : Numbers.GetHaveDXGS(FixedCode, false, curNumerArry);
+                                                        result = haveShow ? Numbers.GetNotDXGS(FixedCode, false, curNumerArry) : Numbers.GetHaveDXGS(FixedCode, false, curNumerArry);
                                                         break;
                                                     case "O":
-                                                        flag = haveShow ? Numbers.GetNotDSGS(FixedCode, true, curNumerArry) : Numbers.GetHaveDSGS(FixedCode, true, curNumerArry);
+                                                        result = haveShow ? Numbers.GetNotDSGS(FixedCode, true, curNumerArry) : Numbers.GetHaveDSGS(FixedCode, true, curNumerArry);
                                                         break;
                                                     case "T":
-                                                        flag = haveShow ? Numbers.GetNotDSGS(FixedCode, false, curNumerArry) : Numbers.GetHaveDSGS(FixedCode, false, curNumerArry);
+                                                        result = haveShow ? Numbers.GetNotDSGS(FixedCode, false, curNumerArry) : Numbers.GetHaveDSGS(FixedCode, false, curNumerArry);
                                                         break;
                                                 }
                                                 break;
                                             case "余数系列":
-                                                flag = haveShow ? Numbers.GetNotYS(FixedCode, Convert.ToInt32(key2), curNumber) : Numbers.GetHaveYS(FixedCode, Convert.ToInt32(key2), curNumber);
+                                                result = haveShow ? Numbers.GetNotYS(FixedCode, Convert.ToInt32(key2), curNumber) : Numbers.GetHaveYS(FixedCode, Convert.ToInt32(key2), curNumber);
                                                 break;
                                         }
                                     }
                                     // Each prediction is stored under the draw identifier it was
                                     // made at. This history is saved with the formula.
-                                    nums.Add(data.Expect, flag);
+                                    exceptNumbers.Add(data.Expect, result);
                                 }
 
-                                // yy is true when the open prediction counts as a hit for this
+                                // isHit is true when the open prediction counts as a hit for this
                                 // draw, with the haveShow sense already applied.
-                                bool yy = false;
+                                bool isHit = false;
                                 if (Group == "快乐任选系列")
-                                    yy = Numbers.IsRX(haveLen, curNumerArry, flag);
+                                    isHit = Numbers.IsRX(haveLen, curNumerArry, result);
                                 else if (Group == "基础系列")
-                                    yy = ("," + flag + ",").IndexOf("," + curNumber.ToString().PadLeft(2, '0') + ",") > -1 ? haveShow : !haveShow;
+                                    isHit = ("," + result + ",").IndexOf("," + curNumber.ToString().PadLeft(2, '0') + ",") > -1 ? haveShow : !haveShow;
                                 else if (Group == "不定位系列")
-                                    yy = Numbers.IsBDWHave(curNumerArry, flag) ? haveShow : !haveShow;
+                                    isHit = Numbers.IsBDWHave(curNumerArry, result) ? haveShow : !haveShow;
                                 else if (Group == "中发白系列")
-                                    yy = Numbers.IsZFB(curNumber, flag) ? haveShow : !haveShow;
+                                    isHit = Numbers.IsZFB(curNumber, result) ? haveShow : !haveShow;
                                 else if (Group == "定位(直选)系列")
-                                    yy = haveShow ? Numbers.IsDWHave(curNumerArry, flag) : Numbers.IsDWNot(curNumerArry, flag);
+                                    isHit = haveShow ? Numbers.IsDWHave(curNumerArry, result) : Numbers.IsDWNot(curNumerArry, result);
                                 else if (Group == "组选系列")
-                                    yy = Key.IndexOf("ZX") > -1 ? Numbers.IsZXHave(curNumerArry, flag) : Numbers.IsZ2Z6Have(curNumerArry, flag);
+                                    isHit = Key.IndexOf("ZX") > -1 ? Numbers.IsZXHave(curNumerArry, result) : Numbers.IsZ2Z6Have(curNumerArry, result);
                                 else if (Group == "大小系列")
-                                    yy = Numbers.IsSize(curNumber, typeSize, flag) ? haveShow : !haveShow;
+                                    isHit = Numbers.IsSize(curNumber, typeSize, result) ? haveShow : !haveShow;
                                 else if (Group == "单双系列")
-                                    yy = Numbers.IsMono(curNumber, flag) ? haveShow : !haveShow;
+                                    isHit = Numbers.IsMono(curNumber, result) ? haveShow : !haveShow;
                                 else if (Group == "龙虎系列")
-                                    yy = Numbers.IsLong(flag, curNumerArry) ? haveShow : !haveShow;
+                                    isHit = Numbers.IsLong(result, curNumerArry) ? haveShow : !haveShow;
                                 else if (Group == "庄闲系列")
-                                    yy = Numbers.IsZhuangXian(flag, curNumerArry) ? haveShow : !haveShow;
+                                    isHit = Numbers.IsZhuangXian(result, curNumerArry) ? haveShow : !haveShow;
                                 else if (Group == "方位系列")
-                                    yy = Numbers.IsFangWei(flag, curNumber) ? haveShow : !haveShow;
+                                    isHit = Numbers.IsFangWei(result, curNumber) ? haveShow : !haveShow;
                                 else if (Group == "质合系列")
-                                    yy = Numbers.IsZhiHe(curNumber, flag) ? haveShow : !haveShow;
+                                    isHit = Numbers.IsZhiHe(curNumber, result) ? haveShow : !haveShow;
                                 else if (Group == "012路系列")
-                                    yy = Numbers.Is012(curNumber, flag) ? haveShow : !haveShow;
+                                    isHit = Numbers.Is012(curNumber, result) ? haveShow : !haveShow;
                                 else if (Group == "和值余数系列")
-                                    yy = Numbers.IsHZYS(flag, Convert.ToInt32(key1), curNumerArry) ? haveShow : !haveShow;
+                                    isHit = Numbers.IsHZYS(result, Convert.ToInt32(key1), curNumerArry) ? haveShow : !haveShow;
                                 else if (Group == "扩展系列1")
                                 {
                                     if (Key.IndexOf("KD") == 0)
-                                        yy = Numbers.IsKD(flag, curNumerArry) ? haveShow : !haveShow;
+                                        isHit = Numbers.IsKD(result, curNumerArry) ? haveShow : !haveShow;
                                     else
-                                        yy = Numbers.IsJiZhi(flag, Key.Substring(0, 3) == "ZDZ", curNumerArry) ? haveShow : !haveShow;
+                                        isHit = Numbers.IsJiZhi(result, Key.Substring(0, 3) == "ZDZ", curNumerArry) ? haveShow : !haveShow;
                                 }
                                 else if (Group == "扩展系列2")
                                 {
                                     switch (key1)
                                     {
                                         case "H":
-                                            yy = Numbers.IsHW(flag, curNumerArry) ? haveShow : !haveShow;
+                                            isHit = Numbers.IsHW(result, curNumerArry) ? haveShow : !haveShow;
                                             break;
                                         case "L":
-                                            yy = Numbers.IsLHGS(flag, curNumerArry) ? haveShow : !haveShow;
+                                            isHit = Numbers.IsLHGS(result, curNumerArry) ? haveShow : !haveShow;
                                             break;
                                         case "D":
-                                            yy = Numbers.IsDXGS(flag, true, curNumerArry) ? haveShow : !haveShow;
+                                            isHit = Numbers.IsDXGS(result, true, curNumerArry) ? haveShow : !haveShow;
                                             break;
                                         case "X":
-                                            yy = Numbers.IsDXGS(flag, false, curNumerArry) ? haveShow : !haveShow;
+                                            isHit = Numbers.IsDXGS(result, false, curNumerArry) ? haveShow : !haveShow;
                                             break;
                                         case "O":
-                                            yy = Numbers.IsDSGS(flag, true, curNumerArry) ? haveShow : !haveShow;
+                                            isHit = Numbers.IsDSGS(result, true, curNumerArry) ? haveShow : !haveShow;
                                             break;
                                         case "T":
-                                            yy = Numbers.IsDSGS(flag, false, curNumerArry) ? haveShow : !haveShow;
+                                            isHit = Numbers.IsDSGS(result, false, curNumerArry) ? haveShow : !haveShow;
                                             break;
                                     }
                                 }
                                 else if (Group == "余数系列")
-                                    yy = Numbers.IsYS(flag, Convert.ToInt32(key2), curNumber) ? haveShow : !haveShow;
+                                    isHit = Numbers.IsYS(result, Convert.ToInt32(key2), curNumber) ? haveShow : !haveShow;
 
                                 // A hit closes the cycle and clears the prediction, so the next
                                 // draw starts a new one.
-                                if (yy)
+                                if (isHit)
                                 {
-                                    flag = null;
+                                    result = null;
                                     lNoCount = 0;
 
                                     yesCount++;
@@ -575,7 +575,7 @@ namespace L.BrineLor.KLSF
                                 }
                                 else if (lNoCount == PlanCycel)
                                 {
-                                    flag = null;
+                                    result = null;
                                     lNoCount = 0;
 
                                     okCount++;
@@ -590,86 +590,86 @@ namespace L.BrineLor.KLSF
                         // The rate covers closed cycles only. For example, 12 hits in 16 closed
                         // cycles gives 75.00. It is 0 when no cycle has closed.
                         decimal rate = okCount <= 0 ? 0 : Math.Round((decimal)yesCount / (decimal)okCount * 100, 2);
-                        bool b1 = true;
-                        if (arrayList != null)
+                        bool isAdd = true;
+                        if (conditionList != null)
                         {
-                            for (int i = 0; i < arrayList.Length; i++)
+                            for (int i = 0; i < conditionList.Length; i++)
                             {
                                 // Each filter is "NAME,op,value". A negative op means <=, a
                                 // positive op means >=, and 0 means ==. For example, "ZQL,1,60"
                                 // keeps candidates with a rate of at least 60. The first failing
                                 // filter ends the check.
-                                string[] arr = arrayList[i].Split(',');
-                                string name = arr[0];
-                                int v1 = Convert.ToInt32(arr[1]), v2 = Convert.ToInt32(arr[2]);
+                                string[] parts = conditionList[i].Split(',');
+                                string name = parts[0];
+                                int op = Convert.ToInt32(parts[1]), value = Convert.ToInt32(parts[2]);
                                 if (name == "ZQL")
                                 {
-                                    if (v1 < 0)
-                                        b1 = rate <= v2;
-                                    else if (v1 > 0)
-                                        b1 = rate >= v2;
+                                    if (op < 0)
+                                        isAdd = rate <= value;
+                                    else if (op > 0)
+                                        isAdd = rate >= value;
                                     else
-                                        b1 = rate == v2;
+                                        isAdd = rate == value;
                                 }
                                 else if (name == "WCZQ")
                                 {
-                                    if (v1 < 0)
-                                        b1 = okCount <= v2;
-                                    else if (v1 > 0)
-                                        b1 = okCount >= v2;
+                                    if (op < 0)
+                                        isAdd = okCount <= value;
+                                    else if (op > 0)
+                                        isAdd = okCount >= value;
                                     else
-                                        b1 = okCount == v2;
+                                        isAdd = okCount == value;
                                 }
                                 else if (name == "DQSYZQ")
                                 {
                                     // After the loop, lNoCount is the number of draws the
                                     // still-open prediction has already used. It is 0 when the
                                     // last draw closed a cycle.
-                                    if (v1 < 0)
-                                        b1 = lNoCount <= v2;
-                                    else if (v1 > 0)
-                                        b1 = lNoCount >= v2;
+                                    if (op < 0)
+                                        isAdd = lNoCount <= value;
+                                    else if (op > 0)
+                                        isAdd = lNoCount >= value;
                                     else
-                                        b1 = lNoCount == v2;
+                                        isAdd = lNoCount == value;
                                 }
                                 else if (name == "DQLC")
                                 {
-                                    if (v1 < 0)
-                                        b1 = linkNo <= v2;
-                                    else if (v1 > 0)
-                                        b1 = linkNo >= v2;
+                                    if (op < 0)
+                                        isAdd = linkNo <= value;
+                                    else if (op > 0)
+                                        isAdd = linkNo >= value;
                                     else
-                                        b1 = linkNo == v2;
+                                        isAdd = linkNo == value;
                                 }
                                 else if (name == "DQLD")
                                 {
-                                    if (v1 < 0)
-                                        b1 = linkYes <= v2;
-                                    else if (v1 > 0)
-                                        b1 = linkYes >= v2;
+                                    if (op < 0)
+                                        isAdd = linkYes <= value;
+                                    else if (op > 0)
+                                        isAdd = linkYes >= value;
                                     else
-                                        b1 = linkYes == v2;
+                                        isAdd = linkYes == value;
                                 }
                                 else if (name == "LSZDLC")
                                 {
-                                    if (v1 < 0)
-                                        b1 = linkNoMax <= v2;
-                                    else if (v1 > 0)
-                                        b1 = linkNoMax >= v2;
+                                    if (op < 0)
+                                        isAdd = linkNoMax <= value;
+                                    else if (op > 0)
+                                        isAdd = linkNoMax >= value;
                                     else
-                                        b1 = linkNoMax == v2;
+                                        isAdd = linkNoMax == value;
                                 }
                                 else if (name == "LSZDLD")
                                 {
-                                    if (v1 < 0)
-                                        b1 = linkYesMax <= v2;
-                                    else if (v1 > 0)
-                                        b1 = linkYesMax >= v2;
+                                    if (op < 0)
+                                        isAdd = linkYesMax <= value;
+                                    else if (op > 0)
+                                        isAdd = linkYesMax >= value;
                                     else
-                                        b1 = linkYesMax == v2;
+                                        isAdd = linkYesMax == value;
                                 }
 
-                                if (!b1)
+                                if (!isAdd)
                                     break;
                             }
                         }
@@ -677,7 +677,7 @@ namespace L.BrineLor.KLSF
                         // Rejected attempts are used to push newly accepted rows to the page about
                         // every two seconds. Only rows from showCount onward are sent. The check
                         // uses the Seconds component of the elapsed time.
-                        if (!b1)
+                        if (!isAdd)
                         {
                             if ((DateTime.Now - time).Seconds > 2)
                             {
@@ -711,7 +711,7 @@ namespace L.BrineLor.KLSF
                                 // When the last tested draw closed a cycle, no prediction is open,
                                 // so a fresh one is generated for the next draw. CurNumbers is set
                                 // only in this case.
-                                if (string.IsNullOrEmpty(flag))
+                                if (string.IsNullOrEmpty(result))
                                 {
                                     switch (Group)
                                     {
@@ -719,71 +719,71 @@ namespace L.BrineLor.KLSF
                                         case "基础系列":
                                         case "不定位系列":
                                         case "组选系列":
-                                            flag = Numbers.GetNumbers(FixedCode);
+                                            result = Numbers.GetNumbers(FixedCode);
                                             break;
                                         case "中发白系列":
-                                            flag = Numbers.GetZFB(FixedCode);
+                                            result = Numbers.GetZFB(FixedCode);
                                             break;
                                         case "定位(直选)系列":
-                                            flag = Numbers.GetArrayNumbers(FixedCode, arrayNumber.Count);
+                                            result = Numbers.GetArrayNumbers(FixedCode, arrayNumber.Count);
                                             break;
                                         case "大小系列":
-                                            flag = Numbers.GetRSize();
+                                            result = Numbers.GetRSize();
                                             break;
                                         case "单双系列":
-                                            flag = Numbers.GetRMono();
+                                            result = Numbers.GetRMono();
                                             break;
                                         case "龙虎系列":
-                                            flag = Numbers.GetRLong();
+                                            result = Numbers.GetRLong();
                                             break;
                                         case "庄闲系列":
-                                            flag = Numbers.GetRZhuangXian();
+                                            result = Numbers.GetRZhuangXian();
                                             break;
                                         case "方位系列":
-                                            flag = Numbers.GetRFangWei(FixedCode);
+                                            result = Numbers.GetRFangWei(FixedCode);
                                             break;
                                         case "质合系列":
-                                            flag = Numbers.GetRZhiHe();
+                                            result = Numbers.GetRZhiHe();
                                             break;
                                         case "012路系列":
-                                            flag = Numbers.GetR012(FixedCode).Replace(",", " ");
+                                            result = Numbers.GetR012(FixedCode).Replace(",", " ");
                                             break;
                                         case "和值余数系列":
-                                            flag = Numbers.GetRHZYS(FixedCode, Convert.ToInt32(key1));
+                                            result = Numbers.GetRHZYS(FixedCode, Convert.ToInt32(key1));
                                             break;
                                         case "扩展系列1":
                                             if (Key.IndexOf("KD") == 0)
-                                                flag = Numbers.GetRKD(FixedCode);
+                                                result = Numbers.GetRKD(FixedCode);
                                             else
-                                                flag = Numbers.GetRJiZhi(FixedCode, Key.Substring(0, 3) == "ZDZ");
+                                                result = Numbers.GetRJiZhi(FixedCode, Key.Substring(0, 3) == "ZDZ");
                                             break;
                                         case "扩展系列2":
                                             switch (key1)
                                             {
                                                 case "H":
-                                                    flag = Numbers.GetRHW(FixedCode);
+                                                    result = Numbers.GetRHW(FixedCode);
                                                     break;
                                                 case "L":
-                                                    flag = Numbers.GetRLHGS(FixedCode, arrayNumber.Count);
+                                                    result = Numbers.GetRLHGS(FixedCode, arrayNumber.Count);
                                                     break;
                                                 case "D":
                                                 case "X":
-                                                    flag = Numbers.GetRDXGS(FixedCode, arrayNumber.Count);
+                                                    result = Numbers.GetRDXGS(FixedCode, arrayNumber.Count);
                                                     break;
                                                 case "O":
                                                 case "T":
-                                                    flag = Numbers.GetRDSGS(FixedCode, arrayNumber.Count);
+                                                    result = Numbers.GetRDSGS(FixedCode, arrayNumber.Count);
                                                     break;
                                             }
                                             break;
                                         case "余数系列":
-                                            flag = Numbers.GetRYS(FixedCode, Convert.ToInt32(key2));
+                                            result = Numbers.GetRYS(FixedCode, Convert.ToInt32(key2));
                                             break;
                                     }
-                                    model.CurNumbers = flag;
+                                    model.CurNumbers = result;
                                 }
                                 // Commas in the stored numbers are shown as spaces in the grid.
-                                model.ShowNumbers = flag.Replace(",", cutstring);
+                                model.ShowNumbers = result.Replace(",", cutstring);
                             }
                             else
                                 model.ShowNumbers = "[未授权]";
@@ -798,7 +798,7 @@ namespace L.BrineLor.KLSF
                             model.CurrentLinkNo = linkNo;
                             model.HistoryMaxLinkYes = linkYesMax;
                             model.HistoryMaxLinkNo = linkNoMax;
-                            model.ExceptNumbers = nums;
+                            model.ExceptNumbers = exceptNumbers;
                             model.FixedCode = FixedCode;
                             model.PlanCycle = PlanCycel;
                             FormulaList.Add(model);

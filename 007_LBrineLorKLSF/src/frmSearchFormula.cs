@@ -941,19 +941,19 @@ namespace L.BrineLor.KLSF
                         if (!pi.FormulaList.ContainsKey(name) || MsgYesNo("系统提示", "公式名称【" + name + "】已存在，是否覆盖保存？"))
                         {
                             LotteryFormula model = FormulaList[Convert.ToInt32(indexArry[i])];
-                            XmlDictionary<int, LotteryFormulaMin> nums = new XmlDictionary<int, LotteryFormulaMin>();
-                            LotteryFormulaMin min = new LotteryFormulaMin()
+                            XmlDictionary<int, LotteryFormulaMin> formula = new XmlDictionary<int, LotteryFormulaMin>();
+                            LotteryFormulaMin lfm = new LotteryFormulaMin()
                             {
                                 ExceptNumbers = model.ExceptNumbers,
                                 CurNumbers = model.CurNumbers
                             };
                             // The saved entry is keyed by FixedCode and keeps only the prediction
                             // history and the open prediction.
-                            nums.Add(FixedCode, min);
+                            formula.Add(FixedCode, lfm);
                             if (pi.FormulaList.ContainsKey(name))
-                                pi.FormulaList[name] = nums;
+                                pi.FormulaList[name] = formula;
                             else
-                                pi.FormulaList.Add(name, nums);
+                                pi.FormulaList.Add(name, formula);
                             if (string.IsNullOrEmpty(AddFirst))
                                 AddFirst = name;
                             count++;

@@ -71,10 +71,10 @@ namespace L.BrineLor.KLSF.Config
         /// <summary>
         /// 构造函数
         /// </summary>
-        public UserConfig(Ticket t, string loginName)
+        public UserConfig(Ticket ticket, string loginName)
         {
-            SystemConfig.Product = t;
-            this.UserPath = SystemConfig.BaseDocumentDirectory + t.ProductName + "\\" + loginName + "\\";
+            SystemConfig.Product = ticket;
+            this.UserPath = SystemConfig.BaseDocumentDirectory + ticket.ProductName + "\\" + loginName + "\\";
             this.PlayInfoDirectory = this.UserPath + "PlayInfo\\";
             this.GroupNumberPlanPath = this.UserPath + "GroupNumberPlan.xml";
             this.ImportPath = this.UserPath + "Import.xml";
@@ -167,7 +167,7 @@ namespace L.BrineLor.KLSF.Config
             if (this.GroupNumberPlan == null)
             {
                 this.GroupNumberPlan = new GroupNumberPlan();
-                this.GroupNumberPlan.SelectKey = "默认";
+                this.GroupNumberPlan.SelectKey = SystemConfig.DefaultLFKey;
                 this.GroupNumberPlan.GroupNumberPlanList = new XmlDictionary<string, List<GroupCondition>>();
                 this.GroupNumberPlan.GroupNumberPlanList.Add(this.GroupNumberPlan.SelectKey, new List<GroupCondition>());
             }
@@ -314,7 +314,7 @@ namespace L.BrineLor.KLSF.Config
                     List<LotteryData> list = Session.UserConfig.LotteryDataList.OrderBy(p => p.Expect).Distinct(new LotteryDataComparer()).ToList();
                     Session.UserConfig.LotteryDataList.Clear();
                     Session.UserConfig.LotteryDataList.AddRange(list);
-                    int count = Session.UserConfig.LotteryDataList.Count - 1000;
+                    int count = Session.UserConfig.LotteryDataList.Count - SystemConfig.LotteryMaxCount;
                     if (count > 0)
                     {
                         Session.UserConfig.LotteryDataList.RemoveRange(0, count);

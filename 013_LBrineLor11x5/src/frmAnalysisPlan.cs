@@ -8,47 +8,6 @@ using L.BrineLor._11x5.Classes;
 using L.BrineLor.FilePackage;
 using L.BrineLor;
 
-namespace L.BrineLor._11x5.Classes {
-    /// <summary>
-    /// Holds the indicator items, the excluded conditions and the resulting numbers of one formula,
-    /// in XML-serializable form.
-    /// </summary>
-    public class LotteryFormulaMin {
-        /// <summary>
-        /// 指标项集合
-        /// </summary>
-        public XmlDictionary<string, string> LotteryItem { get; set; }
-        /// <summary>
-        /// 排除的条件
-        /// </summary>
-        public XmlDictionary<string, string> ExceptNumbers { get; set; }
-        /// <summary>
-        /// 各个指标执行实操作的结果
-        /// </summary>
-        public string CurNumbers { get; set; }
-
-        public LotteryFormulaMin() { 
-        }
-    }
-    /// <summary>
-    /// SelectKey is expected to be a key of GroupNumberPlanList; frmGroupNumberName checks new
-    /// names against that dictionary.
-    /// </summary>
-    public class GroupNumberPlan {
-        /// <summary>
-        /// 当前选择的方案
-        /// </summary>
-        public string SelectKey { get; set; }
-        /// <summary>
-        /// 所有方案
-        /// </summary>
-        public XmlDictionary<string, List<GroupCondition>> GroupNumberPlanList { get; set; }
-
-        public GroupNumberPlan() {
-        }
-    }
-}
-
 namespace L.BrineLor._11x5 {
     [ComVisible(true)]
     public class frmAnalysisPlan : ProjectWebForm {

@@ -6,35 +6,35 @@ namespace L.BrineLor._11x5
 {
     public class MessageProcess
     {
-        private MessageProcessHander dt;
+        private MessageProcessHander loginOffline;
 
         public event MessageProcessHander LoginOffline
         {
             [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             add
             {
-                this.dt += value;
+                this.loginOffline += value;
             }
             [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             remove
             {
-                this.dt -= value;
+                this.loginOffline -= value;
             }
         }
 
         public void OnLoginOffline( string message)
         {
-            if (this.dt != null)
+            if (this.loginOffline != null)
             {
-                System.ComponentModel.ISynchronizeInvoke syncInvoke = this.dt.Target as System.ComponentModel.ISynchronizeInvoke;
+                System.ComponentModel.ISynchronizeInvoke syncInvoke = this.loginOffline.Target as System.ComponentModel.ISynchronizeInvoke;
                 if (syncInvoke != null && syncInvoke.InvokeRequired)
                 {
                     object[] param = new object[] { this, message };
-                    syncInvoke.BeginInvoke(this.dt, param);
+                    syncInvoke.BeginInvoke(this.loginOffline, param);
                 }
                 else
                 {
-                    this.dt(this, message);
+                    this.loginOffline(this, message);
                 }
             }
         }

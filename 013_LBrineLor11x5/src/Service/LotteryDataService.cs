@@ -8,35 +8,35 @@ namespace L.BrineLor._11x5.Service
 {
     public class LotteryDataService
     {
-        private LotteryDataServiceHander dr;
+        private LotteryDataServiceHander newLotteryData;
 
         public event LotteryDataServiceHander NewLotteryData
         {
             [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             add
             {
-                this.dr += value;
+                this.newLotteryData += value;
             }
             [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             remove
             {
-                this.dr -= value;
+                this.newLotteryData -= value;
             }
         }
 
         public void OnNewLotteryData()
         {
-            if (this.dr != null)
+            if (this.newLotteryData != null)
             {
-                System.ComponentModel.ISynchronizeInvoke syncInvoke = this.dr.Target as System.ComponentModel.ISynchronizeInvoke;
+                System.ComponentModel.ISynchronizeInvoke syncInvoke = this.newLotteryData.Target as System.ComponentModel.ISynchronizeInvoke;
                 if (syncInvoke != null && syncInvoke.InvokeRequired)
                 {
                     object[] param = new object[] { this };
-                    syncInvoke.BeginInvoke(this.dr, param);
+                    syncInvoke.BeginInvoke(this.newLotteryData, param);
                 }
                 else
                 {
-                    this.dr(this);
+                    this.newLotteryData(this);
                 }
             }
         }

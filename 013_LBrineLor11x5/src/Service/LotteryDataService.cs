@@ -68,14 +68,13 @@ namespace L.BrineLor._11x5.Service
                             //超过5分钟断开连接，就提示重新登录
                             if ((DateTime.Now - StartTime).TotalMinutes > 5)
                             {
-                                System.Windows.Forms.MethodInvoker vsFormDispose = null;
+                                System.Windows.Forms.MethodInvoker showDisconnectWarning = null;
                                 frmMain frm = Classes.BrineLorForm.SearchForm<frmMain>();
                                 if (frm != null)
                                 {
-                                    frmMain frm2 = frm;
-                                    if (vsFormDispose == null)
+                                    if (showDisconnectWarning == null)
                                     {
-                                        vsFormDispose = delegate ()
+                                        showDisconnectWarning = delegate ()
                                         {
                                             for (int i = 0; i < System.Windows.Forms.Application.OpenForms.Count; i++)
                                             {
@@ -91,7 +90,7 @@ namespace L.BrineLor._11x5.Service
                                             box.ShowDialog(frm);
                                         };
                                     }
-                                    frm2.Invoke(vsFormDispose);
+                                    frm.Invoke(showDisconnectWarning);
                                 }
                                 System.Windows.Forms.Application.Restart();
                                 break;

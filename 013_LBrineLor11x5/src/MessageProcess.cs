@@ -119,7 +119,7 @@ namespace L.BrineLor._11x5
             dic.Add("PCode", pCode);
             dic.Add("VerKey", Config.SystemConfig.VerKey);//验证码
             dic.Add("VerName", Config.SystemConfig.VerName);//验证码
-            dic.Add("SoftVer", 5.3);//软件版本;
+            dic.Add("SoftVer", Config.SystemConfig.SoftVer);//软件版本;
 
             Socket.Message msg = new Socket.Message();
             msg.Command = Socket.CommandType.UserLogin;
@@ -137,7 +137,7 @@ namespace L.BrineLor._11x5
         {
             Dictionary<string, object> dic = new Dictionary<string, object>();
             dic.Add("Key", Config.SystemConfig.Product.ProductKey);
-            dic.Add("Count", 1000);
+            dic.Add("Count", Config.SystemConfig.LotteryMaxCount);
             dic.Add("Expect", expect);
 
             Socket.Message msg = new Socket.Message();

@@ -57,9 +57,9 @@ namespace L.BrineLor._11x5
                 {
                     newVer = sr.ReadToEnd().Replace("V", "");
                 }
-                // The reply, with "V" removed, must parse as a number. It is compared with 5.3,
+                // The reply, with "V" removed, must parse as a number. It is compared with SoftVer,
                 // and no reply or a bad one within the 5-second timeout just continues to login.
-                if (Convert.ToDouble(newVer) > 5.3D)
+                if (Convert.ToDouble(newVer) > SystemConfig.SoftVer)
                 {
                     if (MessageBox.Show("发现新版本【" + newVer + "】，是否更新？", "更新提示", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
                     {

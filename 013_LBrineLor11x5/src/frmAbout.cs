@@ -20,8 +20,8 @@ namespace L.BrineLor._11x5 {
             SetEscClose();
 
             ExJs("$('#spanSoftName').html('" + SystemConfig.SoftName.Replace("'", "\\'") + "').select();");
-            // The displayed version is a fixed literal, not read from Config.VerTool.
-            ExJs("$('#spanSoftVer').html('" + 5.3.ToString().Replace("'","\\'")+ "').select();");
+            // The displayed version is SystemConfig.SoftVer, not read from Config.VerTool.
+            ExJs("$('#spanSoftVer').html('" + SystemConfig.SoftVer.ToString().Replace("'","\\'")+ "').select();");
             ExJs("$('#spanSite').html('" + "http://site.example/".Replace("'", "\\'") + "').select();");
         }
 

@@ -297,7 +297,7 @@ namespace L.BrineLor._11x5
                     {
                         FixedCode = fixedCode,
                         PlanCycel = planCycel,
-                        FormulaKey = "默认",
+                        FormulaKey = SystemConfig.DefaultLFKey,
                         FormulaList = new XmlDictionary<string, XmlDictionary<int, LotteryFormulaMin>>()
                     };
 

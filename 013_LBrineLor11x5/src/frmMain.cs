@@ -294,7 +294,7 @@ namespace L.BrineLor._11x5
                     }
                     else
                     {
-                        lfkey = Session.UserConfig.PlayInfoList[key].FormulaKey = "默认";
+                        lfkey = Session.UserConfig.PlayInfoList[key].FormulaKey = SystemConfig.DefaultLFKey;
                     }
                 }
                 else
@@ -303,7 +303,7 @@ namespace L.BrineLor._11x5
                     // the play's FormulaKey.
                     if (!Session.UserConfig.PlayInfoList[key].FormulaList.ContainsKey(lfkey))
                     {
-                        lfkey = "默认";
+                        lfkey = SystemConfig.DefaultLFKey;
                     }
                     Session.UserConfig.PlayInfoList[key].FormulaKey = lfkey;
                 }
@@ -317,8 +317,8 @@ namespace L.BrineLor._11x5
             {
                 // With no formulas, a single 默认 entry is offered, and the stored settings are left
                 // untouched.
-                lfkey = "默认";
-                list.Add(new ComboxItem { text = "默认", value = "默认" });
+                lfkey = SystemConfig.DefaultLFKey;
+                list.Add(new ComboxItem { text = SystemConfig.DefaultLFKey, value = SystemConfig.DefaultLFKey });
             }
             // The list and lfkey are serialized to JSON for the combobox, and lfkey is selected;
             // the caller gets back the key that was actually chosen.

@@ -243,7 +243,7 @@ namespace L.BrineLor._11x5.Config
                     Session.UserConfig.LotteryDataList.AddRange(list);
 
                     // With 1200 draws, count is 200, so the first 200 are removed and 1000 remain.
-                    int count = Session.UserConfig.LotteryDataList.Count - 1000;
+                    int count = Session.UserConfig.LotteryDataList.Count - SystemConfig.LotteryMaxCount;
 
                     if (count > 0)
                     {

@@ -26,13 +26,13 @@ namespace L.BrineLor._11x5.Config
         /// UserConfig switches the product for all code. The login name becomes a folder name, so
         /// it must be valid in a Windows path.
         /// </summary>
-        public UserConfig(Ticket t, string loginName)
+        public UserConfig(Ticket ticket, string loginName)
         {
-            SystemConfig.Product = t;
+            SystemConfig.Product = ticket;
 
             // Every path below hangs off this folder and ends with a backslash, so file names are
             // simply appended.
-            UserPath = SystemConfig.BaseDocumentDirectory + t.ProductName + "\\" + loginName + "\\";
+            UserPath = SystemConfig.BaseDocumentDirectory + ticket.ProductName + "\\" + loginName + "\\";
             PlayInfoDirectory = UserPath + "PlayInfo\\";
             GroupNumberPlanPath = UserPath + "GroupNumberPlan.xml";
             ImportPath = UserPath + "Import.xml";

@@ -15,6 +15,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.Threading;
 using L.BrineLor._11x5.Classes;
+using L.BrineLor._11x5.Config;
 using System.Xml.Serialization;
 using System.Drawing;
 using System.Runtime.InteropServices;
@@ -175,7 +176,7 @@ namespace L.BrineLor._11x5
                     // outcome of each prediction when no fixed rule applies, so the share of '1'
                     // characters sets how often the "state" branch is taken. The strings assigned
                     // later hold fewer leading '1's.
-                    string search_1_9_1_0_String = "1111111111111111111111111111111111111111111111111111111111111111111111111111111111111111111111111100";
+                    string search_1_9_1_0_String = SystemConfig.SearchKeys100;
                     int searchFCount = 0;
                     int updataHTMLFCount = 0;
 
@@ -337,38 +338,38 @@ namespace L.BrineLor._11x5
                             switch (--search_SearchRate)
                             {
                                 case 10:
-                                    search_1_9_1_0_String = "1111111111111111111111111111111111111111111111111111111111111111111111111111111111111111111111111100";
+                                    search_1_9_1_0_String = SystemConfig.SearchKeys100;
                                     break;
                                 case 9:
-                                    search_1_9_1_0_String = "1111111111111111111111111111111111111111111111111111111111111111111100000000000000000000000000000000";
+                                    search_1_9_1_0_String = SystemConfig.SearchKeys90;
                                     break;
                                 case 8:
-                                    search_1_9_1_0_String = "1111111111111111111111111111111111111111111111111111111100000000000000000000000000000000000000000000";
+                                    search_1_9_1_0_String = SystemConfig.SearchKeys80;
                                     break;
                                 case 7:
-                                    search_1_9_1_0_String = "1111111111111111111111111111111111111111111100000000000000000000000000000000000000000000000000000000";
+                                    search_1_9_1_0_String = SystemConfig.SearchKeys70;
                                     break;
                                 case 6:
-                                    search_1_9_1_0_String = "1111111111111111111111111111111111110000000000000000000000000000000000000000000000000000000000000000";
+                                    search_1_9_1_0_String = SystemConfig.SearchKeys60;
                                     break;
                                 case 5:
-                                    search_1_9_1_0_String = "1111111111111111111111111111000000000000000000000000000000000000000000000000000000000000000000000000";
+                                    search_1_9_1_0_String = SystemConfig.SearchKeys50;
                                     break;
                                 case 4:
-                                    search_1_9_1_0_String = "1111111111111111111111100000000000000000000000000000000000000000000000000000000000000000000000000000";
+                                    search_1_9_1_0_String = SystemConfig.SearchKeys40;
                                     break;
                                 case 3:
-                                    search_1_9_1_0_String = "1111111111111111000000000000000000000000000000000000000000000000000000000000000000000000000000000000";
+                                    search_1_9_1_0_String = SystemConfig.SearchKeys30;
                                     break;
                                 case 2:
-                                    search_1_9_1_0_String = "1111111111100000000000000000000000000000000000000000000000000000000000000000000000000000000000000000";
+                                    search_1_9_1_0_String = SystemConfig.SearchKeys20;
                                     break;
                                 case 1:
-                                    search_1_9_1_0_String = "1111110000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000";
+                                    search_1_9_1_0_String = SystemConfig.SearchKeys10;
                                     break;
                                 case 0:
                                 default:
-                                    search_1_9_1_0_String = "1110000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000000";
+                                    search_1_9_1_0_String = SystemConfig.SearchKeys0;
                                     break;
                             }
                             if (search_SearchRate < 0)

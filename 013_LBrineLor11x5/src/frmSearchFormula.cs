@@ -117,8 +117,8 @@ namespace L.BrineLor._11x5
         /// 搜索
         /// </summary>
         /// <param name="sCount">搜索允错公式数量</param>
-        /// <param name="array">搜索条件</param>
-        public void Search(int sCount, string array)
+        /// <param name="conditionText">搜索条件</param>
+        public void Search(int sCount, string conditionText)
         {
             // Both early exits re-enable the Search, select-all and add buttons and disable Stop
             // through script, so the page never stays in its searching state when no worker was
@@ -143,9 +143,9 @@ namespace L.BrineLor._11x5
 
             // The conditions arrive as "type,direction,number" entries joined by '|'. Outer pipes
             // are trimmed so that, for example, "|ZQL,1,70|" yields one entry; an empty string
-            // leaves arrayList null, which means no conditions apply.
-            array = array.Trim().Trim('|');
-            string[] arrayList = array == "" ? null : array.Split('|');
+            // leaves conditionList null, which means no conditions apply.
+            conditionText = conditionText.Trim().Trim('|');
+            string[] conditionList = conditionText == "" ? null : conditionText.Split('|');
 
             // Clears results from any earlier run right away so AddFormula cannot pick rows from a
             // previous search; the worker clears the list again when it starts.
@@ -163,7 +163,7 @@ namespace L.BrineLor._11x5
                     this.FormulaList.Clear();
 
                     StringBuilder html = new StringBuilder();
-                    Random r = new Random();
+                    Random random = new Random();
                     // Number of candidates that use one probability string before stepping to the
                     // next. For example, sCount 110 gives 10 candidates per step. With sCount
                     // below 11 the value is 0, so the string steps on every candidate.
@@ -182,7 +182,7 @@ namespace L.BrineLor._11x5
 
                     // Time of the last progress refresh; it limits how often rows are pushed to
                     // the page.
-                    DateTime ses = DateTime.Now;
+                    DateTime lastRefresh = DateTime.Now;
 
                     LotteryFormula lf = null;
                     // This empty separator for the two named groups is overwritten with a space in
@@ -192,15 +192,15 @@ namespace L.BrineLor._11x5
 
                     #region 参数
 
-                    // dx is set only for "任选系列" and is passed to the RX builders and checks, which
+                    // rxCount is set only for "任选系列" and is passed to the RX builders and checks, which
                     // also compare it with 5 in the hit-rate cap.
-                    int dx = 0;
+                    int rxCount = 0;
                     // Index into a draw's comma-separated codes for groups that score a single
                     // position; -1 means no single code is read.
-                    int wlk = -1;
+                    int codeIndex = -1;
                     // Indexes of the draw codes gathered into the numbers array for each draw;
                     // null for groups that score a single position.
-                    List<int> conditions = null;
+                    List<int> codeIndexes = null;
 
                     string ctk = this.Key;
                     // Whether the key ends in "DM". This selects which builder of each Have/Not
@@ -211,29 +211,29 @@ namespace L.BrineLor._11x5
 
                     // For these single-position groups, the first letter of the key picks the code
                     // index: G gives 4, S gives 3, B gives 2, Q gives 1 and W gives 0. Any other
-                    // letter leaves wlk at -1, and then code stays -1 for every draw.
+                    // letter leaves codeIndex at -1, and then code stays -1 for every draw.
                     if (this.Group == "基础系列" || this.Group == "大小系列" || this.Group == "单双系列" || this.Group == "012路系列" || this.Group == "质合系列" ||
                         this.Group == "余数系列")
                     {
                         if (ctk[0].ToString() == "G")
                         {
-                            wlk = 4;
+                            codeIndex = 4;
                         }
                         else if (ctk[0].ToString() == "S")
                         {
-                            wlk = 3;
+                            codeIndex = 3;
                         }
                         else if (ctk[0].ToString() == "B")
                         {
-                            wlk = 2;
+                            codeIndex = 2;
                         }
                         else if (ctk[0].ToString() == "Q")
                         {
-                            wlk = 1;
+                            codeIndex = 1;
                         }
                         else if (ctk[0].ToString() == "W")
                         {
-                            wlk = 0;
+                            codeIndex = 0;
                         }
                     }
                     else if (this.Group == "不定位系列" || this.Group == "定位(直选)系列" || this.Group == "组选系列" ||
@@ -249,22 +249,22 @@ namespace L.BrineLor._11x5
                         }
                         // The first two characters of the key select the code indexes. H takes the
                         // trailing 2, 3 or 4 indexes, Q the leading 2, 3 or 4, Z indexes 1 to 3,
-                        // and W all five. An unmatched digit after H or Q leaves conditions null.
+                        // and W all five. An unmatched digit after H or Q leaves codeIndexes null.
                         if (ctk[0].ToString() == "H")
                         {
                             #region 和
 
                             if (ctk[1].ToString() == "2")
                             {
-                                conditions = new List<int> { 3, 4 };
+                                codeIndexes = new List<int> { 3, 4 };
                             }
                             else if (ctk[1].ToString() == "3")
                             {
-                                conditions = new List<int> { 2, 3, 4 };
+                                codeIndexes = new List<int> { 2, 3, 4 };
                             }
                             else if (ctk[1].ToString() == "4")
                             {
-                                conditions = new List<int> { 1, 2, 3, 4 };
+                                codeIndexes = new List<int> { 1, 2, 3, 4 };
                             }
 
                             #endregion
@@ -275,15 +275,15 @@ namespace L.BrineLor._11x5
 
                             if (ctk[1].ToString() == "2")
                             {
-                                conditions = new List<int> { 0, 1 };
+                                codeIndexes = new List<int> { 0, 1 };
                             }
                             else if (ctk[1].ToString() == "3")
                             {
-                                conditions = new List<int> { 0, 1, 2 };
+                                codeIndexes = new List<int> { 0, 1, 2 };
                             }
                             else if (ctk[1].ToString() == "4")
                             {
-                                conditions = new List<int> { 0, 1, 2, 3 };
+                                codeIndexes = new List<int> { 0, 1, 2, 3 };
                             }
 
                             #endregion
@@ -292,7 +292,7 @@ namespace L.BrineLor._11x5
                         {
                             #region 中
 
-                            conditions = new List<int> { 1, 2, 3 };
+                            codeIndexes = new List<int> { 1, 2, 3 };
 
                             #endregion
                         }
@@ -300,7 +300,7 @@ namespace L.BrineLor._11x5
                         {
                             #region 后
 
-                            conditions = new List<int> { 0, 1, 2, 3, 4 };
+                            codeIndexes = new List<int> { 0, 1, 2, 3, 4 };
 
                             #endregion
                         }
@@ -308,15 +308,15 @@ namespace L.BrineLor._11x5
                     else if (this.Group == "龙虎系列" || this.Group == "庄闲系列")
                     {
                         // Both groups compare the first and the last code of each draw.
-                        conditions = new List<int> { 0, 4 };
+                        codeIndexes = new List<int> { 0, 4 };
                     }
                     else if (this.Group == "任选系列")
                     {
                         // The count is read from the key text starting at index 2, so a key whose
-                        // tail reads "5" gives dx 5. A non-numeric tail throws, and the outer
+                        // tail reads "5" gives rxCount 5. A non-numeric tail throws, and the outer
                         // catch reports the error.
-                        dx = Convert.ToInt32(ctk.Substring(2));
-                        conditions = new List<int> { 0, 1, 2, 3, 4 };
+                        rxCount = Convert.ToInt32(ctk.Substring(2));
+                        codeIndexes = new List<int> { 0, 1, 2, 3, 4 };
                     }
                     #endregion
 
@@ -423,19 +423,19 @@ namespace L.BrineLor._11x5
                                 string[] codes = ld.OpenCode.Split(',');
                                 int code = -1;//数字
 
-                                if (wlk > -1)
+                                if (codeIndex > -1)
                                 {
-                                    code = Convert.ToInt32(codes[wlk]);
+                                    code = Convert.ToInt32(codes[codeIndex]);
                                 }
 
                                 int[] numbers = null;//数字数组
-                                // Copies the selected codes in conditions order. For example,
-                                // conditions {0, 4} take the first and the last code.
-                                if (conditions != null)
+                                // Copies the selected codes in codeIndexes order. For example,
+                                // codeIndexes {0, 4} take the first and the last code.
+                                if (codeIndexes != null)
                                 {
-                                    numbers = new int[conditions.Count];
-                                    for (int s = 0; s < conditions.Count; s++)
-                                        numbers[s] = Convert.ToInt32(codes[conditions[s]]);
+                                    numbers = new int[codeIndexes.Count];
+                                    for (int s = 0; s < codeIndexes.Count; s++)
+                                        numbers[s] = Convert.ToInt32(codes[codeIndexes[s]]);
                                 }
 
                                 #region 生成的方案
@@ -445,11 +445,11 @@ namespace L.BrineLor._11x5
                                 // cycle clears it.
                                 if (string.IsNullOrEmpty(result))
                                 {
-                                    // gb stays -1 unless one of the key lists below applies. 1
+                                    // forcedState stays -1 unless one of the key lists below applies. 1
                                     // forces the state branch, any other non -1 value forces the
                                     // else branch, and -1 leaves the choice to the random
                                     // character.
-                                    int gb = -1;
+                                    int forcedState = -1;
                                     try
                                     { 
                                         // Key lists are wrapped in commas and the key is wrapped
@@ -457,30 +457,30 @@ namespace L.BrineLor._11x5
                                         // cannot match inside a longer key.
                                         if (",GWDXDM,GWDXSM,SWDXDM,SWDXSM,BWDXDM,BWDXSM,QWDXDM,QWDXSM,WWDXDM,WWDXSM,".IndexOf("," + this.Key + ",") > -1)
                                         {
-                                            gb = Numbers.IsSerarchSize(this.Key, ld);
+                                            forcedState = Numbers.IsSerarchSize(this.Key, ld);
                                         }
                                         else if (",H2Z2,H3Z6,Q2Z2,Q3Z6,Z3Z6,".IndexOf("," + this.Key + ",") > -1)
                                         {
-                                            gb = Numbers.IsSearchZ2Z6(this.Key, ld);
+                                            forcedState = Numbers.IsSearchZ2Z6(this.Key, ld);
                                         }
                                         else if (",LONGDM,".IndexOf("," + this.Key + ",") > -1)
                                         {
-                                            gb = Numbers.IsSerarchLong(ld);
+                                            forcedState = Numbers.IsSerarchLong(ld);
                                         }
                                         else if (",ZHUANGXIANDM,".IndexOf("," + this.Key + ",") > -1)
                                         {
-                                            gb = Numbers.IsSerarchZhuangXian(ld);
+                                            forcedState = Numbers.IsSerarchZhuangXian(ld);
                                         }
                                         else if (",H3Z3Z6DM,Z3Z3Z6DM,Q3Z3Z6DM,".IndexOf("," + this.Key + ",") > -1)
                                         {
-                                            gb = Numbers.IsSearchXT(this.Key, ld);
+                                            forcedState = Numbers.IsSearchXT(this.Key, ld);
                                         }
                                     }
                                     catch (Exception) { }
-                                    // With gb -1 a random position in the current probability
+                                    // With forcedState -1 a random position in the current probability
                                     // string is read and '1' means true; otherwise the rule's
                                     // result decides.
-                                    bool state = gb == -1 ? search_1_9_1_0_String[r.Next(0, search_1_9_1_0_String.Length)] == '1' : gb == 1;
+                                    bool state = forcedState == -1 ? search_1_9_1_0_String[random.Next(0, search_1_9_1_0_String.Length)] == '1' : forcedState == 1;
 
                                     // Both branches build the prediction from this same draw's
                                     // codes. state chooses which builder of each Have/Not pair is
@@ -489,7 +489,7 @@ namespace L.BrineLor._11x5
                                     {
                                         if (this.Group == "任选系列")
                                         {
-                                            result = Numbers.GetHaveRX(this.FixedCode, dx, numbers);
+                                            result = Numbers.GetHaveRX(this.FixedCode, rxCount, numbers);
                                         }
                                         else if (this.Group == "基础系列")
                                         {
@@ -502,7 +502,7 @@ namespace L.BrineLor._11x5
                                             // the selected codes; otherwise the whole set is
                                             // passed.
                                             result = isDM ?
-                                                Numbers.GetHaveNumbers(this.FixedCode, numbers[r.Next(0, numbers.Length)]) : Numbers.GetNotNumbers(this.FixedCode, numbers);
+                                                Numbers.GetHaveNumbers(this.FixedCode, numbers[random.Next(0, numbers.Length)]) : Numbers.GetNotNumbers(this.FixedCode, numbers);
                                         }
                                         else if (this.Group == "定位(直选)系列")
                                         {
@@ -613,7 +613,7 @@ namespace L.BrineLor._11x5
                                     {
                                         if (this.Group == "任选系列")
                                         {
-                                            result = Numbers.GetNotRX(this.FixedCode, dx, numbers);
+                                            result = Numbers.GetNotRX(this.FixedCode, rxCount, numbers);
                                         }
                                         else if (this.Group == "基础系列")
                                         {
@@ -623,7 +623,7 @@ namespace L.BrineLor._11x5
                                         else if (this.Group == "不定位系列")
                                         {
                                             result = isDM ?
-                                                Numbers.GetNotNumbers(this.FixedCode, numbers) : Numbers.GetHaveNumbers(this.FixedCode, numbers[r.Next(0, numbers.Length)]);
+                                                Numbers.GetNotNumbers(this.FixedCode, numbers) : Numbers.GetHaveNumbers(this.FixedCode, numbers[random.Next(0, numbers.Length)]);
                                         }
                                         else if (this.Group == "定位(直选)系列")
                                         {
@@ -744,7 +744,7 @@ namespace L.BrineLor._11x5
                                 bool logState = false;
                                 if (this.Group == "任选系列")
                                 {
-                                    logState = Numbers.IsRX(dx, numbers, result);
+                                    logState = Numbers.IsRX(rxCount, numbers, result);
                                 }
                                 else if (this.Group == "基础系列")
                                 {
@@ -890,38 +890,38 @@ namespace L.BrineLor._11x5
 
                         // Hit rate as a percentage rounded to two places. With the case above, 1 /
                         // 2 * 100 gives 50.00. It is 0 when no cycle has completed.
-                        decimal mathR = count <= 0 ? 0 : Math.Round((decimal)hitCount / (decimal)count * 100, 2);
-                        // For "任选系列" with dx 5, candidates above 80% (one-draw cycles) or above
+                        decimal correctRate = count <= 0 ? 0 : Math.Round((decimal)hitCount / (decimal)count * 100, 2);
+                        // For "任选系列" with rxCount 5, candidates above 80% (one-draw cycles) or above
                         // 92% (longer cycles) are dropped. They are not counted and get no
                         // progress refresh.
-                        if (this.Group == "任选系列" && dx == 5)
+                        if (this.Group == "任选系列" && rxCount == 5)
                         {
                             if (this.PlanCycel == 1)
                             {
-                                if (mathR > 80) continue;
+                                if (correctRate > 80) continue;
                             }
                             else if (this.PlanCycel > 1)
                             {
-                                if (mathR > 92) continue;
+                                if (correctRate > 92) continue;
                             }
                         }
                         // isAdd stays true when there are no conditions. The loop stops at the
                         // first failed condition, so each condition sees true on entry, and an
                         // unrecognised type passes.
                         bool isAdd = true;
-                        if (arrayList != null)
+                        if (conditionList != null)
                         {
-                            for (int i = 0; i < arrayList.Length; i++)
+                            for (int i = 0; i < conditionList.Length; i++)
                             {
                                 // Each condition reads "type,direction,number": a negative
                                 // direction means at most, positive means at least, and zero means
                                 // exactly. For example, "ZQL,1,70" requires a hit rate of at least
                                 // 70. A malformed entry throws and ends the run through the outer
                                 // catch.
-                                string[] d = arrayList[i].Split(',');
-                                string whereType = d[0];
-                                int intWhere = Convert.ToInt32(d[1]);
-                                int number = Convert.ToInt32(d[2]);
+                                string[] parts = conditionList[i].Split(',');
+                                string whereType = parts[0];
+                                int intWhere = Convert.ToInt32(parts[1]);
+                                int number = Convert.ToInt32(parts[2]);
 
                                 // Targets by type: ZQL is the hit rate, WCZQ the count of ended
                                 // cycles, DQSYZQ the draws into the open cycle, DQLC the current
@@ -930,11 +930,11 @@ namespace L.BrineLor._11x5
                                 if (whereType == "ZQL")
                                 {
                                     if (intWhere < 0)
-                                        isAdd = mathR <= number;
+                                        isAdd = correctRate <= number;
                                     else if (intWhere > 0)
-                                        isAdd = mathR >= number;
+                                        isAdd = correctRate >= number;
                                     else
-                                        isAdd = mathR == number;
+                                        isAdd = correctRate == number;
                                 }
                                 else if (whereType == "WCZQ")
                                 {
@@ -1004,7 +1004,7 @@ namespace L.BrineLor._11x5
                         {
                             // Uses the Seconds component of the elapsed time, so a refresh happens
                             // once that component passes 2.
-                            if ((DateTime.Now - ses).Seconds > 2)
+                            if ((DateTime.Now - lastRefresh).Seconds > 2)
                             {
                                 html.Remove(0, html.Length);
 
@@ -1037,7 +1037,7 @@ namespace L.BrineLor._11x5
                                 // appends only newer ones.
                                 updataHTMLFCount = this.FormulaList.Count;
 
-                                ses = DateTime.Now;
+                                lastRefresh = DateTime.Now;
                             }
                         }
                         else
@@ -1131,7 +1131,7 @@ namespace L.BrineLor._11x5
                                     {
                                         // Uses the number of selected code positions rather than
                                         // NumberCount.
-                                        result = Numbers.GetRKD(this.FixedCode, conditions.Count);
+                                        result = Numbers.GetRKD(this.FixedCode, codeIndexes.Count);
                                     }
                                     else if (this.Group == "余数系列")
                                     {
@@ -1150,7 +1150,7 @@ namespace L.BrineLor._11x5
                             }
                             // Random unique key for each formula, with no hyphens.
                             lf.Key = Guid.NewGuid().ToString("N");
-                            lf.CorrectRate = mathR;
+                            lf.CorrectRate = correctRate;
                             lf.OKCycle = count;
                             // Draws left in the open cycle. For example, PlanCycel 3 with one draw
                             // into the cycle gives 2; a cycle that just ended gives the full 3.
@@ -1204,7 +1204,7 @@ namespace L.BrineLor._11x5
 
                 }
                 catch (ThreadAbortException) { }
-                catch (Exception exj) { this.Error("错误：" + exj.Message); }
+                catch (Exception ex) { this.Error("错误：" + ex.Message); }
                 finally
                 {
                     // Runs after success, failure or abort, so the loading tip always closes and
@@ -1362,9 +1362,9 @@ namespace L.BrineLor._11x5
                         this.MsgOK("公式添加成功！");
                     }
                 }
-                catch (Exception exj)
+                catch (Exception ex)
                 {
-                    this.Error("添加出错：" + exj.Message);
+                    this.Error("添加出错：" + ex.Message);
                 }
             });
         }

@@ -378,7 +378,7 @@ namespace L.BrineLor._11x5
 
                 // Collects the filled row templates in order; they are spliced between the
                 // template's head and tail at the end.
-                var qqESb = new StringBuilder();
+                var qqRows = new StringBuilder();
 
                 // 期数
                 if (Session.UserConfig.LotteryDataList.Count > 0)
@@ -446,7 +446,7 @@ namespace L.BrineLor._11x5
 
                             // OpenCode must be comma-separated with at least as many entries as
                             // the highest slot used, or the indexing below throws into the catch.
-                            var ccList = lotteryData.OpenCode.Split(',');
+                            var codes = lotteryData.OpenCode.Split(',');
 
                             // 获取应该预测的码
                             var code1 = -1;
@@ -454,7 +454,7 @@ namespace L.BrineLor._11x5
                             // values at each idxList slot in idxList order. The group decides
                             // which one the helpers receive.
                             if (index > -1)
-                                code1 = Convert.ToInt32(ccList[index]);
+                                code1 = Convert.ToInt32(codes[index]);
 
                             var code2 = (int[])null;
                             if (idxList != null)
@@ -462,7 +462,7 @@ namespace L.BrineLor._11x5
                                 code2 = new int[idxList.Count];
                                 for (var cl = 0; cl < idxList.Count; cl++)
                                 {
-                                    code2[cl] = Convert.ToInt32(ccList[idxList[cl]]);
+                                    code2[cl] = Convert.ToInt32(codes[idxList[cl]]);
                                 }
                             }
 
@@ -994,35 +994,35 @@ namespace L.BrineLor._11x5
                                 if (playInfo.PlanCycel > 1)
                                 {
                                     // 计算结束期数
-                                    var index3 = forCount + cycel;
+                                    var endIndex = forCount + cycel;
                                     string pde = null;
                                     // When the planned end lies inside the list, its period is
                                     // read from the list directly.
-                                    if (index3 < Session.UserConfig.LotteryDataList.Count)
+                                    if (endIndex < Session.UserConfig.LotteryDataList.Count)
                                     {
-                                        pde = (Session.UserConfig.LotteryDataList[index3].Expect.Length >= compareNum
-                                            ? Session.UserConfig.LotteryDataList[index3].Expect.Substring(Session.UserConfig.LotteryDataList[index3].Expect.Length - compareNum)
-                                            : Session.UserConfig.LotteryDataList[index3].Expect).ToString()
+                                        pde = (Session.UserConfig.LotteryDataList[endIndex].Expect.Length >= compareNum
+                                            ? Session.UserConfig.LotteryDataList[endIndex].Expect.Substring(Session.UserConfig.LotteryDataList[endIndex].Expect.Length - compareNum)
+                                            : Session.UserConfig.LotteryDataList[endIndex].Expect).ToString()
                                             .PadLeft(SystemConfig.Product.NumCount, '0');
                                     }
                                     else
                                     {
                                         // Otherwise the end period is extrapolated past the last
                                         // drawn period. For example, with the last suffix "084"
-                                        // and index3 one beyond the list, this gives 84 + 1 = 85.
+                                        // and endIndex one beyond the list, this gives 84 + 1 = 85.
                                         pde = (Session.UserConfig.LotteryDataList.Last().Expect.Length >= compareNum
                                             ? Session.UserConfig.LotteryDataList.Last().Expect.Substring(Session.UserConfig.LotteryDataList.Last().Expect.Length - compareNum)
                                             : Session.UserConfig.LotteryDataList.Last().Expect).ToString();
 
-                                        var ovrerVal = Convert.ToInt32(pde) + (index3 + 1) - Session.UserConfig.LotteryDataList.Count;
+                                        var endNumber = Convert.ToInt32(pde) + (endIndex + 1) - Session.UserConfig.LotteryDataList.Count;
 
                                         // The empty-bodied loop wraps the number back into the
                                         // range 1 to ExceptCount; if ExceptCount were 84, the 85
                                         // would become 1. ExceptCount must be positive for the
                                         // loop to end.
-                                        for (; ovrerVal > SystemConfig.Product.ExceptCount; ovrerVal -= SystemConfig.Product.ExceptCount) ;
+                                        for (; endNumber > SystemConfig.Product.ExceptCount; endNumber -= SystemConfig.Product.ExceptCount) ;
 
-                                        pde = ovrerVal.ToString().PadLeft(SystemConfig.Product.NumCount, '0');
+                                        pde = endNumber.ToString().PadLeft(SystemConfig.Product.NumCount, '0');
                                     }
 
                                     pds += " - " + pde;
@@ -1032,14 +1032,14 @@ namespace L.BrineLor._11x5
 
                                 // This is the period of the draw that actually hit, which may come
                                 // before the end of the range shown in pds.
-                                var pde2 = (lotteryData.Expect.Length >= compareNum
+                                var hitPeriod = (lotteryData.Expect.Length >= compareNum
                                         ? lotteryData.Expect.Substring(lotteryData.Expect.Length - compareNum)
                                         : lotteryData.Expect).ToString().PadLeft(SystemConfig.Product.NumCount, '0');
 
                                 // on is the 1-based position within the cycle where the hit came.
                                 // For example, startIndex 70 and forCount 72 give 3.
                                 var on = forCount - startIndex + 1;
-                                pdl = "第" + (forCount - startIndex + 1) + "期 - " + pde2 + "期 - " + lotteryData.OpenCode.Replace(",", " ");
+                                pdl = "第" + (forCount - startIndex + 1) + "期 - " + hitPeriod + "期 - " + lotteryData.OpenCode.Replace(",", " ");
 
                                 // Only hits are counted per position. The summary below lists
                                 // these counts for positions 1 to PlanCycel, with 0 for positions
@@ -1062,13 +1062,13 @@ namespace L.BrineLor._11x5
                                     content = content.Replace("[ON]", on.ToString());
                                     // The placeholder is spelled [EXCEPET], and templates must use
                                     // that exact spelling to get the period.
-                                    content = content.Replace("[EXCEPET]", pde2);
+                                    content = content.Replace("[EXCEPET]", hitPeriod);
                                     content = content.Replace("[CODE]", lotteryData.OpenCode);
                                     content = content.Replace("[IS]", Session.UserConfig.QQConfig.OK);
                                     // strs is still the cycle's prediction at this point; it is
                                     // cleared only after the row is written.
                                     content = content.Replace("[NUMBER]", strs.Replace(",", fpStr));
-                                    qqESb.Append(content);
+                                    qqRows.Append(content);
                                 }
                                 else if (!getInfo)
                                 {
@@ -1128,7 +1128,7 @@ namespace L.BrineLor._11x5
                                     content = content.Replace("[CODE]", lotteryData.OpenCode);
                                     content = content.Replace("[IS]", Session.UserConfig.QQConfig.NO);
                                     content = content.Replace("[NUMBER]", strs.Replace(",", fpStr));
-                                    qqESb.Append(content);
+                                    qqRows.Append(content);
                                 }
                                 else if (!getInfo)
                                 {
@@ -1154,18 +1154,18 @@ namespace L.BrineLor._11x5
                         }
 
                         // 最近一期的期数
-                        var ln = (lotteryData.Expect.Length >= compareNum
+                        var lastPeriod = (lotteryData.Expect.Length >= compareNum
                                 ? lotteryData.Expect.Substring(lotteryData.Expect.Length - compareNum)
                                 : lotteryData.Expect).ToString();
 
                         // 下一期的期数
-                        var pan = Convert.ToInt32(ln) + 1;
+                        var periodNumber = Convert.ToInt32(lastPeriod) + 1;
 
                         // The next period is the last suffix plus one, wrapped into the range 1 to
                         // ExceptCount in the same way as the extrapolation above.
-                        for (; pan > SystemConfig.Product.ExceptCount; pan -= SystemConfig.Product.ExceptCount) ;
+                        for (; periodNumber > SystemConfig.Product.ExceptCount; periodNumber -= SystemConfig.Product.ExceptCount) ;
 
-                        exceptNumber = pan.ToString().PadLeft(SystemConfig.Product.NumCount, '0');
+                        exceptNumber = periodNumber.ToString().PadLeft(SystemConfig.Product.NumCount, '0');
 
                         // Without an open cycle, the pending cycle starts at the next period. With
                         // one, it keeps the first period of the cycle that is still running.
@@ -1192,11 +1192,11 @@ namespace L.BrineLor._11x5
                             // taken gives 053, so the range is "051 - 053 期". With one draw
                             // already taken, the cycle started at 050 and the range is "050 - 052
                             // 期".
-                            pan = Convert.ToInt32(ln) + playInfo.PlanCycel - curNumber;
+                            periodNumber = Convert.ToInt32(lastPeriod) + playInfo.PlanCycel - curNumber;
 
-                            for (; pan > SystemConfig.Product.ExceptCount; pan -= SystemConfig.Product.ExceptCount) ;
+                            for (; periodNumber > SystemConfig.Product.ExceptCount; periodNumber -= SystemConfig.Product.ExceptCount) ;
 
-                            pde = pan.ToString().PadLeft(SystemConfig.Product.NumCount, '0');
+                            pde = periodNumber.ToString().PadLeft(SystemConfig.Product.NumCount, '0');
 
                             pds += " - " + pde;
                         }
@@ -1359,19 +1359,19 @@ namespace L.BrineLor._11x5
                             content = content.Replace("[CODE]", "等开");
                             content = content.Replace("[NUMBER]", strs.Replace(",", fpStr));
                             content = content.Replace("[IS]", " - ");
-                            qqESb.Append(content);
+                            qqRows.Append(content);
 
                             // The template is rebuilt as its head, then all filled rows, then its
                             // tail. A line break right after the end marker is dropped, just as
                             // after the start marker.
                             if (strBegin != -1 && strEnd != -1)
                             {
-                                var str6 = qqContent.Substring(strEnd + "[LOTTERY:END]".Length);
+                                var tail = qqContent.Substring(strEnd + "[LOTTERY:END]".Length);
 
-                                if (str6.IndexOf("\r\n") == 0)
-                                    str6 = str6.Substring(2);
+                                if (tail.IndexOf("\r\n") == 0)
+                                    tail = tail.Substring(2);
 
-                                qqContent = qqContent.Substring(0, strBegin) + qqESb + str6;
+                                qqContent = qqContent.Substring(0, strBegin) + qqRows + tail;
                             }
                         }
                         else if (!getInfo)

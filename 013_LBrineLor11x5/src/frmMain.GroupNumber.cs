@@ -65,7 +65,7 @@ namespace L.BrineLor._11x5
               {
                 // Counts kept picks. It always equals the number of lines appended to sb, and it
                 // is shown as the count on the page.
-                int fNumber = 0;
+                int groupCount = 0;
                 // Collects every kept pick as one text block, which is later embedded in a
                 // JavaScript string literal.
                 StringBuilder sb = new StringBuilder();
@@ -110,7 +110,7 @@ namespace L.BrineLor._11x5
                           tempGroupNums.RemoveAt(i);
                           // Sum of the five numbers, which ranges from 15 (1+2+3+4+5) to 45
                           // (7+8+9+10+11). It feeds the ZHDX, ZHWDX and ZHDS conditions.
-                          int num = num1 + num2 + num3 + num4 + num5;
+                          int sum = num1 + num2 + num3 + num4 + num5;
                           // Each number is padded to two digits, so 3 becomes "03" and 11 stays
                           // "11". All substring checks below compare these padded forms.
                           string strNum1 = num1.ToString().PadLeft(2, '0');
@@ -249,13 +249,13 @@ namespace L.BrineLor._11x5
                               {
                                 // For the sum, the overload with a threshold and a flag is used.
                                 // ZHDX passes the whole sum with 30 and true.
-                                check = Numbers.IsSize(num, 30, condition.Values, true);
+                                check = Numbers.IsSize(sum, 30, condition.Values, true);
                               }
                               else if (condition.Key == "ZHWDX")
                               {
                                 // ZHWDX passes the last digit of the sum with 5 and false. For the
                                 // pick 03 08 09 10 07 the sum is 37, so 7 is passed here.
-                                check = Numbers.IsSize(num % 10, 5, condition.Values, false);
+                                check = Numbers.IsSize(sum % 10, 5, condition.Values, false);
                               }
                               else if (condition.Key == "GWDS")
                               {
@@ -283,7 +283,7 @@ namespace L.BrineLor._11x5
                               {
                                 // ZHDS passes the whole sum, from 15 to 45, to the same IsMono
                                 // helper used for single positions.
-                                check = Numbers.IsMono(num, condition.Values);
+                                check = Numbers.IsMono(sum, condition.Values);
                               }
                               else if (condition.Key == "GW012L")
                               {
@@ -1193,7 +1193,7 @@ namespace L.BrineLor._11x5
                           // <= maxError.
                           if (errorCount == 0 || (errorCount > 0 && errorCount <= maxError))
                           {
-                            fNumber++;
+                            groupCount++;
                             // The C# literal "\\r\\n" appends a backslash, r, backslash, n rather
                             // than a real line break. They become a line break only when read
                             // inside the JavaScript string literal in the ExJs call below. Every
@@ -1224,7 +1224,7 @@ namespace L.BrineLor._11x5
                 // so the page never shows a partial result. The pick text holds only digits,
                 // spaces and the escaped line breaks, so it sits inside the single-quoted literal
                 // without further escaping.
-                ExJs("$('#bGroupCount').html('" + fNumber + "');$('#txtGroupNumber').val('" + sb.ToString() + "');");
+                ExJs("$('#bGroupCount').html('" + groupCount + "');$('#txtGroupNumber').val('" + sb.ToString() + "');");
               }
               catch (Exception ex)
               {

@@ -310,9 +310,9 @@ namespace L.BrineLor._11x5
                     // OpenCode is split on commas and the first five pieces are shown, each
                     // HTML-encoded inside a span. The markup is serialized to JSON so it enters
                     // the script as a quoted string literal.
-                    var array = data.OpenCode.Split(',');
+                    var codes = data.OpenCode.Split(',');
 
-                    ExJs("$('#div_numbers').html(" + JsonConvert.SerializeObject("<span>" + WebUtility.HtmlEncode(array[0]) + "</span><span>" + WebUtility.HtmlEncode(array[1]) + "</span><span>" + WebUtility.HtmlEncode(array[2]) + "</span><span>" + WebUtility.HtmlEncode(array[3]) + "</span><span>" + WebUtility.HtmlEncode(array[4]) + "</span>") + ");");
+                    ExJs("$('#div_numbers').html(" + JsonConvert.SerializeObject("<span>" + WebUtility.HtmlEncode(codes[0]) + "</span><span>" + WebUtility.HtmlEncode(codes[1]) + "</span><span>" + WebUtility.HtmlEncode(codes[2]) + "</span><span>" + WebUtility.HtmlEncode(codes[3]) + "</span><span>" + WebUtility.HtmlEncode(codes[4]) + "</span>") + ");");
                     var numCount = SystemConfig.Product.NumCount;
 
                     // Long issue numbers are split so the last numCount characters are shown

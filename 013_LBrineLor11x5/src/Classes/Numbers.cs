@@ -490,17 +490,17 @@ namespace L.BrineLor._11x5.Classes
             }
             // OpenCode is split on commas, and each selected entry is parsed with Convert.ToInt32.
             string[] nums = ld.OpenCode.Split(',');//开奖记录
-            List<int> he = new List<int>();
+            List<int> seen = new List<int>();
             // Returns 0 at the first repeated value among the selected positions, otherwise -1.
             // For example, "03,07,03,01,09" with Q3Z6 reads 3, 7, 3 and returns 0.
             for (int i = 0; i < indexs.Count; i++)
             {
                 int n = Convert.ToInt32(nums[indexs[i]]);
-                if (he.Contains(n))
+                if (seen.Contains(n))
                 {
                     return 0;
                 }
-                he.Add(n);
+                seen.Add(n);
             }
             return -1;
         }
@@ -628,32 +628,32 @@ namespace L.BrineLor._11x5.Classes
         /// <returns>-1中奖，0不中奖</returns>
         public static int IsSerarchSize(string key, LotteryData ld)
         {
-            int js = 0;
+            int number = 0;
             // The key picks a position in the draw: GW uses the fifth entry, SW the fourth, BW the
             // third, QW the second and WW the first. The DM and SM variants share a position.
             if (key == "GWDXDM" || key == "GWDXSM")
             {
-                js = Convert.ToInt32(ld.OpenCode.Split(',')[4]);
+                number = Convert.ToInt32(ld.OpenCode.Split(',')[4]);
             }
             else if (key == "SWDXDM" || key == "SWDXSM")
             {
-                js = Convert.ToInt32(ld.OpenCode.Split(',')[3]);
+                number = Convert.ToInt32(ld.OpenCode.Split(',')[3]);
             }
             else if (key == "BWDXDM" || key == "BWDXSM")
             {
-                js = Convert.ToInt32(ld.OpenCode.Split(',')[2]);
+                number = Convert.ToInt32(ld.OpenCode.Split(',')[2]);
             }
             else if (key == "QWDXDM" || key == "QWDXSM")
             {
-                js = Convert.ToInt32(ld.OpenCode.Split(',')[1]);
+                number = Convert.ToInt32(ld.OpenCode.Split(',')[1]);
             }
             else if (key == "WWDXDM" || key == "WWDXSM")
             {
-                js = Convert.ToInt32(ld.OpenCode.Split(',')[0]);
+                number = Convert.ToInt32(ld.OpenCode.Split(',')[0]);
             }
-            // Returns 0 only when the selected number is 6. An unknown key leaves js at 0 and
+            // Returns 0 only when the selected number is 6. An unknown key leaves number at 0 and
             // returns -1. For example, "02,06,11,04,09" with QWDXDM reads 6 and returns 0.
-            if (js == 6)
+            if (number == 6)
             {
                 return 0;
             }

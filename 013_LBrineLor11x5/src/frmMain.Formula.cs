@@ -49,7 +49,7 @@ namespace L.BrineLor._11x5
             // In chat-send mode this holds the per-draw row template cut out of qqContent, and
             // each row starts from a fresh copy of it; in summary mode it is reused for the
             // pipe-separated result.
-            var ret = (string)null;
+            string ret = null;
 
             // 是否QQ SEND
             var isQQSend = !string.IsNullOrEmpty(qqContent);
@@ -82,7 +82,7 @@ namespace L.BrineLor._11x5
                 var random = new Random();
 
                 // 计划信息
-                var playInfo = (PlayInfo)null;
+                PlayInfo playInfo = null;
                 // A stored plan takes part only when its entry exists and is not null. Otherwise a
                 // new PlayInfo is built further down from the page values.
                 if (Session.UserConfig.PlayInfoList.ContainsKey(key) && Session.UserConfig.PlayInfoList[key] != null)
@@ -168,7 +168,7 @@ namespace L.BrineLor._11x5
                 var index = -1;
 
                 // 索引对应的指
-                var idxList = (List<int>)null;
+                List<int> idxList = null;
 
                 // 是否反向预测
                 var isDXYC = key.Substring(key.Length - 2) == "DM";
@@ -401,10 +401,10 @@ namespace L.BrineLor._11x5
                         var startIndex = -1;
 
                         // 当前那一期
-                        var lotteryData = (LotteryData)null;
+                        LotteryData lotteryData = null;
                         // Holds the working copy of the row template for the current draw, so each
                         // draw's placeholder replacements start from a clean template.
-                        var content = (string)null;
+                        string content = null;
 
                         // 从已计算的数据中取出当前的数值
                         for (var i = 0; i < forCount; i++)
@@ -456,7 +456,7 @@ namespace L.BrineLor._11x5
                             if (index > -1)
                                 code1 = Convert.ToInt32(codes[index]);
 
-                            var code2 = (int[])null;
+                            int[] code2 = null;
                             if (idxList != null)
                             {
                                 code2 = new int[idxList.Count];

@@ -985,7 +985,7 @@ namespace L.BrineLor._11x5
                                 // NumCount. An expect shorter than compareNum is used whole.
                                 pds = (startData.Expect.Length >= compareNum
                                         ? startData.Expect.Substring(startData.Expect.Length - compareNum)
-                                        : startData.Expect).ToString().PadLeft(SystemConfig.Product.NumCount, '0');
+                                        : startData.Expect).PadLeft(SystemConfig.Product.NumCount, '0');
 
                                 // For cycles longer than one draw, the range ends at the period
                                 // where the cycle would have ended, not at the hit. For example, a
@@ -1002,7 +1002,7 @@ namespace L.BrineLor._11x5
                                     {
                                         pde = (Session.UserConfig.LotteryDataList[endIndex].Expect.Length >= compareNum
                                             ? Session.UserConfig.LotteryDataList[endIndex].Expect.Substring(Session.UserConfig.LotteryDataList[endIndex].Expect.Length - compareNum)
-                                            : Session.UserConfig.LotteryDataList[endIndex].Expect).ToString()
+                                            : Session.UserConfig.LotteryDataList[endIndex].Expect)
                                             .PadLeft(SystemConfig.Product.NumCount, '0');
                                     }
                                     else
@@ -1012,7 +1012,7 @@ namespace L.BrineLor._11x5
                                         // and endIndex one beyond the list, this gives 84 + 1 = 85.
                                         pde = (Session.UserConfig.LotteryDataList.Last().Expect.Length >= compareNum
                                             ? Session.UserConfig.LotteryDataList.Last().Expect.Substring(Session.UserConfig.LotteryDataList.Last().Expect.Length - compareNum)
-                                            : Session.UserConfig.LotteryDataList.Last().Expect).ToString();
+                                            : Session.UserConfig.LotteryDataList.Last().Expect);
 
                                         var endNumber = Convert.ToInt32(pde) + (endIndex + 1) - Session.UserConfig.LotteryDataList.Count;
 
@@ -1034,7 +1034,7 @@ namespace L.BrineLor._11x5
                                 // before the end of the range shown in pds.
                                 var hitPeriod = (lotteryData.Expect.Length >= compareNum
                                         ? lotteryData.Expect.Substring(lotteryData.Expect.Length - compareNum)
-                                        : lotteryData.Expect).ToString().PadLeft(SystemConfig.Product.NumCount, '0');
+                                        : lotteryData.Expect).PadLeft(SystemConfig.Product.NumCount, '0');
 
                                 // on is the 1-based position within the cycle where the hit came.
                                 // For example, startIndex 70 and forCount 72 give 3.
@@ -1102,11 +1102,11 @@ namespace L.BrineLor._11x5
 
                                 pds = (startData.Expect.Length >= compareNum
                                         ? startData.Expect.Substring(startData.Expect.Length - compareNum)
-                                        : startData.Expect).ToString().PadLeft(SystemConfig.Product.NumCount, '0');
+                                        : startData.Expect).PadLeft(SystemConfig.Product.NumCount, '0');
 
                                 var pde = (lotteryData.Expect.Length >= compareNum
                                         ? lotteryData.Expect.Substring(lotteryData.Expect.Length - compareNum)
-                                        : lotteryData.Expect).ToString().PadLeft(SystemConfig.Product.NumCount, '0');
+                                        : lotteryData.Expect).PadLeft(SystemConfig.Product.NumCount, '0');
 
                                 if (playInfo.PlanCycel > 1)
                                     pds += " - " + pde;
@@ -1156,7 +1156,7 @@ namespace L.BrineLor._11x5
                         // 最近一期的期数
                         var lastPeriod = (lotteryData.Expect.Length >= compareNum
                                 ? lotteryData.Expect.Substring(lotteryData.Expect.Length - compareNum)
-                                : lotteryData.Expect).ToString();
+                                : lotteryData.Expect);
 
                         // 下一期的期数
                         var periodNumber = Convert.ToInt32(lastPeriod) + 1;
@@ -1180,7 +1180,7 @@ namespace L.BrineLor._11x5
 
                             pds = (startData.Expect.Length >= compareNum
                                     ? startData.Expect.Substring(startData.Expect.Length - compareNum)
-                                    : startData.Expect).ToString().PadLeft(SystemConfig.Product.NumCount, '0');
+                                    : startData.Expect).PadLeft(SystemConfig.Product.NumCount, '0');
                         }
 
                         if (playInfo.PlanCycel > 1)

@@ -202,11 +202,11 @@ namespace L.BrineLor._11x5
                     // null for groups that score a single position.
                     List<int> codeIndexes = null;
 
-                    string ctk = this.Key;
+                    string key = this.Key;
                     // Whether the key ends in "DM". This selects which builder of each Have/Not
                     // pair runs and inverts how most checks are read, so every formula group
                     // depends on it.
-                    bool isDM = ctk.Substring(ctk.Length - 2) == "DM";
+                    bool isDM = key.Substring(key.Length - 2) == "DM";
                     #region 查找参数
 
                     // For these single-position groups, the first letter of the key picks the code
@@ -215,23 +215,23 @@ namespace L.BrineLor._11x5
                     if (this.Group == "基础系列" || this.Group == "大小系列" || this.Group == "单双系列" || this.Group == "012路系列" || this.Group == "质合系列" ||
                         this.Group == "余数系列")
                     {
-                        if (ctk[0].ToString() == "G")
+                        if (key[0].ToString() == "G")
                         {
                             codeIndex = 4;
                         }
-                        else if (ctk[0].ToString() == "S")
+                        else if (key[0].ToString() == "S")
                         {
                             codeIndex = 3;
                         }
-                        else if (ctk[0].ToString() == "B")
+                        else if (key[0].ToString() == "B")
                         {
                             codeIndex = 2;
                         }
-                        else if (ctk[0].ToString() == "Q")
+                        else if (key[0].ToString() == "Q")
                         {
                             codeIndex = 1;
                         }
-                        else if (ctk[0].ToString() == "W")
+                        else if (key[0].ToString() == "W")
                         {
                             codeIndex = 0;
                         }
@@ -250,45 +250,45 @@ namespace L.BrineLor._11x5
                         // The first two characters of the key select the code indexes. H takes the
                         // trailing 2, 3 or 4 indexes, Q the leading 2, 3 or 4, Z indexes 1 to 3,
                         // and W all five. An unmatched digit after H or Q leaves codeIndexes null.
-                        if (ctk[0].ToString() == "H")
+                        if (key[0].ToString() == "H")
                         {
                             #region 和
 
-                            if (ctk[1].ToString() == "2")
+                            if (key[1].ToString() == "2")
                             {
                                 codeIndexes = new List<int> { 3, 4 };
                             }
-                            else if (ctk[1].ToString() == "3")
+                            else if (key[1].ToString() == "3")
                             {
                                 codeIndexes = new List<int> { 2, 3, 4 };
                             }
-                            else if (ctk[1].ToString() == "4")
+                            else if (key[1].ToString() == "4")
                             {
                                 codeIndexes = new List<int> { 1, 2, 3, 4 };
                             }
 
                             #endregion
                         }
-                        else if (ctk[0].ToString() == "Q")
+                        else if (key[0].ToString() == "Q")
                         {
                             #region 前
 
-                            if (ctk[1].ToString() == "2")
+                            if (key[1].ToString() == "2")
                             {
                                 codeIndexes = new List<int> { 0, 1 };
                             }
-                            else if (ctk[1].ToString() == "3")
+                            else if (key[1].ToString() == "3")
                             {
                                 codeIndexes = new List<int> { 0, 1, 2 };
                             }
-                            else if (ctk[1].ToString() == "4")
+                            else if (key[1].ToString() == "4")
                             {
                                 codeIndexes = new List<int> { 0, 1, 2, 3 };
                             }
 
                             #endregion
                         }
-                        else if (ctk[0].ToString() == "Z")
+                        else if (key[0].ToString() == "Z")
                         {
                             #region 中
 
@@ -296,7 +296,7 @@ namespace L.BrineLor._11x5
 
                             #endregion
                         }
-                        else if (ctk[0].ToString() == "W")
+                        else if (key[0].ToString() == "W")
                         {
                             #region 后
 
@@ -315,7 +315,7 @@ namespace L.BrineLor._11x5
                         // The count is read from the key text starting at index 2, so a key whose
                         // tail reads "5" gives rxCount 5. A non-numeric tail throws, and the outer
                         // catch reports the error.
-                        rxCount = Convert.ToInt32(ctk.Substring(2));
+                        rxCount = Convert.ToInt32(key.Substring(2));
                         codeIndexes = new List<int> { 0, 1, 2, 3, 4 };
                     }
                     #endregion
@@ -550,12 +550,12 @@ namespace L.BrineLor._11x5
                                         else if (this.Group == "顺子系列")
                                         {
                                             result = isDM ?
-                                                Numbers.GetHaveShun(this.FixedCode, ctk.Substring(2, 2) == "SZ", numbers) : Numbers.GetNotShun(this.FixedCode, ctk.Substring(2, 2) == "SZ", numbers);
+                                                Numbers.GetHaveShun(this.FixedCode, key.Substring(2, 2) == "SZ", numbers) : Numbers.GetNotShun(this.FixedCode, key.Substring(2, 2) == "SZ", numbers);
                                         }
                                         else if (this.Group == "极值系列")
                                         {
                                             result = isDM ?
-                                                Numbers.GetHaveJiZhi(this.FixedCode, ctk.Substring(2, 3) == "ZDZ", numbers) : Numbers.GetNotJiZhi(this.FixedCode, ctk.Substring(2, 3) == "ZDZ", numbers);
+                                                Numbers.GetHaveJiZhi(this.FixedCode, key.Substring(2, 3) == "ZDZ", numbers) : Numbers.GetNotJiZhi(this.FixedCode, key.Substring(2, 3) == "ZDZ", numbers);
                                         }
                                         else if (this.Group == "不同数系列")
                                         {
@@ -565,12 +565,12 @@ namespace L.BrineLor._11x5
                                         else if (this.Group == "大小个数系列")
                                         {
                                             result = isDM ?
-                                                Numbers.GetHaveDXGS(this.FixedCode, ctk.Substring(2, 4) == "DSGS", numbers) : Numbers.GetNotDXGS(this.FixedCode, ctk.Substring(2, 4) == "DSGS", numbers);
+                                                Numbers.GetHaveDXGS(this.FixedCode, key.Substring(2, 4) == "DSGS", numbers) : Numbers.GetNotDXGS(this.FixedCode, key.Substring(2, 4) == "DSGS", numbers);
                                         }
                                         else if (this.Group == "单双个数系列")
                                         {
                                             result = isDM ?
-                                                Numbers.GetHaveDSGS(this.FixedCode, ctk.Substring(2, 4) == "OSGS", numbers) : Numbers.GetNotDSGS(this.FixedCode, ctk.Substring(2, 4) == "OSGS", numbers);
+                                                Numbers.GetHaveDSGS(this.FixedCode, key.Substring(2, 4) == "OSGS", numbers) : Numbers.GetNotDSGS(this.FixedCode, key.Substring(2, 4) == "OSGS", numbers);
                                         }
                                         else if (this.Group == "和尾系列")
                                         {
@@ -585,12 +585,12 @@ namespace L.BrineLor._11x5
                                         else if (this.Group == "和值余数系列")
                                         {
                                             result = isDM ?
-                                                Numbers.GetHaveHZYS(this.FixedCode, Convert.ToInt32(ctk[5].ToString()), numbers) : Numbers.GetNotHZYS(this.FixedCode, Convert.ToInt32(ctk[5].ToString()), numbers);
+                                                Numbers.GetHaveHZYS(this.FixedCode, Convert.ToInt32(key[5].ToString()), numbers) : Numbers.GetNotHZYS(this.FixedCode, Convert.ToInt32(key[5].ToString()), numbers);
                                         }
                                         else if (this.Group == "余数系列")
                                         {
                                             result = isDM ?
-                                                Numbers.GetHaveYS(this.FixedCode, Convert.ToInt32(ctk[3].ToString()), code) : Numbers.GetNotYS(this.FixedCode, Convert.ToInt32(ctk[3].ToString()), code);
+                                                Numbers.GetHaveYS(this.FixedCode, Convert.ToInt32(key[3].ToString()), code) : Numbers.GetNotYS(this.FixedCode, Convert.ToInt32(key[3].ToString()), code);
                                         }
                                         else if (this.Group == "跨度系列")
                                         {
@@ -671,12 +671,12 @@ namespace L.BrineLor._11x5
                                         else if (this.Group == "顺子系列")
                                         {
                                             result = isDM ?
-                                                Numbers.GetNotShun(this.FixedCode, ctk.Substring(2, 2) == "SZ", numbers) : Numbers.GetHaveShun(this.FixedCode, ctk.Substring(2, 2) == "SZ", numbers);
+                                                Numbers.GetNotShun(this.FixedCode, key.Substring(2, 2) == "SZ", numbers) : Numbers.GetHaveShun(this.FixedCode, key.Substring(2, 2) == "SZ", numbers);
                                         }
                                         else if (this.Group == "极值系列")
                                         {
                                             result = isDM ?
-                                                Numbers.GetNotJiZhi(this.FixedCode, ctk.Substring(2, 3) == "ZDZ", numbers) : Numbers.GetHaveJiZhi(this.FixedCode, ctk.Substring(2, 3) == "ZDZ", numbers);
+                                                Numbers.GetNotJiZhi(this.FixedCode, key.Substring(2, 3) == "ZDZ", numbers) : Numbers.GetHaveJiZhi(this.FixedCode, key.Substring(2, 3) == "ZDZ", numbers);
                                         }
                                         else if (this.Group == "不同数系列")
                                         {
@@ -686,12 +686,12 @@ namespace L.BrineLor._11x5
                                         else if (this.Group == "大小个数系列")
                                         {
                                             result = isDM ?
-                                                Numbers.GetNotDXGS(this.FixedCode, ctk.Substring(2, 4) == "DSGS", numbers) : Numbers.GetHaveDXGS(this.FixedCode, ctk.Substring(2, 4) == "DSGS", numbers);
+                                                Numbers.GetNotDXGS(this.FixedCode, key.Substring(2, 4) == "DSGS", numbers) : Numbers.GetHaveDXGS(this.FixedCode, key.Substring(2, 4) == "DSGS", numbers);
                                         }
                                         else if (this.Group == "单双个数系列")
                                         {
                                             result = isDM ?
-                                                Numbers.GetNotDSGS(this.FixedCode, ctk.Substring(2, 4) == "OSGS", numbers) : Numbers.GetHaveDSGS(this.FixedCode, ctk.Substring(2, 4) == "OSGS", numbers);
+                                                Numbers.GetNotDSGS(this.FixedCode, key.Substring(2, 4) == "OSGS", numbers) : Numbers.GetHaveDSGS(this.FixedCode, key.Substring(2, 4) == "OSGS", numbers);
                                         }
                                         else if (this.Group == "和尾系列")
                                         {
@@ -706,12 +706,12 @@ namespace L.BrineLor._11x5
                                         else if (this.Group == "和值余数系列")
                                         {
                                             result = isDM ?
-                                                Numbers.GetNotHZYS(this.FixedCode, Convert.ToInt32(ctk[5].ToString()), numbers) : Numbers.GetHaveHZYS(this.FixedCode, Convert.ToInt32(ctk[5].ToString()), numbers);
+                                                Numbers.GetNotHZYS(this.FixedCode, Convert.ToInt32(key[5].ToString()), numbers) : Numbers.GetHaveHZYS(this.FixedCode, Convert.ToInt32(key[5].ToString()), numbers);
                                         }
                                         else if (this.Group == "余数系列")
                                         {
                                             result = isDM ?
-                                                Numbers.GetNotYS(this.FixedCode, Convert.ToInt32(ctk[3].ToString()), code) : Numbers.GetHaveYS(this.FixedCode, Convert.ToInt32(ctk[3].ToString()), code);
+                                                Numbers.GetNotYS(this.FixedCode, Convert.ToInt32(key[3].ToString()), code) : Numbers.GetHaveYS(this.FixedCode, Convert.ToInt32(key[3].ToString()), code);
                                         }
                                         else if (this.Group == "跨度系列")
                                         {
@@ -767,7 +767,7 @@ namespace L.BrineLor._11x5
                                 {
                                     // Keys containing "ZX" use one check and other keys use
                                     // IsZ2Z6Have; isDM has no effect here.
-                                    logState = ctk.IndexOf("ZX") > -1 ? Numbers.IsZXHave(numbers, result) : Numbers.IsZ2Z6Have(numbers, result);
+                                    logState = key.IndexOf("ZX") > -1 ? Numbers.IsZXHave(numbers, result) : Numbers.IsZ2Z6Have(numbers, result);
                                 }
                                 else if (this.Group == "大小系列")
                                 {
@@ -799,11 +799,11 @@ namespace L.BrineLor._11x5
                                 }
                                 else if (this.Group == "顺子系列")
                                 {
-                                    logState = Numbers.IsShun(result, ctk.Substring(2, 2) == "SZ", numbers) ? isDM : !isDM;
+                                    logState = Numbers.IsShun(result, key.Substring(2, 2) == "SZ", numbers) ? isDM : !isDM;
                                 }
                                 else if (this.Group == "极值系列")
                                 {
-                                    logState = Numbers.IsJiZhi(result, ctk.Substring(2, 3) == "ZDZ", numbers) ? isDM : !isDM;
+                                    logState = Numbers.IsJiZhi(result, key.Substring(2, 3) == "ZDZ", numbers) ? isDM : !isDM;
                                 }
                                 else if (this.Group == "不同数系列")
                                 {
@@ -811,11 +811,11 @@ namespace L.BrineLor._11x5
                                 }
                                 else if (this.Group == "大小个数系列")
                                 {
-                                    logState = Numbers.IsDXGS(result, ctk.Substring(2, 4) == "DSGS", numbers) ? isDM : !isDM;
+                                    logState = Numbers.IsDXGS(result, key.Substring(2, 4) == "DSGS", numbers) ? isDM : !isDM;
                                 }
                                 else if (this.Group == "单双个数系列")
                                 {
-                                    logState = Numbers.IsDSGS(result, ctk.Substring(2, 4) == "OSGS", numbers) ? isDM : !isDM;
+                                    logState = Numbers.IsDSGS(result, key.Substring(2, 4) == "OSGS", numbers) ? isDM : !isDM;
                                 }
                                 else if (this.Group == "和尾系列")
                                 {
@@ -827,11 +827,11 @@ namespace L.BrineLor._11x5
                                 }
                                 else if (this.Group == "和值余数系列")
                                 {
-                                    logState = Numbers.IsHZYS(result, Convert.ToInt32(ctk[5].ToString()), numbers) ? isDM : !isDM;
+                                    logState = Numbers.IsHZYS(result, Convert.ToInt32(key[5].ToString()), numbers) ? isDM : !isDM;
                                 }
                                 else if (this.Group == "余数系列")
                                 {
-                                    logState = Numbers.IsYS(result, Convert.ToInt32(ctk[3].ToString()), code) ? isDM : !isDM;
+                                    logState = Numbers.IsYS(result, Convert.ToInt32(key[3].ToString()), code) ? isDM : !isDM;
                                 }
                                 else if (this.Group == "跨度系列")
                                 {
@@ -1135,7 +1135,7 @@ namespace L.BrineLor._11x5
                                     }
                                     else if (this.Group == "余数系列")
                                     {
-                                        result = Numbers.GetRYS(this.FixedCode, Convert.ToInt32(ctk[3].ToString()));
+                                        result = Numbers.GetRYS(this.FixedCode, Convert.ToInt32(key[3].ToString()));
                                     }
                                     lf.CurNumbers = result;
                                 }

@@ -381,15 +381,15 @@ namespace L.BrineLor._11x5
                         // Counts this candidate toward the current step.
                         search_SearchState++;
 
-                        // These tallies start fresh for each candidate. cSearftCount counts the
+                        // These tallies start fresh for each candidate. cycleDraws counts the
                         // draws since the last cycle ended, and count counts the cycles that have
                         // ended, hit or missed.
-                        int cSearftCount = 0;//当前搜索次数
+                        int cycleDraws = 0;//当前搜索次数
                         int count = 0;//完成周期数
-                        int currMLeft = 0;//当前命中连续
-                        int hisMaxMLeft = 0;//历史最大命中连续
-                        int hitsMaxZURight = 0;//历史最大中断连续
-                        int currZURight = 0;//当前中断连续
+                        int currentLinkYes = 0;//当前命中连续
+                        int historyMaxLinkYes = 0;//历史最大命中连续
+                        int historyMaxLinkNo = 0;//历史最大中断连续
+                        int currentLinkNo = 0;//当前中断连续
                         int hitCount = 0;//命中次数
 
                         // The current cycle's prediction. Null means no prediction is open, so one
@@ -416,7 +416,7 @@ namespace L.BrineLor._11x5
                             {
                                 // Incremented before scoring, so after a reset to 0 the next draw
                                 // counts as draw 1 of the new cycle.
-                                cSearftCount++;
+                                cycleDraws++;
                                 LotteryData ld = Session.UserConfig.LotteryDataList[i];
                                 // OpenCode is split on commas, and the indexes chosen above pick
                                 // single codes or a subset from it.
@@ -854,15 +854,15 @@ namespace L.BrineLor._11x5
                                 if (logState)
                                 {
                                     result = null;
-                                    cSearftCount = 0;
+                                    cycleDraws = 0;
                                     hitCount++;
                                     count++;
-                                    currMLeft++;
-                                    if (currMLeft > hisMaxMLeft)
+                                    currentLinkYes++;
+                                    if (currentLinkYes > historyMaxLinkYes)
                                     {
-                                        hisMaxMLeft = currMLeft;
+                                        historyMaxLinkYes = currentLinkYes;
                                     }
-                                    currZURight = 0;
+                                    currentLinkNo = 0;
                                 }
                                 else
                                 {
@@ -870,18 +870,18 @@ namespace L.BrineLor._11x5
                                     // with PlanCycel 3 and outcomes miss, hit, miss, miss, miss:
                                     // the hit on draw 2 ends cycle 1; draws 3 to 5 fill cycle 2,
                                     // which ends as a miss. The result is hitCount 1 and count 2.
-                                    if (cSearftCount == this.PlanCycel)
+                                    if (cycleDraws == this.PlanCycel)
                                     {
                                         result = null;
-                                        cSearftCount = 0;
+                                        cycleDraws = 0;
                                         count++;
-                                        currZURight++;
-                                        if (currZURight > hitsMaxZURight)
+                                        currentLinkNo++;
+                                        if (currentLinkNo > historyMaxLinkNo)
                                         {
-                                            hitsMaxZURight = currZURight;
+                                            historyMaxLinkNo = currentLinkNo;
                                         }
 
-                                        currMLeft = 0;
+                                        currentLinkYes = 0;
                                     }
                                 }
                                 #endregion
@@ -948,47 +948,47 @@ namespace L.BrineLor._11x5
                                 else if (whereType == "DQSYZQ")
                                 {
                                     if (intWhere < 0)
-                                        isAdd = cSearftCount <= number;
+                                        isAdd = cycleDraws <= number;
                                     else if (intWhere > 0)
-                                        isAdd = cSearftCount >= number;
+                                        isAdd = cycleDraws >= number;
                                     else
-                                        isAdd = cSearftCount == number;
+                                        isAdd = cycleDraws == number;
                                 }
                                 else if (whereType == "DQLC")
                                 {
                                     if (intWhere < 0)
-                                        isAdd = currZURight <= number;
+                                        isAdd = currentLinkNo <= number;
                                     else if (intWhere > 0)
-                                        isAdd = currZURight >= number;
+                                        isAdd = currentLinkNo >= number;
                                     else
-                                        isAdd = currZURight == number;
+                                        isAdd = currentLinkNo == number;
                                 }
                                 else if (whereType == "DQLD")
                                 {
                                     if (intWhere < 0)
-                                        isAdd = currMLeft <= number;
+                                        isAdd = currentLinkYes <= number;
                                     else if (intWhere > 0)
-                                        isAdd = currMLeft >= number;
+                                        isAdd = currentLinkYes >= number;
                                     else
-                                        isAdd = currMLeft == number;
+                                        isAdd = currentLinkYes == number;
                                 }
                                 else if (whereType == "LSZDLC")
                                 {
                                     if (intWhere < 0)
-                                        isAdd = hitsMaxZURight <= number;
+                                        isAdd = historyMaxLinkNo <= number;
                                     else if (intWhere > 0)
-                                        isAdd = hitsMaxZURight >= number;
+                                        isAdd = historyMaxLinkNo >= number;
                                     else
-                                        isAdd = hitsMaxZURight == number;
+                                        isAdd = historyMaxLinkNo == number;
                                 }
                                 else if (whereType == "LSZDLD")
                                 {
                                     if (intWhere < 0)
-                                        isAdd = hisMaxMLeft <= number;
+                                        isAdd = historyMaxLinkYes <= number;
                                     else if (intWhere > 0)
-                                        isAdd = hisMaxMLeft >= number;
+                                        isAdd = historyMaxLinkYes >= number;
                                     else
-                                        isAdd = hisMaxMLeft == number;
+                                        isAdd = historyMaxLinkYes == number;
                                 }
 
                                 if (!isAdd)
@@ -1154,11 +1154,11 @@ namespace L.BrineLor._11x5
                             lf.OKCycle = count;
                             // Draws left in the open cycle. For example, PlanCycel 3 with one draw
                             // into the cycle gives 2; a cycle that just ended gives the full 3.
-                            lf.LastPeriod = this.PlanCycel - cSearftCount;
-                            lf.CurrentLinkYes = currMLeft;
-                            lf.CurrentLinkNo = currZURight;
-                            lf.HistoryMaxLinkYes = hisMaxMLeft;
-                            lf.HistoryMaxLinkNo = hitsMaxZURight;
+                            lf.LastPeriod = this.PlanCycel - cycleDraws;
+                            lf.CurrentLinkYes = currentLinkYes;
+                            lf.CurrentLinkNo = currentLinkNo;
+                            lf.HistoryMaxLinkYes = historyMaxLinkYes;
+                            lf.HistoryMaxLinkNo = historyMaxLinkNo;
                             // The same dictionary is stored on the formula; it is created fresh
                             // for each candidate.
                             lf.ExceptNumbers = excNumbersList;

@@ -1327,24 +1327,24 @@ namespace L.BrineLor._11x5
                             // catch below.
                             LotteryFormula lf = this.FormulaList[Convert.ToInt32(indexsArray[i])];
 
-                            XmlDictionary<int, LotteryFormulaMin> mList = new XmlDictionary<int, LotteryFormulaMin>();
-                            LotteryFormulaMin m = new LotteryFormulaMin();
-                            m.ExceptNumbers = lf.ExceptNumbers;
-                            m.CurNumbers = lf.CurNumbers;
+                            XmlDictionary<int, LotteryFormulaMin> formula = new XmlDictionary<int, LotteryFormulaMin>();
+                            LotteryFormulaMin lfm = new LotteryFormulaMin();
+                            lfm.ExceptNumbers = lf.ExceptNumbers;
+                            lfm.CurNumbers = lf.CurNumbers;
                             // The saved entry keeps the starting prediction of each cycle and the
                             // current prediction, keyed by FixedCode; the statistics are not
                             // saved.
-                            mList.Add(this.FixedCode, m);
+                            formula.Add(this.FixedCode, lfm);
 
                             // Replaces the whole dictionary for an existing name, so any other
                             // entries under that name are dropped.
                             if (pi.FormulaList.ContainsKey(name))
                             {
-                                pi.FormulaList[name] = mList;
+                                pi.FormulaList[name] = formula;
                             }
                             else
                             {
-                                pi.FormulaList.Add(name, mList);
+                                pi.FormulaList.Add(name, formula);
                             }
 
                             if (string.IsNullOrEmpty(this.AddFirst))

@@ -87,22 +87,22 @@ namespace L.BrineLor._11x5
         /// <summary>
         /// 显示示例格式
         /// </summary>
-        public void ShowFormat(string f1, string f2)
+        public void ShowFormat(string dataSplit, string numberSplit)
         {
             // With a space and a comma this reads "yyyyMMdd001 1,2,3,4,5 yyyy-MM-dd 00:00:00",
             // using today's date. The separators are escaped for the script string literal.
-            f1 = f1.Replace("\\", "\\\\").Replace("'", "\\'");
-            f2 = f2.Replace("\\", "\\\\").Replace("'", "\\'");
-            ExJs("$('#txtFormart').val('" + DateTime.Now.ToString("yyyyMMdd") + "001"+f1+"1"+f2+"2"+f2+"3"+f2+"4"+f2+"5"+f1+DateTime.Now.ToString("yyyy-MM-dd 00:00:00") + "');");
+            dataSplit = dataSplit.Replace("\\", "\\\\").Replace("'", "\\'");
+            numberSplit = numberSplit.Replace("\\", "\\\\").Replace("'", "\\'");
+            ExJs("$('#txtFormart').val('" + DateTime.Now.ToString("yyyyMMdd") + "001"+dataSplit+"1"+numberSplit+"2"+numberSplit+"3"+numberSplit+"4"+numberSplit+"5"+dataSplit+DateTime.Now.ToString("yyyy-MM-dd 00:00:00") + "');");
         }
         /// <summary>
         /// 确定按钮方法
         /// </summary>
-        public void Sure(string f1, string f2)
+        public void Sure(string dataSplit, string numberSplit)
         {
             // This replaces any DataPort passed to the constructor. Setting DialogResult closes
             // the modal dialog, so callers read DataPort only after an OK result.
-            DataPort = new DataPort() { DataSplit = f1, NumberSplit = f2 };
+            DataPort = new DataPort() { DataSplit = dataSplit, NumberSplit = numberSplit };
             DialogResult = DialogResult.OK;
         }
     }

@@ -1,12 +1,8 @@
 using System.Collections.Generic;
-using System.Xml;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
-using L.BrineLor.XML;
 using L.BrineLor._11x5.Classes;
-using L.BrineLor.FilePackage;
-using L.BrineLor;
 
 namespace L.BrineLor._11x5 {
     [ComVisible(true)]

@@ -710,14 +710,14 @@ namespace L.BrineLor._11x5.Classes
         /// 判断单双是否符合
         /// </summary>
         /// <param name="number">实际的号码</param>
-        /// <param name="size">下注的单双</param>
+        /// <param name="mono">下注的单双</param>
         /// <returns>true符合,false不符合</returns>
-        public static bool IsMono(int number, string size)
+        public static bool IsMono(int number, string mono)
         {
             // Matches when the bet text contains the number's parity character. A bet of "单双"
             // matches every number.
             string numStr = number % 2 == 1 ? "单" : "双";
-            return size.IndexOf(numStr) > -1;
+            return mono.IndexOf(numStr) > -1;
         }
 
         #region 012

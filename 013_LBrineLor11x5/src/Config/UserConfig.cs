@@ -115,7 +115,7 @@ namespace L.BrineLor._11x5.Config
             if (GroupNumberPlan == null)
             {
                 GroupNumberPlan = new GroupNumberPlan();
-                GroupNumberPlan.SelectKey = "默认";
+                GroupNumberPlan.SelectKey = SystemConfig.DefaultLFKey;
                 GroupNumberPlan.GroupNumberPlanList = new XmlDictionary<string, List<GroupCondition>>();
                 GroupNumberPlan.GroupNumberPlanList.Add(GroupNumberPlan.SelectKey, new List<GroupCondition>());
             }

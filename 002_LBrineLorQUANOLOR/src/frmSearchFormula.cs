@@ -57,12 +57,12 @@ namespace L.BrineLor.QUANOLOR
 
         private Thread SearchThread;
         /// <summary>
-        /// Entry point from the page. sCount is how many accepted formulas to collect. array holds
+        /// Entry point from the page. sCount is how many accepted formulas to collect. conditionText holds
         /// '|'-separated filters, each "name,op,number": a negative op means at most, a positive op
         /// means at least, and zero means equal. The search runs on a background thread. Every exit
         /// path re-enables the search, select-all and add buttons and disables stop.
         /// </summary>
-        public void Search(int sCount, string array)
+        public void Search(int sCount, string conditionText)
         {
             if (Session.UserConfig.LotteryDataList.Count <= 0)
             {
@@ -79,11 +79,11 @@ namespace L.BrineLor.QUANOLOR
             ShowTipLoading("【如果长时间未搜索到，请停止搜索，降低条件再试】正在搜索公式");
             // Trimming the outer '|' keeps Split from producing empty filter entries. An empty
             // string means no filters, so every candidate is accepted.
-            array = array.Trim().Trim('|');
-            string[] arrayList = null;
-            if (array != "")
+            conditionText = conditionText.Trim().Trim('|');
+            string[] conditionList = null;
+            if (conditionText != "")
             {
-                arrayList = array.Split('|');
+                conditionList = conditionText.Split('|');
             }
             // Results from an earlier run are dropped here, before the new thread starts, so the
             // page row indexes never mix two runs.
@@ -494,11 +494,11 @@ namespace L.BrineLor.QUANOLOR
                         bool yesNext = true;
                         // The filters are combined with AND. The loop stops at the first one that
                         // fails, and unknown names leave the result unchanged.
-                        if (arrayList != null)
+                        if (conditionList != null)
                         {
-                            for (int i = 0; i < arrayList.Length; i++)
+                            for (int i = 0; i < conditionList.Length; i++)
                             {
-                                string str = arrayList[i];
+                                string str = conditionList[i];
                                 string[] ss = str.Split(',');
                                 string left = ss[0];
                                 int yn = Convert.ToInt32(ss[1]);

@@ -342,12 +342,12 @@ namespace L.BrineLor.KL8
                         }
                         search_SearchState++;
 
-                        int cSearftCount = 0;//当前搜索次数
+                        int cycleDraws = 0;//当前搜索次数
                         int count = 0;//完成周期数
-                        int currMLeft = 0;//当前命中连续
-                        int hisMaxMLeft = 0;//历史最大命中连续
-                        int hitsMaxZURight = 0;//历史最大中断连续
-                        int currZURight = 0;//当前中断连续
+                        int currentLinkYes = 0;//当前命中连续
+                        int historyMaxLinkYes = 0;//历史最大命中连续
+                        int historyMaxLinkNo = 0;//历史最大中断连续
+                        int currentLinkNo = 0;//当前中断连续
                         int hitCount = 0;//命中次数
 
                         string result = null;
@@ -362,7 +362,7 @@ namespace L.BrineLor.KL8
                             }
                             for (int i = start; i < Session.UserConfig.LotteryDataList.Count; i++)
                             {
-                                cSearftCount++;
+                                cycleDraws++;
                                 LotteryData ld = Session.UserConfig.LotteryDataList[i];
                                 int code;
                                 int[] numbers = GetCodes(this.Group, this.Key, ld.OpenCode, out code);
@@ -378,27 +378,27 @@ namespace L.BrineLor.KL8
                                 if (IsHave(this.Group, this.Key, code, numbers, result) == isDM)
                                 {
                                     result = null;
-                                    cSearftCount = 0;
+                                    cycleDraws = 0;
                                     hitCount++;
                                     count++;
-                                    currMLeft++;
-                                    if (currMLeft > hisMaxMLeft)
+                                    currentLinkYes++;
+                                    if (currentLinkYes > historyMaxLinkYes)
                                     {
-                                        hisMaxMLeft = currMLeft;
+                                        historyMaxLinkYes = currentLinkYes;
                                     }
-                                    currZURight = 0;
+                                    currentLinkNo = 0;
                                 }
-                                else if (cSearftCount == this.PlanCycel)
+                                else if (cycleDraws == this.PlanCycel)
                                 {
                                     result = null;
-                                    cSearftCount = 0;
+                                    cycleDraws = 0;
                                     count++;
-                                    currZURight++;
-                                    if (currZURight > hitsMaxZURight)
+                                    currentLinkNo++;
+                                    if (currentLinkNo > historyMaxLinkNo)
                                     {
-                                        hitsMaxZURight = currZURight;
+                                        historyMaxLinkNo = currentLinkNo;
                                     }
-                                    currMLeft = 0;
+                                    currentLinkYes = 0;
                                 }
                             }
                         }
@@ -419,15 +419,15 @@ namespace L.BrineLor.KL8
                                 else if (whereType == "WCZQ")
                                     value = count;
                                 else if (whereType == "DQSYZQ")
-                                    value = cSearftCount;
+                                    value = cycleDraws;
                                 else if (whereType == "DQLC")
-                                    value = currZURight;
+                                    value = currentLinkNo;
                                 else if (whereType == "DQLD")
-                                    value = currMLeft;
+                                    value = currentLinkYes;
                                 else if (whereType == "LSZDLC")
-                                    value = hitsMaxZURight;
+                                    value = historyMaxLinkNo;
                                 else if (whereType == "LSZDLD")
-                                    value = hisMaxMLeft;
+                                    value = historyMaxLinkYes;
                                 else
                                     continue;
                                 if (intWhere < 0)
@@ -478,11 +478,11 @@ namespace L.BrineLor.KL8
                             lf.Key = Guid.NewGuid().ToString("N");
                             lf.CorrectRate = correctRate;
                             lf.OKCycle = count;
-                            lf.LastPeriod = this.PlanCycel - cSearftCount;
-                            lf.CurrentLinkYes = currMLeft;
-                            lf.CurrentLinkNo = currZURight;
-                            lf.HistoryMaxLinkYes = hisMaxMLeft;
-                            lf.HistoryMaxLinkNo = hitsMaxZURight;
+                            lf.LastPeriod = this.PlanCycel - cycleDraws;
+                            lf.CurrentLinkYes = currentLinkYes;
+                            lf.CurrentLinkNo = currentLinkNo;
+                            lf.HistoryMaxLinkYes = historyMaxLinkYes;
+                            lf.HistoryMaxLinkNo = historyMaxLinkNo;
                             lf.ExceptNumbers = excNumbersList;
                             lf.FixedCode = this.FixedCode;
                             lf.PlanCycle = this.PlanCycel;
@@ -609,18 +609,18 @@ namespace L.BrineLor.KL8
                         if (!pi.FormulaList.ContainsKey(name) || this.MsgYesNo("系统提示", "公式名称【" + name + "】已存在，是否覆盖保存？"))
                         {
                             LotteryFormula lf = this.FormulaList[Convert.ToInt32(indexsArray[i])];
-                            XmlDictionary<int, LotteryFormulaMin> mList = new XmlDictionary<int, LotteryFormulaMin>();
-                            LotteryFormulaMin m = new LotteryFormulaMin();
-                            m.ExceptNumbers = lf.ExceptNumbers;
-                            m.CurNumbers = lf.CurNumbers;
-                            mList.Add(this.FixedCode, m);
+                            XmlDictionary<int, LotteryFormulaMin> formula = new XmlDictionary<int, LotteryFormulaMin>();
+                            LotteryFormulaMin lfm = new LotteryFormulaMin();
+                            lfm.ExceptNumbers = lf.ExceptNumbers;
+                            lfm.CurNumbers = lf.CurNumbers;
+                            formula.Add(this.FixedCode, lfm);
                             if (pi.FormulaList.ContainsKey(name))
                             {
-                                pi.FormulaList[name] = mList;
+                                pi.FormulaList[name] = formula;
                             }
                             else
                             {
-                                pi.FormulaList.Add(name, mList);
+                                pi.FormulaList.Add(name, formula);
                             }
                             if (string.IsNullOrEmpty(this.AddFirst))
                             {
